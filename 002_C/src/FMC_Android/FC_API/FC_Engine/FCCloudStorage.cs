@@ -1,0 +1,6 @@
+namespace PelvoTro {
+    public class CC_BinaryBlob_Class {
+        public CC_BinaryBlob_Class() {
+        }
+    }
+}

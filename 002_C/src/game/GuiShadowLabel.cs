@@ -1,0 +1,80 @@
+using System;
+using PenTek.Debug;
+
+namespace FCArcade
+{
+	public class GuiShadowLabel : GuiLabel
+	{
+		public override int getType() { return (int)GuiItemEnum.GUI_ITEM_SHADOWLABEL; }
+		public override String getTypeName() { return "Shadow Label"; }
+
+		//--------------------------------------------------------------
+		public GuiShadowLabel(Scene pOwner,int nID,int nText,Vec2D vPos,Vec2D vSize,GuiItemAlign eAlign = GuiItemAlign.GUI_ALIGN_BL) : base(pOwner,nID,nText,null,vPos,vSize,eAlign) {
+			init();
+		}
+
+		//--------------------------------------------------------------
+		public GuiShadowLabel(Scene pOwner,PFile pf,int nSaveVersion) : base(pOwner,pf,nSaveVersion) {
+			init();
+		}
+
+		//--------------------------------------------------------------
+		public override void render() {
+			base.render();
+		}
+
+		//--------------------------------------------------------------
+		public void setShadow(int bEnable,Vec2D vOffset) {
+			setShadow(bEnable,vOffset,new PColour(1,1,1,1));
+		}
+
+		//--------------------------------------------------------------
+		public void setShadow(int bEnable) {
+			setShadow(bEnable,Vec2D.vZERO,new PColour(1,1,1,1));
+		}
+
+		//--------------------------------------------------------------
+		public void setShadow(int bEnable,Vec2D vOffset,PColour colour) {
+			m_bShadowed = bEnable != 0;
+			m_shadowColor = colour;
+			m_vShadowOffset = vOffset;
+		}
+
+		//--------------------------------------------------------------
+		protected void renderText() {
+			// use str if it has one, else use text id
+			String tmpStr = m_pText;
+
+			if (m_nText != -1)
+				tmpStr = GlobalMembers.mgrStrings.getString(m_nText);
+
+			Vec2D tmpPos = getScreenPos();
+			Vec2D pos = new Vec2D(tmpPos[0],tmpPos[1]);
+
+			if (((uint)m_nAlign & (uint)EN_Align.ALIGN_V_MIDDLE) == (uint)EN_Align.ALIGN_V_MIDDLE)
+				pos[1] += getSize()[1] * 0.5f;
+			else if (((uint)m_nAlign & (uint)EN_Align.ALIGN_V_BOTTOM) == (uint)EN_Align.ALIGN_V_BOTTOM)
+				pos[1] += getSize()[1]; 
+
+			if (((uint)m_nAlign & (uint)EN_Align.ALIGN_H_CENTER) == (uint)EN_Align.ALIGN_H_CENTER)
+				pos[0] += getSize()[0] * 0.5f;
+			else if (((uint)m_nAlign & (uint)EN_Align.ALIGN_H_RIGHT) == (uint)EN_Align.ALIGN_H_RIGHT)
+				pos[0] += getSize()[0];
+
+			helper.setBlend((EN_Blend)m_eBlendMode,false);
+			WPGL.glColor4f(m_Colour[0],m_Colour[1],m_Colour[2],m_Colour[3]);
+			if (m_bWrap)
+				GlobalMembers.mgrFont.renderStrWrap(m_nFont,tmpStr,pos[0],pos[1],getSize()[0],m_nAlign,m_nScale);
+			else
+				GlobalMembers.mgrFont.renderStr(m_nFont,tmpStr,pos[0],pos[1],m_nAlign,m_nScale);
+		}
+
+		//--------------------------------------------------------------
+		private void init() {
+			m_bShadowed = true;
+			m_shadowColor.set(0,0,0,0.5f);
+			m_vShadowOffset.set(0,-1.0f * GlobalMembers.g_GameState.nSpriteScale);
+			m_nOutlineType = FontOutline.OUTLINE_NONE;
+		}
+	};
+}

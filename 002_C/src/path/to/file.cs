@@ -1,0 +1,646 @@
+using FCArcade;
+using System;
+using System.Linq.Expressions;
+using Microsoft.Phone;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
+
+namespace FCArcade
+{
+	public enum LauncherCastState
+	{
+		LAUNCHER_STATE_READY,
+		LAUNCHER_STATE_AIMING,
+		LAUNCHER_STATE_SHOOTING
+	}
+
+	public enum LeaderboardResultStringType
+	{
+		LRS_TYPE_LOCALHIGHSCORE,
+		LRS_TYPE_LOCALHIGHSCORE_BEST,
+		LRS_TYPE_RANK_PROMOTION,
+		LRS_TYPE_FRIENDSCORES_UP,
+		LRS_TYPE_FRIENDSCORES_DOWN,
+		LRS_TYPE_GLOBALRANKING,
+		LRS_TYPE_ORIGINLOGIN,
+		LRS_TYPE_MAX
+	}
+
+	public enum MaxCoinGainForGain
+	{
+		MAX_VALUE = 0x5dc
+	}
+
+	public enum MineCastState
+	{
+		MINE_STATE_ARMING,
+		MINE_STATE_READY,
+		MINE_STATE_ALERT
+	}
+
+	public enum MothershipPartAnimState
+	{
+		MOTHERSHIP_PART_IN,
+		MOTHERSHIP_PART_OUT
+	}
+
+	public enum MouseState
+	{
+		MOUSE_STATE_NONE,
+		MOUSE_STATE_SCROLL,
+		MOUSE_STATE_EDIT
+	}
+
+	public enum MsgType
+	{
+		MSGBOX_OK,
+		MSGBOX_YESNO
+	}
+
+	public enum PFileMode
+	{
+		PMODE_NONE = 0,
+		PMODE_READ,
+		PMODE_WRITE
+	}
+
+	public enum PTEventType
+	{
+		PTE_NONE,
+		PTE_KEYDOWN,
+		PTE_KEYUP,
+		PTE_MOUSE_DOWN,
+		PTE_MOUSE_MOVE,
+		PTE_MOUSE_UP,
+		PTE_MOTION_UPDATE
+	}
+
+	public enum ParasiteCastState
+	{
+		PARASITE_STATE_FLYING,
+		PARASITE_STATE_ATTACHED
+	}
+
+	public enum ParticleType
+	{
+		PTCL_EXP,
+		PTCL_EXP_SMOKE,
+		PTCL_IMP,
+		PTCL_IMP_CARGO,
+		PTCL_WARP,
+		PTCL_CRASH,
+		PTCL_SCORE_SPARK,
+		PTCL_COIN_SPARK_1,
+		PTCL_COIN_SPARK_2,
+		PTCL_COIN_SPARK_3,
+		PTCL_TEXT_START,
+		PTCL_SCORE = 11,
+		PTCL_SCORE_CRIT,
+		PTCL_MONEY,
+		PTCL_GEM,
+		PTCL_CONGRATS,
+		PTCL_MAX
+	}
+
+	public struct PathPoint
+	{
+		public Vec2D vPos;
+		public short nFlags;
+	}
+
+	public enum PlaneCast
+	{
+		CAST_PLANE_NONE = 0,
+		CAST_PLANE_BOMB,
+		CAST_PLANE_SNAKE,
+		CAST_PLANE_SPLITTER,
+		CAST_PLANE_SHOOTER,
+		CAST_PLANE_DROPPER,
+		CAST_PLANE_DRONE,
+		CAST_PLANE_BONUS,
+		CAST_CARGO_MONEY,
+		CAST_CARGO_MISSILES,
+		CAST_CARRIER,
+		CAST_ADRIFT_PERSON,
+		CAST_MISSILE_PLAYER,
+		CAST_MISSILE_BOSS,
+		CAST_PLANE_ASTEROID,
+		CAST_PLANE_STARDUST,
+		CAST_PLANE_PARASITE,
+		CAST_WAR_PLANE_SATELLITE,
+		CAST_WAR_PLANE_SHOOTER,
+		CAST_WAR_PLANE_LASERER,
+		CAST_WAR_PLANE_LAUNCHER,
+		CAST_WAR_PLANE_DROPPER,
+		CAST_WAR_PLANE_BOMB,
+		CAST_WAR_PLANE_TURRET,
+		CAST_WAR_BULLET,
+		CAST_WAR_MISSILE,
+		CAST_WAR_MINE,
+		CAST_WAR_SHIP_MISSILE,
+		CAST_NUM
+	}
+
+	public enum PlaneState
+	{
+		STATE_INVALID,
+		STATE_COLLIDING,
+		STATE_LASERED,
+		STATE_FLYING,
+		STATE_LANDING
+	}
+
+	public enum PlayerMissileCastState
+	{
+		PLAYER_MISSILE_STATE_FREE,
+		PLAYER_MISSILE_STATE_PATH
+	}
+
+	public struct PtEvent
+	{
+		public PTEventType type;
+		public int nx;
+		public int ny;
+		public int dx;
+		public int dy;
+		public int trueX;
+		public int trueY;
+		public int val;
+		public int mod;
+		public char c;
+		public Vector3 axis;
+	}
+
+	public enum PtKeyCode
+	{
+		PTK_UNKNOWN,
+		PTK_FIRST = 0,
+		PTK_BACKSPACE = 8,
+		PTK_TAB = 9,
+		PTK_CLEAR = 12,
+		PTK_RETURN = 13,
+		PTK_PAUSE = 19,
+		PTK_ESCAPE = 27,
+		PTK_SPACE = 32,
+		PTK_EXCLAIM = 33,
+		PTK_QUOTEDBL = 34,
+		PTK_HASH = 35,
+		PTK_DOLLAR = 36,
+		PTK_AMPERSAND = 38,
+		PTK_QUOTE = 39,
+		PTK_LEFTPAREN = 40,
+		PTK_RIGHTPAREN = 41,
+		PTK_ASTERISK = 42,
+		PTK_PLUS = 43,
+		PTK_COMMA = 44,
+		PTK_MINUS = 45,
+		PTK_PERIOD = 46,
+		PTK_SLASH = 47,
+		PTK_0 = 48,
+		PTK_1 = 49,
+		PTK_2 = 50,
+		PTK_3 = 51,
+		PTK_4 = 52,
+		PTK_5 = 53,
+		PTK_6 = 54,
+		PTK_7 = 55,
+		PTK_8 = 56,
+		PTK_9 = 57,
+		PTK_COLON = 58,
+		PTK_SEMICOLON = 59,
+		PTK_LESS = 60,
+		PTK_EQUALS = 61,
+		PTK_GREATER = 62,
+		PTK_QUESTION = 63,
+		PTK_AT = 64,
+		PTK_LEFTBRACKET = 91,
+		PTK_BACKSLASH = 92,
+		PTK_RIGHTBRACKET = 93,
+		PTK_CARET = 94,
+		PTK_UNDERSCORE = 95,
+		PTK_BACKQUOTE = 96,
+		PTK_a = 97,
+		PTK_b = 98,
+		PTK_c = 99,
+		PTK_d = 100,
+		PTK_e = 101,
+		PTK_f = 102,
+		PTK_g = 103,
+		PTK_h = 104,
+		PTK_i = 105,
+		PTK_j = 106,
+		PTK_k = 107,
+		PTK_l = 108,
+		PTK_m = 109,
+		PTK_n = 110,
+		PTK_o = 111,
+		PTK_p = 112,
+		PTK_q = 113,
+		PTK_r = 114,
+		PTK_s = 115,
+		PTK_t = 116,
+		PTK_u = 117,
+		PTK_v = 118,
+		PTK_w = 119,
+		PTK_x = 120,
+		PTK_y = 121,
+		PTK_z = 122,
+		PTK_DELETE = 127,
+		PTK_KP0 = 256,
+		PTK_KP1 = 257,
+		PTK_KP2 = 258,
+		PTK_KP3 = 259,
+		PTK_KP4 = 260,
+		PTK_KP5 = 261,
+		PTK_KP6 = 262,
+		PTK_KP7 = 263,
+		PTK_KP8 = 264,
+		PTK_KP9 = 265,
+		PTK_KP_PERIOD = 266,
+		PTK_KP_DIVIDE = 267,
+		PTK_KP_MULTIPLY = 268,
+		PTK_KP_MINUS = 269,
+		PTK_KP_PLUS = 270,
+		PTK_KP_ENTER = 271,
+		PTK_KP_EQUALS = 272,
+		PTK_UP = 273,
+		PTK_DOWN = 274,
+		PTK_RIGHT = 275,
+		PTK_LEFT = 276,
+		PTK_INSERT = 277,
+		PTK_HOME = 278,
+		PTK_END = 279,
+		PTK_PAGEUP = 280,
+		PTK_PAGEDOWN = 281,
+		PTK_F1 = 282,
+		PTK_F2 = 283,
+		PTK_F3 = 284,
+		PTK_F4 = 285,
+		PTK_F5 = 286,
+		PTK_F6 = 287,
+		PTK_F7 = 288,
+		PTK_F8 = 289,
+		PTK_F9 = 290,
+		PTK_F10 = 291,
+		PTK_F11 = 292,
+		PTK_F12 = 293,
+		PTK_F13 = 294,
+		PTK_F14 = 295,
+		PTK_F15 = 296,
+		PTK_NUMLOCK = 300,
+		PTK_CAPSLOCK = 301,
+		PTK_SCROLLOCK = 302,
+		PTK_RSHIFT = 303,
+		PTK_LSHIFT = 304,
+		PTK_RCTRL = 305,
+		PTK_LCTRL = 306,
+		PTK_RALT = 307,
+		PTK_LALT = 308,
+		PTK_RMETA = 309,
+		PTK_LMETA = 310,
+		PTK_LSUPER = 311,
+		PTK_RSUPER = 312,
+		PTK_MODE = 313,
+		PTK_COMPOSE = 314,
+		PTK_HELP = 315,
+		PTK_PRINT = 316,
+		PTK_SYSREQ = 317,
+		PTK_BREAK = 318,
+		PTK_MENU = 319,
+		PTK_POWER = 320,
+		PTK_EURO = 321,
+		PTK_UNDO = 322
+	}
+
+	public enum PtKeyMod
+	{
+		PTMOD_NONE = 0,
+		PTMOD_LSHIFT = 1,
+		PTMOD_RSHIFT = 2,
+		PTMOD_LCTRL = 0x40,
+		PTMOD_RCTRL = 128,
+		PTMOD_LALT = 0x100,
+		PTMOD_RALT = 512,
+		PTMOD_LMETA = 1024,
+		PTMOD_RMETA = 2048,
+		PTMOD_NUM = 4096,
+		PTMOD_CAPS = 8192,
+		PTMOD_MODE = 16384,
+		PTMOD_RESERVED = 32768
+	}
+
+	public enum PtMouseCode
+	{
+		PTM_NONE,
+		PTM_LEFT,
+		PTM_MIDDLE,
+		PTM_RIGHT,
+		PTM_WHEEL_UP,
+		PTM_WHEEL_DOWN
+	}
+
+	public enum PtoImgFormat
+	{
+		IMG_FORMAT_UNKNOWN,
+		IMG_FORMAT_RGBA_88,
+		IMG_FORMAT_RGB_565,
+		IMG_FORMAT_RGBA_4444,
+		IMG_FORMAT_RGB,
+		IMG_FORMAT_RGBA
+	}
+
+	public enum RestoreSaveState
+	{
+		RS_WAITING_SYNC,
+		RS_WAITING_USER,
+		RS_RESTORING,
+		RS_BACKING_UP,
+		RS_NO_DEVICE_ERROR,
+		RS_CONNECT_ERROR,
+		RS_CLOSING
+	}
+
+	public enum RunwayTag
+	{
+		RUNWAY_TAG_INVALID = -1,
+		RUNWAY_TAG_GREEN = 1,
+		RUNWAY_TAG_YELLOW,
+		RUNWAY_TAG_RED,
+		RUNWAY_TAG_BONUS,
+		RUNWAY_TAG_COINS
+	}
+
+	public enum SatelliteCastState
+	{
+		SATELLITE_STATE_TURNING,
+		SATELLITE_STATE_PRECHARGE,
+		SATELLITE_STATE_CHARGING,
+		SATELLITE_STATE_POSTCHARGE
+	}
+
+	public enum SaveVars
+	{
+		SV_LAST_SAVED_LANGUAGE = 0,
+		SV_LAST_OS_LANGUAGE = 1,
+		SV_VOL_MUSIC = 2,
+		SV_VOL_SFX = 3,
+		SV_RESTORE_ASK = 4,
+		SV_RESTORE_ASK_DONE = 5,
+		SV_RESTORE_DONE = 6,
+		SV_SYNC_OVERWRITE = 7,
+		SV_SYNC_CLEAR_DONE = 8,
+		SV_SYNC_COUNT = 9,
+		SV_VERSION = 10,
+		SV_MODE_SELECTED = 11,
+		SV_TIP = 12,
+		SV_LAUNCH_COUNT = 13,
+		SV_LAST_MESSAGE_1 = 14,
+		SV_LAST_MESSAGE_2 = 15,
+		SV_LAST_MESSAGE_3 = 16,
+		SV_LAST_MESSAGE_4 = 17,
+		SV_LAST_MESSAGE_5 = 18,
+		SV_ORIGIN_CASH_BONUS = 19,
+		SV_ORIGIN_LOGGED_IN = 20,
+		SV_CASH = 21,
+		SV_BATTERIES = 22,
+		SV_POWERCRYSTALS = 23,
+		SV_BUFF_LEVEL = 24,
+		SV_BUFF_XP = 25,
+		SV_BUFF_ENERGY = 26,
+		SV_BUFF_RECHARGE_DATE = 27,
+		SV_SLOT_OWNED = 28,
+		SV_PRODUCT_OWNED = 29,
+		SV_SHIP_OWNED = 30,
+		SV_BOT_INTRO_GAMES = 31,
+		SV_BOT_INTRO_SHOWN = 32,
+		SV_BOT_INTRO_GIFTED = 33,
+		SV_BOT_INTRO_RATE = 34,
+		SV_BOT_EQUIP_1 = 35,
+		SV_BOT_EQUIP_2 = 36,
+		SV_BOT_EQUIP_3 = 37,
+		SV_BOT_SCROLL = 38,
+		SV_FB_LIKE = 39,
+		SV_FB_TOKEN = 40,
+		SV_FB_DATE = 41,
+		SV_TW_NAME = 42,
+		SV_RANK_ID = 43,
+		SV_RANK_TITLE = 44,
+		SV_RANK_PERCENT = 45,
+		SV_MODE_UNLOCKED = 46,
+		SV_STAGE_MAX = 47,
+		SV_STAGE_SEL = 48,
+		SV_SHIP_SEL = 49,
+		SV_GAMES_PLAYED = 50,
+		SV_PLANES_LANDED = 51,
+		SV_BEST_SCORE = 52,
+		SV_BEST_DATE = 53,
+		SV_LAST_SCORE = 54,
+		SV_LAST_DATE = 55,
+		SV_LONGEST_TIME = 56,
+		SV_LONGEST_DATE = 57,
+		SV_LAST_SHOP_TIME = 58,
+		SV_ENABLE_GAIN_COIN = 59,
+		SV_NUM = 60
+	}
+
+	public enum SceneLoadState
+	{
+		SCENE_LOAD_WAITING,
+		SCENE_LOAD_RENDERED,
+		SCENE_LOAD_COMPLETE
+	}
+
+	public enum ScreenOrientation
+	{
+		ORIENT_NORMAL = 1,
+		ORIENT_LEFT = 2,
+		ORIENT_RIGHT = 4,
+		ORIENT_UPSIDEDOWN = 8
+	}
+
+	public interface SettingsHandler
+	{
+		void settingChanged(ValInfo pUpdatedVersion);
+	}
+
+	public enum ShooterCastState
+	{
+		SHOOTER_STATE_READY,
+		SHOOTER_STATE_AIMING,
+		SHOOTER_STATE_BARRAGE,
+		SHOOTER_STATE_COOLDOWN
+	}
+
+	public enum ShopType
+	{
+		SHOP_COINS,
+		SHOP_BOTS,
+		SHOP_CRYSTALS,
+		SHOP_BATTERIES,
+		NUM_SHOPS
+	}
+
+	public enum SoundConstant
+	{
+		SND_ACHIEVEMENT,
+		SND_BUTTON,
+		SND_CANCEL,
+		SND_BUY,
+		SND_POPUP,
+		SND_BOT_GRAB,
+		SND_BOT_DROP,
+		SND_PLANE_SELECT,
+		SND_RUNWAY_SNAP,
+		SND_SPAWN,
+		SND_LAND,
+		SND_CRITICAL,
+		SND_BONUS,
+		SND_CRASH,
+		SND_BOMB,
+		SND_RESCUE,
+		SND_PROXIMITY,
+		SND_STAGE,
+		SND_COINS,
+		SND_SHOOT_BOSS,
+		SND_SHOOT_PLAYER,
+		SND_LASERS,
+		SND_KILL,
+		SND_POWERUP,
+		SND_CRATE,
+		SND_COUNTDOWN,
+		SND_COUNTDOWN_LITE,
+		SND_SCORE_LOOP,
+		SND_SCORE_STRETCH,
+		SND_SCORE_POP,
+		SND_BOT_XP_LOOP,
+		SND_BOT_LEVEL,
+		SND_NUM
+	}
+
+	enum SplashConnection
+	{
+		SPLASH_CONNECTION_INIT,
+		SPLASH_CONNECTION_SIGNIN,
+		SPLASH_CONNECTION_SYNC,
+		SPLASH_CONNECTION_DONE
+	}
+
+	enum SplashState
+	{
+		SPLASH_INIT,
+		SPLASH_DEFAULT,
+		SPLASH_EA,
+		SPLASH_GAME,
+		SPLASH_WAIT,
+		SPLASH_LOADING,
+		SPLASH_FADE_OUT,
+		SPLASH_POP
+	}
+
+	public enum SplitterCastState
+	{
+		SPLITTER_STATE_WHOLE,
+		SPLITTER_STATE_SPLIT,
+		SPLITTER_STATE_SINGLE
+	}
+
+	public enum SpriteMode
+	{
+		SPRITE_MODE_IMG,
+		SPRITE_MODE_FRAME,
+		SPRITE_MODE_ANIM,
+		SPRITE_MODE_ANIM_LOOP,
+		SPRITE_MODE_ANIM_BOUNCE
+	}
+
+	public enum StageState
+	{
+		STATE_PRELOAD,
+		STATE_LOADING,
+		STATE_POSTLOAD
+	}
+
+	public enum StretchMode
+	{
+		STRETCH_MODE_NORMAL,
+		STRETCH_MODE_STRETCH,
+		STRETCH_MODE_FIT,
+		STRETCH_MODE_TILE,
+		STRETCH_MODE_CENTER
+	}
+
+	public enum TextAllignment
+	{
+		TEXT_HLEFT = 1,
+		TEXT_HCENTER = 2,
+		TEXT_HRIGHT = 4,
+		TEXT_VTOP = 0x10,
+		TEXT_VCENTER = 0x20,
+		TEXT_VBOTTOM = 0x40,
+		TEXT_HORIZONTAL = 15,
+		TEXT_VERTICAL = 240,
+		TEXT_FIXT_WIDTH = 256,
+		TEXT_CENTER = 34
+	}
+
+	public enum ThemeImage
+	{
+		THEME_IMG_EDGE_A,
+		THEME_IMG_EDGE_B,
+		THEME_IMG_PLANET_A,
+		THEME_IMG_PLANET_B,
+		THEME_IMG_CLOUDS,
+		THEME_IMG_STARS,
+		NUM_THEME_IMGS
+	}
+
+	public enum TurretCastState
+	{
+		TURRET_STATE_MOVING,
+		TURRET_STATE_SIEGING,
+		TURRET_STATE_SHOOTING,
+		TURRET_STATE_UNSIEGING
+	}
+
+	public enum UnlockType
+	{
+		UNLOCK_MODE,
+		UNLOCK_MOTHERSHIP
+	}
+
+	public enum ValType
+	{
+		VALTYPE_HEADING,
+		VALTYPE_BOOL,
+		VALTYPE_INT,
+		VALTYPE_FLOAT
+	}
+
+	public enum ValueType
+	{
+		VALUETYPE_BOOL,
+		VALUETYPE_INT,
+		VALUETYPE_LONG,
+		VALUETYPE_FLOAT,
+		VALUETYPE_STR
+	}
+
+	public struct WarningRing
+	{
+		bool bValid;
+		float size;
+	}
+
+	public enum WidgetPart
+	{
+		WP_HELP = 0,
+		WP_SETTINGS = 1,
+		WP_MOREGAMES = 2,
+		WP_NUM = 3
+	}
+}
