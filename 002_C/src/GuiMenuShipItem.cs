@@ -27,10 +27,10 @@ using System.Linq;
 		bool m_bHighlight;
 		int m_nFloatPhase;
 
-		direct.Vec2D m_vMouse = new direct.Vec2D();
+		Vec2D m_vMouse = new Vec2D();
 		ShipInfo m_ShipInfo = new ShipInfo();
 		bool m_bLocked;
-		public GuiMenuShipItem(Scene pOwner, int nID) : base(pOwner, nID, null, new direct.Vec2D(0, 0), new direct.Vec2D(1, 1), GuiItemAlign.GUI_ALIGN_BL)
+		public GuiMenuShipItem(Scene pOwner, int nID) : base(pOwner, nID, null, new Vec2D(0, 0), new Vec2D(1, 1), GuiItemAlign.GUI_ALIGN_BL)
 		{
 			
 			loadLayout("menuShip_item");
@@ -38,7 +38,7 @@ using System.Linq;
 
 			GuiItem itemFrame = getItem(GUI_MODE_FRAME);
 			setSize(itemFrame.getSize());
-			itemFrame.setPos(direct.Vec2D.vZERO);
+			itemFrame.setPos(Vec2D.vZERO);
 			getItem(GUI_SPARKLE_IMGS).setHidden(true);
 
 			m_fScale = 1.0f;
@@ -81,9 +81,9 @@ using System.Linq;
 					GuiLabel unlockLabel = (GuiLabel)getItem(GUI_LBL_UNLOCK_PRICE);
 					unlockLabel.setText(tmpStr);
 					float fScale = GlobalMembers.g_GameState.nSpriteScale;
-					direct.Vec2D pSize = unlockInfo.getSize();
+					Vec2D pSize = unlockInfo.getSize();
 					if (pSize[0] < unlockLabel.getTextWidth() + 20 * fScale)
-						unlockInfo.setSize(new direct.Vec2D(unlockLabel.getTextWidth() + 20 * fScale, unlockInfo.getSize()[1]));
+						unlockInfo.setSize(new Vec2D(unlockLabel.getTextWidth() + 20 * fScale, unlockInfo.getSize()[1]));
 					GuiPlaneLock @lock = (GuiPlaneLock)getItem(GUI_PLANE_LOCK);
 					@lock.setFillPercent((float)nPlanes / (float)si.nPlanes);
 					@lock.setHidden(false);
@@ -113,7 +113,7 @@ using System.Linq;
 						int nSpawn = RandomNumbers.NextNumber() % xpoints.Count;
 						int nSpawnY = RandomNumbers.NextNumber() % ypoints.Count;
 						
-						direct.Vec2D pos = new direct.Vec2D();
+						Vec2D pos = new Vec2D();
 						pos[0] = ((pSparkles.getSize()[0] * (int)xpoints[nSpawn]) / 3);
 						pos[1] = ((pSparkles.getSize()[1] * (int)ypoints[nSpawnY]) / 3);
 						pos = pos - (pChild.getSize() * 0.5f);
@@ -129,7 +129,7 @@ using System.Linq;
 			else
 			{
 				GuiUberImage img2 = (GuiUberImage)getItem(GUI_MODE_IMG);
-				img2.setColour(new game.PColour(1, 1, 1, 1));
+				img2.setColour(new PColour(1, 1, 1, 1));
 				img2.setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE);
 				getItem(GUI_SPARKLE_IMGS).setHidden(true);
 				getItem(GUI_BTN_BUY).setHidden(true);
@@ -143,7 +143,7 @@ using System.Linq;
 			m_fScale = fScale;
 		}
 
-		public override bool mouseEvent(game.PtEvent e)
+		public override bool mouseEvent(PtEvent e)
 		{
 			if (base.mouseEvent(e))
 				return true;
@@ -153,8 +153,8 @@ using System.Linq;
 			bool bCaptured = m_bMouseDown;
 
 			m_vMouse.set(e.nx, e.ny);
-			m_bMouseOver = pointOverIncChildren(new direct.Vec2D((int)e.nx, (int)e.ny));
-			if (e.type == game.PTEventType.PTE_MOUSE_DOWN)
+			m_bMouseOver = pointOverIncChildren(new Vec2D((int)e.nx, (int)e.ny));
+			if (e.type == PTEventType.PTE_MOUSE_DOWN)
 			{
 
 
@@ -164,7 +164,7 @@ using System.Linq;
 					bCaptured = true;
 				}
 			}
-			else if (e.type == game.PTEventType.PTE_MOUSE_UP)
+			else if (e.type == PTEventType.PTE_MOUSE_UP)
 			{
 				if (m_bMouseDown)
 				{
@@ -200,7 +200,7 @@ using System.Linq;
 		{
 			WPGL.glPushMatrix();
 
-			direct.Vec2D pos = getPos() + (getSize() * 0.5f);
+			Vec2D pos = getPos() + (getSize() * 0.5f);
 			WPGL.glTranslatef(pos[0], pos[1], 0);
 			WPGL.glScalef(m_fScale, m_fScale, 0);
 			WPGL.glTranslatef(-pos[0], -pos[1], 0);
@@ -214,7 +214,7 @@ using System.Linq;
 				img.setTexMode(FCHelpers.TexMode.TEX_MODE_BLEND, 1.0f - fAlpha);
 			else
 				img.setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE);
-			img.setColour(new game.PColour(1, 1, 1, fAlpha));
+			img.setColour(new PColour(1, 1, 1, fAlpha));
 			base.render();
 
 			WPGL.glPopMatrix();

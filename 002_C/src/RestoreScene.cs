@@ -1,5 +1,4 @@
 using System;
-using WP7_Application_1;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 
-namespace PelvoTro
+namespace FCArcade
 {
     #region Class/Struct/Enum declarations
 

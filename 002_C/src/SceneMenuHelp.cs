@@ -49,7 +49,7 @@ namespace FCArcade
 			if (isInGame && !isInMenuShop)
 			{
 				GuiItem pBackBut = m_Gui.getItem(GUI_BTN_EXIT);
-				direct.Vec2D backPos = pBackBut.getPosL();
+				Vec2D backPos = pBackBut.getPosL();
 				backPos.x += 40;
 				pBackBut.setPosL(backPos);
 			}
@@ -73,7 +73,7 @@ namespace FCArcade
 			
 		}
 
-		public override bool mouseEvent(game.PtEvent e)
+		public override bool mouseEvent(PtEvent e)
 		{
 			MrOgle pMrOgle = (MrOgle)m_Gui.getItem(GUI_MR_OGLE);
 			
@@ -197,7 +197,7 @@ namespace FCArcade
 			if (m_pStore.m_bActive)
 			{
 				GlobalMembers.mgrTexture.remove();
-				new game.PColour(26, 65, 142, 255).apply(0.6f * m_fOverlayAlpha);
+				new PColour(26, 65, 142, 255).apply(0.6f * m_fOverlayAlpha);
 				helper.fillRect(0, 0, GlobalMembers.g_pEng.getScreenWidth(), GlobalMembers.g_pEng.getScreenHeight());
 			}
 			if (!bTop)

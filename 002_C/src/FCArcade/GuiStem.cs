@@ -1,4 +1,3 @@
-using VelriMex.Storm;
 namespace FCArcade
 {
 	// Public Class: GuiStem -- Top level item for all gui, used to grow tree.  Never needs to exist.

@@ -3,7 +3,6 @@ namespace PelvoTro
     
     
     using PelvoTro;
-    using Microsoft.Phone;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using System;
@@ -67,7 +66,7 @@ namespace PelvoTro
             
         }
 
-        protected PelvoTro.FontTypeEnum m_nLastFont;
+        protected FontTypeEnum m_nLastFont;
         
         public System.Collections.Generic.List<PelvoTro.FontClass> m_vFontClasses = new System.Collections.Generic.List<PelvoTro.FontClass>();
         
@@ -352,7 +351,7 @@ namespace PelvoTro
             foreach (string part in wordsplit)
             {
                 
-                newWidth = font.MeasureString(part).X * PelvoTro.GlobalMembers.FontScale * scale;
+                newWidth = font.MeasureString(part).X * GlobalMembers.FontScale * scale;
                 if (newWidth > wrapWidth)
                 {
                     for (int i = 0; i < part.Length; i++)
@@ -372,7 +371,7 @@ namespace PelvoTro
                     const string search = "\r\n";
 				    string[] wordparts = wordOrig.Split(search.ToCharArray());
 				
-				    newWidth = font.MeasureString(wordparts[0]).X * PelvoTro.GlobalMembers.FontScale * scale;
+				    newWidth = font.MeasureString(wordparts[0]).X * GlobalMembers.FontScale * scale;
 			
 				    if (lineWidth + newWidth > wrapWidth)
 				    {
@@ -390,7 +389,7 @@ namespace PelvoTro
 				    line.Clear();
 				    lineWidth = 0;
 				
-				    newWidth = font.MeasureString(wordparts[wordparts.Length - 1]).X * PelvoTro.GlobalMembers.FontScale * scale;
+				    newWidth = font.MeasureString(wordparts[wordparts.Length - 1]).X * GlobalMembers.FontScale * scale;
 				
 				    line.Append(wordparts[wordparts.Length - 1]);
 			    }
@@ -408,7 +407,7 @@ namespace PelvoTro
 				    }
 				    else
 				    {
-                        newWidth = font.MeasureString(wordOrig).X * PelvoTro.GlobalMembers.FontScale * scale;
+                        newWidth = font.MeasureString(wordOrig).X * GlobalMembers.FontScale * scale;
 					
 					    if (lineWidth + newWidth > wrapWidth)
 					    {
@@ -475,27 +474,27 @@ namespace PelvoTro
         
         public void setFill(bool bFill)
         {
-            this.setFill(bFill, new PelvoTro.PColour(1f, 1f, 1f, 1f));
+            this.setFill(bFill, new PColour(1f, 1f, 1f, 1f));
         }
         
-        public void setFill(bool bFill, PelvoTro.PColour colour)
+        public void setFill(bool bFill, PColour colour)
         {
             this.m_state.bFill = bFill;
             this.m_state.cFill = colour;
             this.m_state.bFillSet = true;
         }
         
-        public void setOutline(PelvoTro.FontOutline eOutline)
+        public void setOutline(FontOutline eOutline)
         {
-            this.setOutline(eOutline, 0f, new PelvoTro.PColour(1f, 1f, 1f, 1f));
+            this.setOutline(eOutline, 0f, new PColour(1f, 1f, 1f, 1f));
         }
         
-        public void setOutline(PelvoTro.FontOutline eOutline, float fRadius)
+        public void setOutline(FontOutline eOutline, float fRadius)
         {
-            this.setOutline(eOutline, fRadius, new PelvoTro.PColour(1f, 1f, 1f, 1f));
+            this.setOutline(eOutline, fRadius, new PColour(1f, 1f, 1f, 1f));
         }
         
-        public void setOutline(PelvoTro.FontOutline eOutline, float fRadius, PelvoTro.PColour colour)
+        public void setOutline(FontOutline eOutline, float fRadius, PColour colour)
         {
             this.m_state.eOutline = eOutline;
             this.m_state.fOutline = fRadius;
@@ -509,10 +508,10 @@ namespace PelvoTro
         
         public void setShadow(bool bShadow, PelvoTro.Vec2D vOffset)
         {
-            this.setShadow(bShadow, vOffset, new PelvoTro.PColour(1f, 1f, 1f, 1f));
+            this.setShadow(bShadow, vOffset, new PColour(1f, 1f, 1f, 1f));
         }
         
-        public void setShadow(bool bShadow, PelvoTro.Vec2D vOffset, PelvoTro.PColour colour)
+        public void setShadow(bool bShadow, PelvoTro.Vec2D vOffset, PColour colour)
         {
             this.m_state.bShadow = bShadow;
             this.m_state.cShadow = colour;
@@ -521,10 +520,10 @@ namespace PelvoTro
         
         public void setAlternateFill()
         {
-            this.setAlternateFill(new PelvoTro.PColour(1f, 1f, 1f, 1f));
+            this.setAlternateFill(new PColour(1f, 1f, 1f, 1f));
         }
         
-        public void setAlternateFill(PelvoTro.PColour colour)
+        public void setAlternateFill(PColour colour)
         {
             return;
         }
@@ -656,7 +655,7 @@ namespace PelvoTro
         {
             string wrapped = wrapText(m_vFonts[nid].spriteFont, str, nWrapWidth, scale);
 
-            Vector2 fontSize = m_vFonts[nid].spriteFont.MeasureString(wrapped) * PelvoTro.GlobalMembers.FontScale * scale;
+            Vector2 fontSize = m_vFonts[nid].spriteFont.MeasureString(wrapped) * GlobalMembers.FontScale * scale;
 
             return fontSize.Y;
         }

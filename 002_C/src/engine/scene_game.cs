@@ -1,5 +1,5 @@
 using System;
-namespace PelvoTro
+namespace FCArcade
 {
     public partial class SceneGame : Scene
     {

@@ -1,5 +1,4 @@
 using System;
-using PenTek.Debug;
 
 namespace FCArcade
 {

@@ -1,16 +1,8 @@
 using System;
-using PenTek.Debug;
 using Microsoft.Xna.Framework;
 
 namespace FCArcade
 {
-	public enum RunwayTag
-	{
-		RUNWAY_TAG_NONE,
-		RUNWAY_TAG_RED,
-		RUNWAY_TAG_BLUE,
-		RUNWAY_COUNT,
-	}
 
 	public class Runway : GuiItem
 	{

@@ -1,6 +1,4 @@
 using System;
-using PenTek.Debug;
-using GpgArch;
 
 namespace FCArcade
 {

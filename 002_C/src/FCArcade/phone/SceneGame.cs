@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework.Input.Touch;
 using System.IO.IsolatedStorage;
 using Microsoft.Xna.Framework;
@@ -38,7 +37,6 @@ namespace FCArcade
 		public float m_nCoinsScale;
 		public float m_nScrollX;
 		public float m_nScrollSpeed;
-		public float m_nTargetScrollSpeed;
 		public float m_nScrollRainbow;
 		public int m_nImgBackground;
 		public int m_nImgRainbowBackground;

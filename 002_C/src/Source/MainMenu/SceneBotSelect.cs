@@ -1,6 +1,4 @@
 using System;
-using VelriMex.Storm;
-using VelriMex.GameUI;
 
 namespace FCArcade
 {

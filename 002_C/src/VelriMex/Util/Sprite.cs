@@ -2,7 +2,6 @@ using System;
 
 
 
-using VelriMex.Storm;
 
 namespace FCArcade
 {

@@ -1,7 +1,6 @@
 using FCArcade;
 using System;
 using System.Linq.Expressions;
-using Microsoft.Phone;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;

@@ -1,0 +1,7 @@
+namespace FCArcade
+{
+    public static class Program
+    {
+        public static void Main() { }
+    }
+}

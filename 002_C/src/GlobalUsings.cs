@@ -1,0 +1,2 @@
+global using FCArcade;
+global using PelvoTro;
