@@ -1,2 +1,3 @@
 global using FCArcade;
 global using PelvoTro;
+global using TextIDs = FCArcade.DefineConstants;

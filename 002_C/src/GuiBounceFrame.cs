@@ -31,7 +31,7 @@ namespace PelvoTro
 			}
 		}
 
-        public override int getType() { return (int)(GuiType.GUI_TYPE_BOUNCE); }
+        public override int getType() { return (int)(GuiItemType.GUI_ITEM_BOUNCE_FRAME); }
         public override string getTypeName() { return "Bounce Frame"; }
 
 		public static GuiItem createItem(Scene pOwner, PFile pf, int nSaveVersion)

@@ -129,7 +129,7 @@ using System.Linq;
 			else
 			{
 				GuiUberImage img2 = (GuiUberImage)getItem(GUI_MODE_IMG);
-				img2.setColour(new PColour(1, 1, 1, 1));
+				img2.setColour(new PColour(1f, 1f, 1f, 1f));
 				img2.setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE);
 				getItem(GUI_SPARKLE_IMGS).setHidden(true);
 				getItem(GUI_BTN_BUY).setHidden(true);

@@ -483,7 +483,7 @@ namespace FCArcade
                     // get probability of this spawn happening
                     reader.getInt(spawn, "prob", ref spInfo.nProb, 1);
                     // see if we got some weaver values instead of a single plane
-                    if (reader.getAttributeType(spawn, "plane") == AttributeTypeEnum.BRD_STRING && reader.getStr(spawn, "plane", ref GlobalMembers.g_tmpStr, 256))
+                    if (reader.getAttributeType(spawn, "plane") == ChunkType.CHUNK_TYPE_STRING && reader.getStr(spawn, "plane", ref GlobalMembers.g_tmpStr, 256))
                     {
                         // use a tokenizer, get the list of plane id's
                         string tok = StringFunctions.StrTok(GlobalMembers.g_tmpStr, ",");
@@ -515,7 +515,7 @@ namespace FCArcade
                         spInfo.nT++;
                     }
                     // see if we got an amount, too
-                    if (reader.getAttributeType(spawn, "count") == AttributeTypeEnum.BRD_STRING && reader.getStr(spawn, "count", ref GlobalMembers.g_tmpStr, 256))
+                    if (reader.getAttributeType(spawn, "count") == ChunkType.CHUNK_TYPE_STRING && reader.getStr(spawn, "count", ref GlobalMembers.g_tmpStr, 256))
                     {
                         // use a tokenizer, get the list of plane id's
                         string tok = StringFunctions.StrTok(GlobalMembers.g_tmpStr, ",");

@@ -9,7 +9,7 @@ namespace FCArcade
 		{
 			int nID = pItem.getID();
 
-			if (type == GuiEventType.GUI_BUTTON_PRESS)
+			if (type == GuiEventType.GUI_BTN_CLICK)
 			{
 				if (nID == 3)
 				{
@@ -405,7 +405,7 @@ namespace FCArcade
 								}
 
 								// Shields around planes
-								if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_WAR && sT.pType.cast == PlaneCast.CAST_TYPE_NONE)
+								if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_WAR && sT.pType.cast == PlaneCast.CAST_PLANE_NONE)
 								{
 									Plane pSpawnSegment = spawn(72, 1, false);
 									if (pSpawnSegment != null)
@@ -1001,7 +1001,7 @@ namespace FCArcade
 			GlobalMembers.g_GameState.nStateTime = 0;
 			GlobalMembers.g_GameState.nStateRate = 0;
 
-			if (nNewState == GameStateEnum.GAME_STATE_GAMEPLAY)
+			if (nNewState == GameStateEnum.GAME_STATE_NORMAL)
 			{
 				GlobalMembers.g_GameState.nSubState = 0; // new level
 			}

@@ -46,13 +46,13 @@ namespace PelvoTro
 
             m_name = new GuiLabel(pOwner, 0x0F126A05, "Name", null, new Vec2D(150, 20), new Vec2D(60, 20), GuiItemAlign.GUI_ALIGN_BL);
             m_name.setColour(color);
-            m_name.m_nAlign = (int)PTextAlign.PT_HALIGN_CENTER | (int)PTextAlign.PT_VALIGN_MIDDLE;
+            m_name.m_nAlign = (int)TextAllignment.TEXT_HCENTER | (int)TextAllignment.TEXT_VCENTER;
 
             m_photo = new GuiItem(pOwner, 0x03397A00, "Icon@2x.png", new Vec2D(vSize[0] - 240, 16), new Vec2D(32, 32), GuiItemAlign.GUI_ALIGN_BL);
 
             m_score = new GuiLabel(pOwner, 0x0D1457A0, "Score", null, new Vec2D(vSize[0] - 140, 20), new Vec2D(60, 20), GuiItemAlign.GUI_ALIGN_BL);
             m_score.setColour(color);
-            m_score.m_nAlign = (int)PTextAlign.PT_HALIGN_RIGHT | (int)PTextAlign.PT_VALIGN_MIDDLE;
+            m_score.m_nAlign = (int)TextAllignment.TEXT_HRIGHT | (int)TextAllignment.TEXT_VCENTER;
             
             m_detail = new GuiButton(pOwner, 0x05906F79, "ui/btn_detail.png", new Vec2D(vSize[0] - 100, 20), new Vec2D(30, 30), GuiItemAlign.GUI_ALIGN_BL);
             m_detail.setHidden(true);

@@ -5,7 +5,7 @@ namespace PelvoTro
     {
         public override int getType()
         {
-            return (int)GuiItemType.GUI_TYPE_MROGLE;
+            return (int)CustomGuis.GUI_ITEM_MR_OGLE;
         }
         public override string getTypeName() { return "Mr. Ogle"; }
 
@@ -107,7 +107,7 @@ namespace PelvoTro
         {
             m_nBoredTime = 3000;
             GuiItem pPupil = getChildren();
-            if (pPupil != null && pPupil.getType() == (int)GuiItemType.GUI_TYPE_OGLEPUPIL)
+            if (pPupil != null && pPupil.getType() == (int)CustomGuis.GUI_ITEM_MR_OGLE_PUPIL)
             {
                 ((MrOglePupil)pPupil).globalMouseEvent(ref e);
             }
@@ -119,7 +119,7 @@ namespace PelvoTro
         public void lookAt(Vec2D vTarget, bool bScreenSpace)
         {
             GuiItem pPupil = getChildren();
-            if (pPupil != null && pPupil.getType() == (int)GuiItemType.GUI_TYPE_OGLEPUPIL)
+            if (pPupil != null && pPupil.getType() == (int)CustomGuis.GUI_ITEM_MR_OGLE_PUPIL)
             {
                 ((MrOglePupil)pPupil).lookAt(vTarget, bScreenSpace);
             }

@@ -2,6 +2,19 @@ namespace PelvoTro
 {
     public class GuiBotSlot : GuiButton
     {
+        public enum GuiNames
+        {
+            BOT_SLOT_HIGHLIGHT = 4528079,
+            FC_SAVE_IMG = 175097875,
+            BOT_SLOT_NEW_LABEL = 97993651,
+            BOT_SLOT_IMG = 153303214,
+            BOT_SLOT_PRICE = 252725097,
+            BOT_SLOT_PRICE_LABEL = 231606972,
+            BOT_SLOT_NAME = 2786796,
+            BOT_SLOT_TIRED = 257155214,
+            BOT_SLOT_MAX = 153307191
+        }
+
         //Draw
         private Sprite m_botSprite = new Sprite();
 
@@ -12,7 +25,7 @@ namespace PelvoTro
         private SceneGame m_pGame;
 
         //GuiItem
-        public override int getType() { return (int)GuiNames.PGG_GUI_BOT_SLOT; }
+        public override int getType() { return (int)CustomGuis.GUI_ITEM_BOT_SLOT; }
         public override string getTypeName() { return "Bot Slot"; }
 
         /// <summary>
@@ -130,7 +143,7 @@ namespace PelvoTro
         {
             int bot = GlobalMembers.g_GameState.nBotEquip[m_nSlot];
 
-            if (GlobalMembers.g_pProfile.getVarB(GlobalMembers.g_pSaveNames[(int)Savenames.SN_TETRAA][0], GlobalMembers.g_pProfile.getName(SaveVars.SV_SLOT_OWNED,m_nSlot), false ) == false)
+            if (GlobalMembers.g_pProfile.getVarB(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_SLOT_OWNED][0], GlobalMembers.g_pProfile.getName(SaveVars.SV_SLOT_OWNED,m_nSlot), false ) == false)
             {
                 GuiItem item = this.getItem((int)GuiNames.FC_SAVE_IMG);
                 item.setImage(-1);
@@ -211,7 +224,7 @@ namespace PelvoTro
             hl.setAlign(GuiItemAlign.GUI_ALIGN_CENTER); hl.setPos(new Vec2D(Vec2D.vZERO));
 
             GuiButton btn = (GuiButton)this.getItem((int)GuiNames.BOT_SLOT_MAX);
-            btn.m_nSnd = (int)SfxType.SFX_beep1;
+            btn.m_nSnd = (int)SoundConstant.SND_BUTTON;
 
             m_nSlot = 0;
             m_bTired = false;

@@ -110,7 +110,7 @@ namespace PelvoTro {
                 if(nSliderID == GUI_SLIDER_MUSIC)
                 {
                     GlobalMembers.mgrSound.setMp3Volume(nPercent);
-                    GlobalMembers.g_pProfile.setVarF(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_SETTING_MUSIC][0], GlobalMembers.g_pSaveNames[(int)SaveVars.SV_SETTING_MUSIC][1], nPercent);
+                    GlobalMembers.g_pProfile.setVarF(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_VOL_MUSIC][0], GlobalMembers.g_pSaveNames[(int)SaveVars.SV_VOL_MUSIC][1], nPercent);
                     if(nPercent > 0.0f && GlobalMembers.mgrSound.isPlayingUserMusic())
                     {
                         GlobalMembers.mgrSound.pauseUserMusic();
@@ -120,7 +120,7 @@ namespace PelvoTro {
                 else if(nSliderID == GUI_SLIDER_SFX)
                 {
                     GlobalMembers.mgrSound.setSoundVolume(nPercent);
-                    GlobalMembers.g_pProfile.setVarF(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_SETTING_SFX][0], GlobalMembers.g_pSaveNames[(int)SaveVars.SV_SETTING_SFX][1], nPercent);
+                    GlobalMembers.g_pProfile.setVarF(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_VOL_SFX][0], GlobalMembers.g_pSaveNames[(int)SaveVars.SV_VOL_SFX][1], nPercent);
                     if(type == GuiEventType.GUI_SLIDER_RELEASE)
                     {
                         GlobalMembers.mgrSound.play(SoundConstant.SND_BUTTON, false);
@@ -198,12 +198,12 @@ namespace PelvoTro {
             {
                 m_bResetTips = false;
 
-                for(int i=0; i<(int)(SaveVars.SV_TIP_MAX); i++)
+                for(int i=0; i<(int)(PlaneCast.CAST_NUM); i++)
                 {
                     GlobalMembers.g_pProfile.setVarB(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_TIP][0], GlobalMembers.g_pProfile.getName(SaveVars.SV_TIP, i), false);
                 }
 
-                for(int i=0; i<(int)(SaveVars.SV_BOT_INTRO_SHOWN_MAX); i++)
+                for(int i=0; i<(int)(IntroType.NUM_INTROS); i++)
                 {
                     GlobalMembers.g_pProfile.setVarB(GlobalMembers.g_pSaveNames[(int)SaveVars.SV_BOT_INTRO_SHOWN][0], GlobalMembers.g_pProfile.getName(SaveVars.SV_BOT_INTRO_SHOWN, i), false);
                 }

@@ -13,7 +13,7 @@ namespace FCArcade
 		}
 
 		//--------------------------------------------------------------
-		public override int getType() { return (int)GuiItemEnum.GUI_ITEM_NUMBERROLL; }
+		public override int getType() { return (int)CustomGuis.GUI_ITEM_NUMBERROLL; }
 		public override String getTypeName() { return "Number Roll Label"; }
 
 		//--------------------------------------------------------------
@@ -45,13 +45,13 @@ namespace FCArcade
 				float curScale = FCHelpers.piecewiseLerp(m_fBounce,3,y,x);
 
 				Vec2D pos = getScreenPos();
-				if ((m_nAlign & (int)EN_Align.ALIGN_H_CENTER) != 0)
+				if ((m_nAlign & (int)TextAllignment.TEXT_HCENTER) != 0)
 					pos[0] += getSize()[0] * 0.5f;
-				else if ((m_nAlign & (int)EN_Align.ALIGN_H_RIGHT) != 0)
+				else if ((m_nAlign & (int)TextAllignment.TEXT_HRIGHT) != 0)
 					pos[0] += getSize()[0];
-				if ((m_nAlign & (int)EN_Align.ALIGN_V_MIDDLE) != 0)
+				if ((m_nAlign & (int)TextAllignment.TEXT_VCENTER) != 0)
 					pos[1] += getSize()[1] * 0.5f;
-				else if ((m_nAlign & (int)EN_Align.ALIGN_V_BOTTOM) != 0)
+				else if ((m_nAlign & (int)TextAllignment.TEXT_VBOTTOM) != 0)
 					pos[1] += getSize()[1];
 
 				WPGL.glPushMatrix();

@@ -4,7 +4,7 @@ namespace FCArcade
 {
 	public class GuiShadowLabel : GuiLabel
 	{
-		public override int getType() { return (int)GuiItemEnum.GUI_ITEM_SHADOWLABEL; }
+		public override int getType() { return (int)CustomGuis.GUI_ITEM_SHADOW_LABEL; }
 		public override String getTypeName() { return "Shadow Label"; }
 
 		//--------------------------------------------------------------
@@ -24,12 +24,12 @@ namespace FCArcade
 
 		//--------------------------------------------------------------
 		public void setShadow(int bEnable,Vec2D vOffset) {
-			setShadow(bEnable,vOffset,new PColour(1,1,1,1));
+			setShadow(bEnable,vOffset,new PColour(1f,1f,1f,1f));
 		}
 
 		//--------------------------------------------------------------
 		public void setShadow(int bEnable) {
-			setShadow(bEnable,Vec2D.vZERO,new PColour(1,1,1,1));
+			setShadow(bEnable,Vec2D.vZERO,new PColour(1f,1f,1f,1f));
 		}
 
 		//--------------------------------------------------------------
@@ -50,17 +50,17 @@ namespace FCArcade
 			Vec2D tmpPos = getScreenPos();
 			Vec2D pos = new Vec2D(tmpPos[0],tmpPos[1]);
 
-			if (((uint)m_nAlign & (uint)EN_Align.ALIGN_V_MIDDLE) == (uint)EN_Align.ALIGN_V_MIDDLE)
+			if (((uint)m_nAlign & (uint)TextAllignment.TEXT_VCENTER) == (uint)TextAllignment.TEXT_VCENTER)
 				pos[1] += getSize()[1] * 0.5f;
-			else if (((uint)m_nAlign & (uint)EN_Align.ALIGN_V_BOTTOM) == (uint)EN_Align.ALIGN_V_BOTTOM)
+			else if (((uint)m_nAlign & (uint)TextAllignment.TEXT_VBOTTOM) == (uint)TextAllignment.TEXT_VBOTTOM)
 				pos[1] += getSize()[1]; 
 
-			if (((uint)m_nAlign & (uint)EN_Align.ALIGN_H_CENTER) == (uint)EN_Align.ALIGN_H_CENTER)
+			if (((uint)m_nAlign & (uint)TextAllignment.TEXT_HCENTER) == (uint)TextAllignment.TEXT_HCENTER)
 				pos[0] += getSize()[0] * 0.5f;
-			else if (((uint)m_nAlign & (uint)EN_Align.ALIGN_H_RIGHT) == (uint)EN_Align.ALIGN_H_RIGHT)
+			else if (((uint)m_nAlign & (uint)TextAllignment.TEXT_HRIGHT) == (uint)TextAllignment.TEXT_HRIGHT)
 				pos[0] += getSize()[0];
 
-			helper.setBlend((EN_Blend)m_eBlendMode,false);
+			helper.setBlend(m_eBlendMode,false);
 			WPGL.glColor4f(m_Colour[0],m_Colour[1],m_Colour[2],m_Colour[3]);
 			if (m_bWrap)
 				GlobalMembers.mgrFont.renderStrWrap(m_nFont,tmpStr,pos[0],pos[1],getSize()[0],m_nAlign,m_nScale);

@@ -4,7 +4,7 @@ namespace FCArcade
 {
 	public class MrOglePupil : GuiItem
 	{
-		public override int getType() { return (int)GuiItemEnum.GUI_ITEM_MROGLEPUPIL; }
+		public override int getType() { return (int)CustomGuis.GUI_ITEM_MR_OGLE_PUPIL; }
 		public override String getTypeName() { return "Mr. Ogle Pupil"; }
 
 		protected bool m_bInGame;
@@ -62,7 +62,7 @@ namespace FCArcade
 			float fyScale = 1.0f;
 
 			GuiItem pOwner = this.getParent();
-			if (pOwner != null && pOwner.getType() == (int)GuiItemEnum.GUI_ITEM_PUPILWINDOW) {
+			if (pOwner != null && pOwner.getType() == (int)CustomGuis.GUI_ITEM_MR_OGLE) {
 				Vec2D vChildSize = pOwner.getSize();
 				Vec2D vImgSize = GlobalMembers.mgrTexture.getImgSize(pOwner.getImage());
 				float fxRatio = vChildSize[0] / vImgSize[0];

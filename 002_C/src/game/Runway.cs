@@ -41,12 +41,12 @@ namespace FCArcade
 		}
 
 		//--------------------------------------------------------------
-		public override int getType() { return (int)GuiItemEnum.GUI_ITEM_RUNWAY; }
+		public override int getType() { return (int)CustomGuis.GUI_ITEM_MOTHERSHIP_RUNWAY; }
 		public override String getTypeName() { return "Mothership Runway"; }
 
 		//--------------------------------------------------------------
 		public void open(bool bSnap = false) {
-			if (spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_SINGLE)
+			if (spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_IMG)
 				return;
 
 			if (bSnap) {
@@ -56,14 +56,14 @@ namespace FCArcade
 			}
 			
 			if ((spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM && spriteBase.m_nFrame == 0) ||
-				(spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_PINGPONG && spriteBase.m_nDir == -1)) {
+				(spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_BOUNCE && spriteBase.m_nDir == -1)) {
 					spriteBase.setAnim(spriteBase.m_nFrame,spriteBase.m_nFrames-1,SpriteMode.SPRITE_MODE_ANIM,200,1);
 			}
 		}
 
 		//--------------------------------------------------------------
 		public void close(bool bSnap = false) {
-			if (spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_SINGLE)
+			if (spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_IMG)
 				return;
 
 			if (bSnap) {
@@ -73,7 +73,7 @@ namespace FCArcade
 			}
 
 			if ((spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM && spriteBase.m_nFrame == spriteBase.m_nFrames - 1) ||
-				(spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_PINGPONG && spriteBase.m_nDir == 1)) {
+				(spriteBase.m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_BOUNCE && spriteBase.m_nDir == 1)) {
 					spriteBase.setAnim(0,spriteBase.m_nFrame,SpriteMode.SPRITE_MODE_ANIM,200,-1);
 			}
 		}
@@ -113,7 +113,7 @@ namespace FCArcade
 			if (m_pGame != null && m_pGame.m_bActive) {
 				for (int nTouch = 0; nTouch < 3; ++nTouch) {
 					if (GlobalMembers.pTouchPaths[nTouch] != null) {
-						if (GlobalMembers.pTouchPaths[nTouch].pPlane.m_State == PlaneStateEnum.PLANE_STATE_DEAD) {
+						if (GlobalMembers.pTouchPaths[nTouch].pPlane.m_State == PlaneState.STATE_INVALID) {
 							GlobalMembers.pTouchPaths[nTouch] = null;
 							continue;
 						}

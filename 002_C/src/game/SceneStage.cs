@@ -18,7 +18,7 @@ namespace FCArcade
 
 			m_pGame = (SceneGame)GlobalMembers.g_pEng.getScene("game",false);
 			m_nImg = GlobalMembers.mgrTexture.load("ui/stage_bar.png",PtoImgFormat.IMG_FORMAT_RGBA,false,false,-1);
-			GlobalMembers.mgrSound.playOnce((int)AudioSFX.SFX_STAGE_SWOOSH);
+			GlobalMembers.mgrSound.playOnce((int)SoundConstant.SND_STAGE);
 
             m_nFlipTimer = 0;
 
@@ -118,11 +118,11 @@ namespace FCArcade
 
 			GlobalMembers.mgrFont.setShadow(true, new Vec2D(1.5f*scale, -1.5f*scale), colour);
 
-			if (GlobalMembers.g_GameState.nMode == GameModeEnum.GAME_MODE_DEBUG) {
+			if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_DEBUG) {
 				WPGL.glColor4f(1,1,1,barAlpha);
-				GlobalMembers.mgrFont.renderStr(EN_Font.FONT_GAME,GlobalMembers.mgrStrings.getString(301),vText.x,vText.y,(int)((EN_Align.ALIGN_H_CENTER) | (EN_Align.ALIGN_V_MIDDLE)),1);
+				GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TITLE,GlobalMembers.mgrStrings.getString(301),vText.x,vText.y,(int)((TextAllignment.TEXT_HCENTER) | (TextAllignment.TEXT_VCENTER)),1);
 			}
-			else if (GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_PLAY) {
+			else if (GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_NORMAL) {
 				String modeTitle = GlobalMembers.mgrStrings.getString(GlobalMembers.g_pGameModes[(int)GlobalMembers.g_GameState.nMode].nTitle);
 				int curStage = GlobalMembers.g_GameState.nCurStage;
 
@@ -134,11 +134,11 @@ namespace FCArcade
 				else
 					GlobalMembers.g_tmpWide.printf("{0:s} {1:d}",modeTitle,curStage+1);
 
-				GlobalMembers.mgrFont.renderStr(EN_Font.FONT_GAME, GlobalMembers.g_tmpWide.getBuffer(), vText[0], vText[1], (int)(EN_Align.ALIGN_H_CENTER | EN_Align.ALIGN_V_MIDDLE), 1.0f);
+				GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TITLE, GlobalMembers.g_tmpWide.getBuffer(), vText[0], vText[1], (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VCENTER), 1.0f);
 			}
 			else if (GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_BONUS) {
 				WPGL.glColor4f(1,1,1,barAlpha);
-				GlobalMembers.mgrFont.renderStr(EN_Font.FONT_GAME,GlobalMembers.mgrStrings.getString(276),vText.x,vText.y,(int)((EN_Align.ALIGN_H_CENTER) | (EN_Align.ALIGN_V_MIDDLE)),1);
+				GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TITLE,GlobalMembers.mgrStrings.getString(276),vText.x,vText.y,(int)((TextAllignment.TEXT_HCENTER) | (TextAllignment.TEXT_VCENTER)),1);
 			}
 			else if (GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_OVER) {
 				WPGL.glColor4f(1,1,1,barAlpha);
@@ -149,7 +149,7 @@ namespace FCArcade
 				else {
 					GlobalMembers.g_tmpWide.printf("{0:L} {0:D}",modeTitle,GlobalMembers.g_GameState.nCurStage+1);
 				}
-				GlobalMembers.mgrFont.renderStr(EN_Font.FONT_GAME,GlobalMembers.mgrStrings.formatString(652, GlobalMembers.g_tmpWide.ToString(), null, null),vText.x,vText.y,(int)((EN_Align.ALIGN_H_CENTER) | (EN_Align.ALIGN_V_MIDDLE)),1);
+				GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TITLE,GlobalMembers.mgrStrings.formatString(652, GlobalMembers.g_tmpWide.ToString(), null, null),vText.x,vText.y,(int)((TextAllignment.TEXT_HCENTER) | (TextAllignment.TEXT_VCENTER)),1);
 			}
 
 			GlobalMembers.mgrFont.setShadow(false);

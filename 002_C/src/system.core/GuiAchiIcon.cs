@@ -20,7 +20,7 @@ namespace PelvoTro
             m_nAchiId = -1;
         }
 
-        public override int getType() { return (int)(GuiType.GUI_TYPE_ACHIEVEMENT_ICON); }
+        public override int getType() { return (int)(CustomGuis.GUI_ITEM_ACHI_ICON); }
         public override string getTypeName() { return "Achievement Icon"; }
 
         public override void render()

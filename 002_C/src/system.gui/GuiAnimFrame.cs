@@ -15,7 +15,7 @@ namespace PelvoTro
         private bool m_bInGame;
         private Vec2D m_vPivot = new Vec2D(0.0f);
 
-        public override int getType() { return (int)(GuiType.GUI_TYPE_ANIM); }
+        public override int getType() { return (int)(CustomGuis.GUI_ITEM_ANIM_FRAME); }
         public override string getTypeName() { return "Animation Frame"; }
 
         public GuiAnimFrame(Scene pOwner, int nID, string sImg, Vec2D vPos, Vec2D vSize, GuiItemAlign eAlign = GuiItemAlign.GUI_ALIGN_BL)

@@ -2,7 +2,7 @@ namespace PelvoTro
 {
     public class GuiSlideFrame : GuiProgressFrame
     {
-		public override int getType() { return (int)(GuiType.GUI_TYPE_SLIDE); }
+		public override int getType() { return (int)(GuiItemType.GUI_ITEM_SLIDE_FRAME); }
         public override string getTypeName() { return "Slide Frame"; }
 
 		public GuiSlideFrame(Scene pOwner, int nID, string sImg,

@@ -111,17 +111,17 @@ namespace FCArcade {
         }
         public override void render(bool bTop) {
             helper.set2DViewport();
-            Display.WPGL.glColor4f(1.0f, 1.0f, 1.0f, 1.0f);
+            WPGL.glColor4f(1.0f, 1.0f, 1.0f, 1.0f);
             // draw text
             int creditslines = GlobalMembers.g_pCredits.Length;
             float offsetY = 0.0f;
             float offsetX = GlobalMembers.g_pEng.getScreenWidth(false) >> 1;
             float lineSpacing = GlobalMembers.mgrFont.getFontLineHeight(2);
             float scaleX = GlobalMembers.g_GameState.nSpriteScale;
-            Display.WPGL.glPushMatrix();
-            Display.WPGL.glTranslatef(0, m_nOffset, 0);
+            WPGL.glPushMatrix();
+            WPGL.glTranslatef(0, m_nOffset, 0);
             // draw credits text
-            Display.WPGL.glColor4f(1.0f, 1.0f, 1.0f, 1.0f);
+            WPGL.glColor4f(1.0f, 1.0f, 1.0f, 1.0f);
             GlobalMembers.mgrFont.setShadow(true,
                 new Vec2D(1 * scaleX, -1 * scaleX),
                 new PColour(0.0f, 0.0f, 0.0f, 0.5f));
@@ -129,8 +129,8 @@ namespace FCArcade {
             for (int i = -1; i < creditslines; ++i) {
                 float step = (offsetY + m_nOffset) * 1.0f / 12.0f;
                 float sd = ((float)(Math.Sin((float)(step)))) * 4.0f;
-                Display.WPGL.glPushMatrix();
-                Display.WPGL.glTranslatef(sd, 0, 0);
+                WPGL.glPushMatrix();
+                WPGL.glTranslatef(sd, 0, 0);
                 if (i < 0) {
                     //header
                     GlobalMembers.mgrFont.renderStr(4, "Talnero", offsetX, offsetY, 2);
@@ -147,10 +147,10 @@ namespace FCArcade {
                     }
                     offsetY -= lineSpacing;
                 }
-                Display.WPGL.glPopMatrix();
+                WPGL.glPopMatrix();
             }
             GlobalMembers.mgrFont.setShadow(false);
-            Display.WPGL.glPopMatrix();
+            WPGL.glPopMatrix();
             // reset
             if (m_nOffset + offsetY > GlobalMembers.g_pEng.getScreenHeight(false))
                 m_nOffset = -25.0f;

@@ -29,7 +29,7 @@ namespace FCArcade
                     return -1;
                 return ((int)pa.m_State > (int)pb.m_State) ? -1 : 1;
             }
-            if (pa.m_State != PlaneState.STATE_REMOVED && pa.m_pType.cast != pb.m_pType.cast) // Same state, and the planes are alive, different casts
+            if (pa.m_State != PlaneState.STATE_INVALID && pa.m_pType.cast != pb.m_pType.cast) // Same state, and the planes are alive, different casts
             {
                 if (pa.m_pType.zHeight != pb.m_pType.zHeight)
                     return (pa.m_pType.zHeight < pb.m_pType.zHeight) ? -1 : 1;

@@ -6,7 +6,7 @@ namespace FCArcade {
         int m_nImgCloudCircle;
         int m_nImgCloudBattery;
 
-        public override int getType() { return (int)GuiType.GUI_TYPE_BOTCLOUD; }
+        public override int getType() { return (int)CustomGuis.GUI_ITEM_BOT_CLOUD; }
         public override string getTypeName() { return "Bot Cloud"; }
         public GuiBotCloud(Scene pOwner, int nID, Vec2D vPos, Vec2D vSize)
             : this(pOwner, nID, vPos, vSize, GuiItemAlign.GUI_ALIGN_BL) {
@@ -28,8 +28,8 @@ namespace FCArcade {
         public override void render() {
             base.render();
             Vec2D pos = getScreenPos() + (getSize() * 0.5f);
-            Display.WPGL.glPushMatrix();
-            Display.WPGL.glTranslatef(pos.x, pos.y, 0.0f);
+            WPGL.glPushMatrix();
+            WPGL.glTranslatef(pos.x, pos.y, 0.0f);
             float scale = GlobalMembers.g_GameState.nSpriteScale;
             float alpha = m_Colour[3];
             float litDuration3s = ((m_pOwner.m_nSceneTime % 3000) / 3000.0f);
@@ -37,27 +37,27 @@ namespace FCArcade {
             float[] pct = { 0.3f, 0.5f, 0.8f, 1.0f };
             float lit = FCHelpers.piecewiseLerp((float)litDuration3s, 4, litX, pct);
             float sd = (float)Math.Sin((float)(2 * Math.PI * (m_pOwner.m_nSceneTime % 2000) / 2000.0f));
-            Display.WPGL.glPushMatrix();
-            Display.WPGL.glScalef(1.0f + 0.05f * sd, 1.0f - 0.05f * sd, 1.0f);
-            Display.WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha);
+            WPGL.glPushMatrix();
+            WPGL.glScalef(1.0f + 0.05f * sd, 1.0f - 0.05f * sd, 1.0f);
+            WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha);
             helper.drawImage(m_nImgCloud, Vec2D.vZERO, true);
-            Display.WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha * alpha * alpha * lit);
+            WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha * alpha * alpha * lit);
             GlobalMembers.mgrTexture.remove(false);
             helper.fillRect(-22.0f * scale, -10.0f * scale, 44.0f * scale, 20.0f * scale, 0.0f);
-            Display.WPGL.glPopMatrix();
+            WPGL.glPopMatrix();
             FCHelpers.drawImageAligned(m_nImgCloudBattery, new Vec2D(Vec2D.vZERO), true);
-            Display.WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha);
-            Display.WPGL.glPushMatrix();
-            Display.WPGL.glTranslatef(5.0f * scale, -17.0f * scale, 0.0f);
-            Display.WPGL.glScalef(1.0f + 0.1f * sd, 1.0f - 0.05f * sd, 1.0f);
+            WPGL.glColor4f(1.0f, 1.0f, 1.0f, alpha);
+            WPGL.glPushMatrix();
+            WPGL.glTranslatef(5.0f * scale, -17.0f * scale, 0.0f);
+            WPGL.glScalef(1.0f + 0.1f * sd, 1.0f - 0.05f * sd, 1.0f);
             helper.drawImage(m_nImgCloudCircle, Vec2D.vZERO, true, 0.75f);
-            Display.WPGL.glPopMatrix();
-            Display.WPGL.glPushMatrix();
-            Display.WPGL.glTranslatef(16.0f * scale, -23.0f * scale, 0.0f);
-            Display.WPGL.glScalef(1.0f + 0.1f * sd, 1.0f - 0.1f * sd, 1.0f);
+            WPGL.glPopMatrix();
+            WPGL.glPushMatrix();
+            WPGL.glTranslatef(16.0f * scale, -23.0f * scale, 0.0f);
+            WPGL.glScalef(1.0f + 0.1f * sd, 1.0f - 0.1f * sd, 1.0f);
             helper.drawImage(m_nImgCloudCircle, Vec2D.vZERO, true, 0.5f);
-            Display.WPGL.glPopMatrix();
-            Display.WPGL.glPopMatrix();
+            WPGL.glPopMatrix();
+            WPGL.glPopMatrix();
         }
 
         private void init() {

@@ -337,7 +337,7 @@ namespace FCArcade
                                 pCargo.m_rSpawner = (PlaneRef)this;
                                 pCargo.m_vPos = vSpawnPos;
                                 GlobalMembers.mgrSound.play(9, false);
-                                if (GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_NORMAL)
+                                if (GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_INFINITE)
                                 {
                                     Plane pTrailer = s_pGame.spawn(71, 1, false);
                                     if (pTrailer != null)
@@ -428,7 +428,7 @@ namespace FCArcade
                 case PlaneCast.CAST_PLANE_PARASITE:
                     if (!p2.m_pType.bCanBeAttached)
                     {
-                        if (p2.m_pType.cast == PlaneCast.CAST_NONE || p2.m_pType.cast == PlaneCast.CAST_CARGO_MONEY || p2.m_pType.cast == PlaneCast.CAST_CARGO_MISSILES || p2.m_pType.cast == PlaneCast.CAST_MISSILE_PLAYER)
+                        if (p2.m_pType.cast == PlaneCast.CAST_PLANE_NONE || p2.m_pType.cast == PlaneCast.CAST_CARGO_MONEY || p2.m_pType.cast == PlaneCast.CAST_CARGO_MISSILES || p2.m_pType.cast == PlaneCast.CAST_MISSILE_PLAYER)
                         {
                             return false;
                         }

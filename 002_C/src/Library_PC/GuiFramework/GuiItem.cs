@@ -46,7 +46,7 @@ namespace PelvoTro {
 		protected bool m_bAlignChildren;
 
 		protected int m_nCodeState;
-		public GuiItem(Scene pOwner, int nID, string sImg, Vec2D vPos, Vec2D vSize, GuiItemAlign eAlign= GuiItemAlign.GUI_ALIGN_BL) {
+		public GuiItem(Scene pOwner, int nID, string sImg, Vec2D vPos, Vec2D vSize= default(Vec2D), GuiItemAlign eAlign= GuiItemAlign.GUI_ALIGN_BL) {
 			clear();
 			m_nID = nID;
 			m_pOwner = pOwner;

@@ -76,19 +76,19 @@ namespace PelvoTro
 			setFontClass(m_nFontClass);
 			if (pTextTag.Length > 0) {
 				nUID = GlobalMembers.getStrID(pTextTag);
-				if (nUID != (int)strID.NO_ID) {
+				if (nUID != (int)DefineConstants.NO_ID) {
 					setText(nUID);
 					pText = "";
 				} else if (pText.Length < 1) {
 					helper.showError(new String[] {"String [%s] not found in mtf.  Someone removed it by accident?", pTextTag});	
 				}
 			}
-			if (nUID == (int)strID.NO_ID && pText.Length > 0)
+			if (nUID == (int)DefineConstants.NO_ID && pText.Length > 0)
 				setText(pText);
 		}
 		
 		public override int getType() {
-			return (int)GuiItemType.GUI_TYPE_LABEL;
+			return (int)GuiItemType.GUI_ITEM_LABEL;
 		}
 		
 		public override String getTypeName() {
@@ -140,7 +140,7 @@ namespace PelvoTro
 		}
 		
 		public void setText(String pText) {
-			m_nText = (int)strID.NO_ID;
+			m_nText = (int)DefineConstants.NO_ID;
 			m_pText = pText;
 			
 			if (m_bAutoSizeToData)
@@ -149,7 +149,7 @@ namespace PelvoTro
 		
 		public override void sizeToData(Boolean bChangePos = true)
 		{
-			if ((m_nText == (int)strID.NO_ID) && global::System.String.IsNullOrEmpty(m_pText))
+			if ((m_nText == (int)DefineConstants.NO_ID) && global::System.String.IsNullOrEmpty(m_pText))
 				return;
 			if (m_pParent == null)
 				return;
@@ -176,20 +176,20 @@ namespace PelvoTro
 			// compensate size diffs due to horz alignment
 			Vec2D  vHOffL = new Vec2D(0);
 			Vec2D  vHOffP = new Vec2D(0);
-			if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_HCENTER_FLAG) == (int)GuiItemAlign.GUI_ALIGN_HCENTER_FLAG) {
+			if ((m_nAlign & (int)TextAllignment.TEXT_HCENTER) == (int)TextAllignment.TEXT_HCENTER) {
 				vHOffL[0] = vDiffL[0] * 0.5f;
 				vHOffP[0] = vDiffP[0] * 0.5f;
-			} else if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_RIGHT_FLAG) == (int)GuiItemAlign.GUI_ALIGN_RIGHT_FLAG) {
+			} else if ((m_nAlign & (int)TextAllignment.TEXT_HRIGHT) == (int)TextAllignment.TEXT_HRIGHT) {
 				vHOffL[0] = vDiffL[0];
 				vHOffP[0] = vDiffP[0];
 			}
 			// compensate size diffs due to vert alignment
 			Vec2D  vVOffL = new Vec2D(0);
 			Vec2D  vVOffP = new Vec2D(0);
-			if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_VCENTER_FLAG) == (int)GuiItemAlign.GUI_ALIGN_VCENTER_FLAG) {
+			if ((m_nAlign & (int)TextAllignment.TEXT_VCENTER) == (int)TextAllignment.TEXT_VCENTER) {
 				vVOffL[1] = vDiffL[1] * 0.5f;
 				vVOffP[1] = vDiffP[1] * 0.5f;
-			} else if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_TOP_FLAG) == (int)GuiItemAlign.GUI_ALIGN_TOP_FLAG) {
+			} else if ((m_nAlign & (int)TextAllignment.TEXT_VTOP) == (int)TextAllignment.TEXT_VTOP) {
 				vVOffL[1] = vDiffL[1];
 				vVOffP[1] = vDiffP[1];
 			}
@@ -216,7 +216,7 @@ namespace PelvoTro
 		
 
 		public String getText() {
-			if (m_nText == (int)strID.NO_ID)
+			if (m_nText == (int)DefineConstants.NO_ID)
 				return m_pText;
 			else
 				return GlobalMembers.mgrStrings.getString(m_nText);
@@ -229,18 +229,18 @@ namespace PelvoTro
 		public override void render() {
 			if (!m_bHidden) {
 				String pText = m_pText;
-				if (m_nText != (int)strID.NO_ID)
+				if (m_nText != (int)DefineConstants.NO_ID)
 					pText = GlobalMembers.mgrStrings.getString(m_nText);
 				Vec2D vPos = getScreenPos();
 				Vec2D vScreenPos = new Vec2D(vPos[0], vPos[1]); 
-				if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_VCENTER_FLAG) == (int)GuiItemAlign.GUI_ALIGN_VCENTER_FLAG) {
+				if ((m_nAlign & (int)TextAllignment.TEXT_VCENTER) == (int)TextAllignment.TEXT_VCENTER) {
 					vScreenPos[1] += (getSize()[1] * 0.5f);
-				} else if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_TOP_FLAG) == (int)GuiItemAlign.GUI_ALIGN_TOP_FLAG) {
+				} else if ((m_nAlign & (int)TextAllignment.TEXT_VTOP) == (int)TextAllignment.TEXT_VTOP) {
 					vScreenPos[1] += getSize()[1];
 				}
-				if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_HCENTER_FLAG) == (int)GuiItemAlign.GUI_ALIGN_HCENTER_FLAG) {
+				if ((m_nAlign & (int)TextAllignment.TEXT_HCENTER) == (int)TextAllignment.TEXT_HCENTER) {
 					vScreenPos[0] += (getSize()[0] * 0.5f);
-				} else if ((m_nAlign & (int)GuiItemAlign.GUI_ALIGN_RIGHT_FLAG) == (int)GuiItemAlign.GUI_ALIGN_RIGHT_FLAG) {
+				} else if ((m_nAlign & (int)TextAllignment.TEXT_HRIGHT) == (int)TextAllignment.TEXT_HRIGHT) {
 					vScreenPos[0] += getSize()[0];
 				}
 				helper.setBlend(m_eBlendMode, false);
@@ -270,21 +270,21 @@ namespace PelvoTro
 		
 		public float getTextWidth() {
 			String pText = m_pText;
-			if (m_nText != (int)strID.NO_ID)
+			if (m_nText != (int)DefineConstants.NO_ID)
 				pText = GlobalMembers.mgrStrings.getString(m_nText);
 			return GlobalMembers.mgrFont.getStrWidth(m_nFont, pText, m_nScale);
 		}
 		
 		public Vector2 getTextSize() {
 			String pText = m_pText;
-			if (m_nText != (int)strID.NO_ID)
+			if (m_nText != (int)DefineConstants.NO_ID)
 				pText = GlobalMembers.mgrStrings.getString(m_nText);
 			return GlobalMembers.mgrFont.getStrSize(m_nFont, pText, m_nScale);
 		}
 
 		public float getTextHeight() {
 			String pText = m_pText;
-			if (m_nText != (int)strID.NO_ID)
+			if (m_nText != (int)DefineConstants.NO_ID)
 				pText = GlobalMembers.mgrStrings.getString(m_nText);
 			return GlobalMembers.mgrFont.getWrapHeight(m_nFont, pText, getSize()[0], m_nScale);
 		}
@@ -293,7 +293,7 @@ namespace PelvoTro
 		{
 			m_nBufferSize = 0;
 			m_pText = null;
-			m_nText = (int)strID.NO_ID;
+			m_nText = (int)DefineConstants.NO_ID;
 			m_nAlign = 18;
 			m_nFontClass = -1;
 			m_nFont = 0;

@@ -15,7 +15,7 @@ namespace PelvoTro
 		}
 
 		public override int getType () {
-			return (int)GuiItemType.GUI_TYPE_RECT;
+			return (int)GuiItemType.GUI_ITEM_RECT;
 		}
 		
 		public override String getTypeName() {

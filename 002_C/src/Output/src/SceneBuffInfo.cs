@@ -5,6 +5,29 @@ namespace PelvoTro
 {
 	public class SceneBuffInfo : Scene
 	{
+		public enum strID
+		{
+			ID_FRAME = 220186928,
+			ID_BACK = 159686731,
+			ID_USE = 193472370,
+			ID_CURR = 159744950,
+			ID_GLOW = 159878803,
+			ID_IMAGE = 223564808,
+			ID_SCROLL_FRAME = 199148295,
+			ID_STR_TIREDOMETER = 71120863,
+			ID_STR_BUFFNAME = 203697084,
+			ID_STR_BUFF_LEVEL = 94899768,
+			ID_STR_XP_BAR = 165995325,
+			ID_STR_XP_BAR_FILL = 4735045,
+			ID_STR_BUFF_EXP = 204312743,
+			ID_STR_BUFF_EFFECT = 260092310,
+			ID_STR_BUFF_CAPACITY = 48189197,
+			ID_STR_BUFF_RECHARGE = 181593866,
+			ID_STR_NO_BATTERIES = 79778955,
+			ID_STR_NEXT_LEVEL = 40216328,
+			ID_STR_NEXT_BONUS = 28708311
+		}
+
 		protected int m_nBuff;
 		protected Boolean m_bTired;
 		protected int m_nImgBar;
@@ -25,7 +48,7 @@ namespace PelvoTro
 		public override void showScene() {
 			base.showScene();
 			m_pFrame = (GuiSlideFrame)m_Gui.getItem((int)strID.ID_FRAME, 0);
-			FCHelpers.setButtonSound(this, (int)strID.ID_BACK, (int)SoundConstant.SND_BTN_BACK);
+			FCHelpers.setButtonSound(this, (int)strID.ID_BACK, (int)SoundConstant.SND_CANCEL);
 			m_nImgBar = GlobalMembers.mgrTexture.load("buffs/energy_bar.png", PtoImgFormat.IMG_FORMAT_RGBA, false, false);
 			m_nImgBarGlow = GlobalMembers.mgrTexture.load("buffs/energy_bar_glow.png", PtoImgFormat.IMG_FORMAT_RGBA, false, false);
 			m_nImgXpBarGrey = GlobalMembers.mgrTexture.load("buffs/xp_bar_grey.png", PtoImgFormat.IMG_FORMAT_RGBA, false, false);
@@ -57,7 +80,7 @@ namespace PelvoTro
 						if (nEnergy >= maxEnergy) {
 							// battery already full
 							SceneMsgBox pScene = (GlobalMembers.g_pEng.pushScene("msgbox", null, false) as SceneMsgBox);
-							pScene.init(this, MsgType.MSGBOX_OK, (int)strID.NO_ID, (int)strID.ID_TXT_MSG_BATTERY_FULL, (int)strID.NO_ID);
+							pScene.init(this, MsgType.MSGBOX_OK, (int)DefineConstants.NO_ID, (int)DefineConstants.TEXT_BOT_MSG_FULL, (int)DefineConstants.NO_ID);
 							return;
 						}
 						if (GlobalMembers.g_pProfile.getCurrency(22) > 0UL)
@@ -69,7 +92,7 @@ namespace PelvoTro
 							// refresh  buff
 						} else {
 							SceneMsgBox msgbox = (GlobalMembers.g_pEng.pushScene("msgbox", null, false) as SceneMsgBox);
-							msgbox.init(this, MsgType.MSGBOX_YESNO, (int)strID.ID_USE, (int)strID.ID_TXT_MSG_NEED_BATTERY, (int)strID.NO_ID);
+							msgbox.init(this, MsgType.MSGBOX_YESNO, (int)strID.ID_USE, (int)DefineConstants.TEXT_BOT_MSG_NOBATTERY, (int)DefineConstants.NO_ID);
 						}
 						return;
 					} else if (nID == (int) strID.ID_CURR) {
@@ -180,7 +203,7 @@ namespace PelvoTro
 
 			int level = GlobalMembers.g_pBots[nBuff].getLevel();
 			lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_BUFF_LEVEL);
-			lbl.setText(GlobalMembers.mgrStrings.formatString((int)strID.ID_TXT_BUFF_CURRLEVEL, GlobalMembers.g_tmpWide.printf("{0:d}", level).ToString()));
+			lbl.setText(GlobalMembers.mgrStrings.formatString((int)DefineConstants.TEXT_BOT_INFO_LEVEL, GlobalMembers.g_tmpWide.printf("{0:d}", level).ToString()));
 
 			// set exp bar colour & scale
 			ulong exp = GlobalMembers.g_pBots[nBuff].getExp();
@@ -244,11 +267,11 @@ namespace PelvoTro
 			lbl.setText(GlobalMembers.mgrStrings.formatString(136, pzEnergy.ToString(), pzEnergyMax.ToString(), null));
 			if (energy < energyMax) {
 				lbl = (GuiLabel)m_Gui.getItem((int) strID.ID_STR_BUFF_RECHARGE);
-				lbl.setText(GlobalMembers.mgrStrings.formatString((int)strID.ID_TXT_BUFF_RECHARGE, GlobalMembers.g_tmpWide.formatTimeBig(recharge).ToString(), null, null));
+				lbl.setText(GlobalMembers.mgrStrings.formatString((int)DefineConstants.TEXT_BOT_INFO_CHARGE_TIME, GlobalMembers.g_tmpWide.formatTimeBig(recharge).ToString(), null, null));
 				FCHelpers.setChildAlpha(m_Gui.getItem((int)strID.ID_USE), null, 1.0f);
 			} else {
 				lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_BUFF_RECHARGE);
-				lbl.setText((int) strID.ID_TXT_BUFF_CAPACITY_FULL);
+				lbl.setText((int) DefineConstants.TEXT_BOT_INFO_CHARGE_FULL);
 				FCHelpers.setChildAlpha(m_Gui.getItem((int)strID.ID_USE), null, 0.333f);
 			}
 
@@ -276,15 +299,15 @@ namespace PelvoTro
 				}
 				lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_NEXT_BONUS);
 				if (nLvl == level) {
-					lbl.setText((int)strID.ID_STR_MAX_POWER);
+					lbl.setText((int)DefineConstants.TEXT_BOT_INFO_NEXT_MAX);
 				} else {
-					lbl.setText(GlobalMembers.mgrStrings.formatString((int)strID.ID_TXT_BUFF_NEXTLEVEL, GlobalMembers.g_tmpWide.printf("{0:d}", nLvl + 1).ToString()));
+					lbl.setText(GlobalMembers.mgrStrings.formatString((int)DefineConstants.TEXT_BOT_INFO_NEXT_AT, GlobalMembers.g_tmpWide.printf("{0:d}", nLvl + 1).ToString()));
 				}
 			} else {
 				lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_NEXT_BONUS);
-				lbl.setText((int)strID.ID_STR_MAX_POWER);
+				lbl.setText((int)DefineConstants.TEXT_BOT_INFO_NEXT_MAX);
 				lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_NEXT_LEVEL);
-				lbl.setText((int)strID.ID_STR_TIRELESS);
+				lbl.setText((int)DefineConstants.TEXT_BOT_INFO_XP_MAX);
 			}
 
 		}

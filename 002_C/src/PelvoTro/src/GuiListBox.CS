@@ -132,11 +132,11 @@ namespace PelvoTro
 
             float yPos = -m_nScrollPos + (vPos[1] + ((vSize[1] - m_nItemHeight) * 0.5f));
             float xPos = vPos[0];
-            if ((m_nAlign & (int)PTextAlign.PT_HALIGN_CENTER) == (int)PTextAlign.PT_HALIGN_CENTER)
+            if ((m_nAlign & (int)TextAllignment.TEXT_HCENTER) == (int)TextAllignment.TEXT_HCENTER)
             {
                 xPos += vSize[0] * 0.5f;
             }
-            else if ((m_nAlign & (int)PTextAlign.PT_HALIGN_RIGHT) == (int)PTextAlign.PT_HALIGN_RIGHT)
+            else if ((m_nAlign & (int)TextAllignment.TEXT_HRIGHT) == (int)TextAllignment.TEXT_HRIGHT)
             {
                 xPos += vSize[0];
             }
@@ -145,7 +145,7 @@ namespace PelvoTro
 
             for (int i = 0; i < m_vItems.Count; i++)
             {
-                GlobalMembers.mgrFont.renderStr(m_nFont, m_vItems[i], xPos, yPos + (m_nItemHeight * 0.5f), m_nAlign | (int)PTextAlign.PT_VALIGN_MIDDLE, 1f);
+                GlobalMembers.mgrFont.renderStr(m_nFont, m_vItems[i], xPos, yPos + (m_nItemHeight * 0.5f), m_nAlign | (int)TextAllignment.TEXT_VCENTER, 1f);
                 yPos += m_nItemHeight;
             }
 
@@ -192,13 +192,13 @@ namespace PelvoTro
             {
                 m_nScrollPos = m_nScrollVel = 0;
                 m_bForceScroll = false;
-                setFont(0, (int)PTextAlign.PT_HALIGN_CENTER);
+                setFont(0, (int)TextAllignment.TEXT_HCENTER);
                 m_nOffsetX = m_nOffsetY = 0;
                 m_nHeightScale = 1.0f;
             }
         }
 
-        public void setFont(int nFont, int nAlign = (int)PTextAlign.PT_HALIGN_CENTER)
+        public void setFont(int nFont, int nAlign = (int)TextAllignment.TEXT_HCENTER)
         {
             m_nFont = nFont;
             m_nAlign = nAlign;

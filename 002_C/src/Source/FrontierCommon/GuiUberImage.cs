@@ -38,7 +38,7 @@ namespace PelvoTro
 
         public override int getType()
         {
-            return (int)GuiItemType.GUI_TYPE_UBERIMAGE;
+            return (int)CustomGuis.GUI_ITEM_UBER_IMAGE;
         }
         public override string getTypeName() { return "Uber Image"; }
 

@@ -58,6 +58,7 @@ namespace PelvoTro
         public static Vec2D operator -(Vec2D self, float rhs) { return new Vec2D(0) { x = self.x - rhs, y = self.y - rhs }; }
         public static Vec2D operator *(Vec2D self, Vec2D rhs) { return new Vec2D(0) { x = self.x * rhs.x, y = self.y * rhs.y }; }
         public static Vec2D operator *(Vec2D self, float rhs) { return new Vec2D(0) { x = self.x * rhs, y = self.y * rhs }; }
+        public static Vec2D operator /(Vec2D self, float rhs) { return new Vec2D(0) { x = self.x / rhs, y = self.y / rhs }; }
 
         public float mag() { return (float)Math.Sqrt(magSqr()); }
 

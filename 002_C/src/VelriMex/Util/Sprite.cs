@@ -73,12 +73,12 @@ namespace FCArcade
 				m_nFrameWidth = (float)fFrameWidth / m_vSize[0];
 				m_nFrames = (int)( (float)m_vSize[0] / (float)fFW + 0.5f);
 				m_vSize[0] = fFW;
-				m_nMode = (int)SpriteMode.SPRITE_MODE_FIXED;
+				m_nMode = (int)SpriteMode.SPRITE_MODE_FRAME;
 			}
 			else
 			{
 				m_nFrames = 1;
-				m_nMode = (int)SpriteMode.SPRITE_MODE_NONE;
+				m_nMode = (int)SpriteMode.SPRITE_MODE_IMG;
 			}
 
             m_nStart = m_nEnd = 0;
@@ -109,7 +109,7 @@ namespace FCArcade
 
 		public void update(int nDT)
 		{
-			if( m_nMode == (int)SpriteMode.SPRITE_MODE_NONE || m_nMode == (int)SpriteMode.SPRITE_MODE_FIXED )
+			if( m_nMode == (int)SpriteMode.SPRITE_MODE_IMG || m_nMode == (int)SpriteMode.SPRITE_MODE_FRAME )
 				return;
 
 			if( m_bPaused ) return;
@@ -121,12 +121,12 @@ namespace FCArcade
 				m_nFrame += m_nDir;
 				if( m_nFrame < m_nStart || m_nFrame > m_nEnd )
 				{
-					if( m_nMode == (int)SpriteMode.SPRITE_MODE_PINGPONG )
+					if( m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_BOUNCE )
 					{
 						m_nDir *= -1;
 						m_nFrame += m_nDir * 2;
 					}
-					else if( m_nMode == (int)SpriteMode.SPRITE_MODE_LOOP )
+					else if( m_nMode == (int)SpriteMode.SPRITE_MODE_ANIM_LOOP )
 					{
 						m_nFrame = (m_nDir > 0) ? m_nStart : m_nEnd;
 					}
@@ -146,7 +146,7 @@ namespace FCArcade
 						else
 						{
 							m_nFrame = (m_nDir > 0) ? m_nEnd : m_nStart;
-							m_nMode = (int)SpriteMode.SPRITE_MODE_FIXED;
+							m_nMode = (int)SpriteMode.SPRITE_MODE_FRAME;
 							m_bDone = true;
 						}
 					}
@@ -232,7 +232,7 @@ namespace FCArcade
 			float[] verts = new float[8] { pos1[0], pos1[1], pos2[0], pos2[1], pos3[0], pos3[1], pos4[0], pos4[1] };
 
 			short x1 = 0, x2 = 32767;
-			if( m_nMode != (int)SpriteMode.SPRITE_MODE_NONE )
+			if( m_nMode != (int)SpriteMode.SPRITE_MODE_IMG )
 			{
 				short nFrameW = (short)(m_nFrameWidth * 32767f);
 				x1 = (short)(nFrameW * m_nFrame);
@@ -285,7 +285,7 @@ namespace FCArcade
 
 			m_nStart = nStart;
 			m_nEnd = nEnd;
-			m_nMode = (int)SpriteMode.SPRITE_MODE_ONESHOT;
+			m_nMode = (int)SpriteMode.SPRITE_MODE_ANIM;
 			m_nFrameDelay = nFrameDelay;
 			m_nTime = 0;
 			m_nDir = (nDir > 0) ? 1 : -1;

@@ -71,7 +71,7 @@ namespace FCArcade
 			loadLayout("modeitem");
 			
 			// turn off alignment - we will apply a 2D transform to do this
-			setCodeState(GuiItem.CodeStateEnum.CODE_ITEM);
+			setCodeState(CodeStateEnum.CODE_ITEM);
 			
 			GuiItem pFrame = getItem(GUI_MODE_FRAME);
 			
@@ -170,7 +170,7 @@ namespace FCArcade
 			} else {
 				// make sure we are rendered with straight-up colours
 				GuiUberImage pImgAlt = (GuiUberImage) getItem(GUI_MODE_IMG);
-				pImgAlt.setColour(new PColour(1,1,1,0));
+				pImgAlt.setColour(new PColour(1f,1f,1f,0f));
 				pImgAlt.setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE, 1);
 
 				// display score info

@@ -78,7 +78,7 @@ namespace FCArcade
 				return false;
 			if( s_pPlanes[ nUID & 31 ].m_nUID != nUID )
 				return false;
-			if( s_pPlanes[ nUID & 31 ].m_State == SproutState.S_SPROUTING )
+			if( s_pPlanes[ nUID & 31 ].m_State == PlaneState.STATE_INVALID )
 				return false;
 			return true;
 		}

@@ -10,6 +10,10 @@ namespace PelvoTro {
         {
             EVENT_MODIFY = 0
         }
+
+        public class Member_Struct
+        {
+        }
     }
 
 }

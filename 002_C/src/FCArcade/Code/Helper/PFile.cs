@@ -301,7 +301,7 @@ namespace FCArcade
 
         public PColour getColour()
         {
-            PColour c = new PColour(1,1,1,1);
+            PColour c = new PColour(1f,1f,1f,1f);
             c[0] = getFloat();
             c[1] = getFloat();
             c[2] = getFloat();

@@ -494,7 +494,7 @@ namespace PelvoTro
 		  \param bDefault Default value to return if not available
 		  \return Was the attempt successful or not
 		*/
-		public bool getInt(BrdChunk c, string sName, ref int v, int bDefault)
+		public bool getInt(BrdChunk c, string sName, ref int v, int bDefault = 0)
 		{
 			v = bDefault;
 			int nPos = getVarPos(c, sName);

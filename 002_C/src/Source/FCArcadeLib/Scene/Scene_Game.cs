@@ -159,7 +159,7 @@ namespace FCArcade
                                 pPlane.nLandingPathPoint = 1000000;
                                 pPlane.m_nPauseTime = 0;
 
-                                GlobalMembers.mgrSound.play((int)Sounds.SOUND_DRAW1, false);
+                                GlobalMembers.mgrSound.play((int)SoundConstant.SND_PLANE_SELECT, false);
                                 pPlane.m_nHighlightTimer = 500;
                             }
                         }
@@ -197,11 +197,11 @@ namespace FCArcade
                                         GlobalMembers.pTouchPaths[i].smooth(true, true);
                                         GlobalMembers.pTouchPaths[i].clamp(vMinClamp, vMaxClamp);
                                         GlobalMembers.pTouchPaths[i] = null;
-                                        GlobalMembers.mgrSound.play((int)Sounds.SOUND_SNAP, false);
+                                        GlobalMembers.mgrSound.play((int)SoundConstant.SND_RUNWAY_SNAP, false);
 
-                                        if (pPath.pPlane.m_pType.uid == (int)CallSign.CALLSIGN_KYLIE && GlobalMembers.g_GameState.usingBot((int)BotType.BOT_SELECTKYLIE))
+                                        if (pPath.pPlane.m_pType.uid == DefineConstants.CALLSIGN_KYLIE && GlobalMembers.g_GameState.usingBot((int)Bots.BOT_SELECTKYLIE))
                                         {
-                                            activateBot((int)BotType.BOT_SELECTKYLIE);
+                                            activateBot((int)Bots.BOT_SELECTKYLIE);
                                         }
                                     }
                                 }
@@ -441,7 +441,7 @@ namespace FCArcade
                                             m_Particles.addParticle(ParticleType.PTCL_EXP, m_Planes[j].m_vPos, "");
                                             GlobalMembers.g_GameState.nMultiplier = Math.Max(0, GlobalMembers.g_GameState.nMultiplier - 1);
                                         }
-                                        else if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_BLITZ || GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_TIMED)
+                                        else if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_BLITZ)
                                         {
                                             clearAllPlanes(5000, ClearScreenReason.CLEARSCREEN_CRASH);
                                             if (nCrashCount > 0)
@@ -458,7 +458,7 @@ namespace FCArcade
                                             }
                                         }
 
-                                        GlobalMembers.mgrSound.play((int)Sounds.SOUND_LANDED, false);
+                                        GlobalMembers.mgrSound.play((int)SoundConstant.SND_CRASH, false);
                                         m_Planes[i].bWarning = true;
                                         m_Planes[j].bWarning = true;
                                     }
@@ -470,7 +470,7 @@ namespace FCArcade
                                 bool bWarning = false;
                                 bool bSlowDown = m_Planes[j].m_pType.bCanSlowDown || m_Planes[i].m_pType.bCanSlowDown;
 
-                                if (bSlowDown && !GlobalMembers.g_GameState.usingBot((int)BotType.BOT_SELECTSIMON))
+                                if (bSlowDown && !GlobalMembers.g_GameState.usingBot((int)Bots.BOT_SELECTSIMON))
                                 {
                                     if (fPSqrDist < DefineConstants.SQR(100))
                                     {
@@ -546,7 +546,7 @@ namespace FCArcade
                                                     m_pWarnings[nNewWarning].fSize = 40;
                                                     m_Planes[i].nWarningTime = m_nSceneTime;
                                                     m_Planes[j].nWarningTime = m_nSceneTime;
-                                                    GlobalMembers.mgrSound.play((int)Sounds.SOUND_WARNING, false);
+                                                    GlobalMembers.mgrSound.play((int)SoundConstant.SND_PROXIMITY, false);
                                                 }
                                             }
                                         }
@@ -591,7 +591,7 @@ namespace FCArcade
         public void loseLife(bool bClear = false)
         {
             int nLifeBonus = 0;
-            if (GlobalMembers.g_GameState.usingBot((int)BotType.BOT_SELECTSHIELD) && GlobalMembers.g_pBots[(int)BotType.BOT_SELECTSHIELD].applyValueI(ref nLifeBonus) != 0)
+            if (GlobalMembers.g_GameState.usingBot((int)Bots.BOT_INVINCIBLE) && GlobalMembers.g_pBots[(int)Bots.BOT_INVINCIBLE].applyValueI(ref nLifeBonus) != 0)
             {
                 for (int i = 0; i < 32; i++)
                 {
@@ -609,7 +609,7 @@ namespace FCArcade
                     GlobalMembers.g_GameState.nLivesLost++;
                 }
                 GlobalMembers.g_tmpStr = string.Format("{0}|death", new object[] { GlobalMembers.g_pGameModes[(int)GlobalMembers.g_GameState.nMode].pDebugName });
-                scrollMessage(GlobalMembers.mgrStrings.getString((int)EngineStrings.STRING_LOSTLIFE), true);
+                scrollMessage(GlobalMembers.mgrStrings.getString(DefineConstants.TEXT_GAME_MSG_CRASH), true);
                 m_nDeathTimer = 5000;
                 m_nDeathEaseInTime = 30000;
 
@@ -637,7 +637,7 @@ namespace FCArcade
                 }
             }
 
-            int phaseIndex = (int)CallSign.CALLSIGN_SPAWN;
+            int phaseIndex = DefineConstants.CALLSIGN_SPAWN;
             for (var i = 0; i < m_vPhases.Count; ++i)
             {
                 if (m_vPhases[i].uid == phaseIndex)

@@ -296,7 +296,7 @@ namespace FCArcade
           return false;
         }
 
-        public bool getVarB(string sSaveName, string var, bool bDefault)	{
+        public bool getVarB(string sSaveName, string var, bool bDefault = false)	{
           ValueInfo v = getValue(sSaveName, var);
           if(v != null)
           {
@@ -305,7 +305,7 @@ namespace FCArcade
           }
           return bDefault;
         }
-        public int getVarI(string sSaveName, string var, int nDefault)		{
+        public int getVarI(string sSaveName, string var, int nDefault = 0)		{
           ValueInfo v = getValue(sSaveName, var);
           if(v != null)
           {
@@ -315,7 +315,7 @@ namespace FCArcade
           return nDefault;
         }
 
-        public ulong getVarL(string sSaveName, string var, ulong nDefault) {
+        public ulong getVarL(string sSaveName, string var, ulong nDefault = 0) {
             ValueInfo v = getValue(sSaveName, var);
             if(v != null)  {
                 if(v.t != ValueType.VALUETYPE_LONG) throw new InvalidCastException(string.Format("Wrong type for value [{0}] ... it's not a long!", var));
@@ -324,7 +324,7 @@ namespace FCArcade
             return nDefault;
         }
 
-        public float getVarF(string sSaveName, string var, float nDefault)		{
+        public float getVarF(string sSaveName, string var, float nDefault = 0)		{
           ValueInfo v = getValue(sSaveName, var);
           if(v != null)
           {
@@ -333,7 +333,7 @@ namespace FCArcade
           }
           return nDefault;
         }
-        public string getVarS(string sSaveName, string var, string pDefault)	{
+        public string getVarS(string sSaveName, string var, string pDefault = "")	{
           ValueInfo v = getValue(sSaveName, var);
           if(v != null)
           {
@@ -446,7 +446,7 @@ namespace FCArcade
           v.b = !v.b;
           return v.b;
         }
-        public int incVarI(string sSaveName, string var, int nDefault, int nAmount = 1)
+        public int incVarI(string sSaveName, string var, int nDefault = 0, int nAmount = 1)
         {
           ValueInfo v = getValue(sSaveName, var);
           if (v == null)
@@ -461,11 +461,11 @@ namespace FCArcade
         public int incVarI(string[] args, int nAmount = 1) {
             return incVarI(args[0], args[1], 0, nAmount);
         }
-        public bool getVarB(string[] args, bool bDefault)		{ return getVarB(args[0], args[1], bDefault); }
-        public int getVarI(string[] args, int iDefault)		{ return getVarI(args[0], args[1], iDefault); }
-        public float getVarF(string[] args, float iDefault)	{ return getVarF(args[0], args[1], iDefault); }
-        public ulong getVarL(string[] args, ulong lDefault)  { return getVarL(args[0], args[1], lDefault); }
-        public string getVarS(string[] args, string sDefault)	{ return getVarS(args[0], args[1], sDefault); }
+        public bool getVarB(string[] args, bool bDefault = false)		{ return getVarB(args[0], args[1], bDefault); }
+        public int getVarI(string[] args, int iDefault = 0)		{ return getVarI(args[0], args[1], iDefault); }
+        public float getVarF(string[] args, float iDefault = 0)	{ return getVarF(args[0], args[1], iDefault); }
+        public ulong getVarL(string[] args, ulong lDefault = 0)  { return getVarL(args[0], args[1], lDefault); }
+        public string getVarS(string[] args, string sDefault = "")	{ return getVarS(args[0], args[1], sDefault); }
 
 	protected FMUserData(FMUserData pf) { throw new InvalidOperationException("protected FMUserData(FMUserData pf)"); }
 

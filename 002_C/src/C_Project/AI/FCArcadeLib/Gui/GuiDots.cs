@@ -16,7 +16,7 @@ namespace FCArcade
 
 		public GuiDots(Scene pOwner, PFile pf, int nSaveVersion) : base(pOwner, pf, nSaveVersion) { init(); }
 
-		public override int getType() { return (int)GuiItemType.GUI_DOTS; }
+		public override int getType() { return (int)CustomGuis.GUI_ITEM_DOTS; }
 		public override string getTypeName() { return "Dots"; }
 
 		public void setCount(int nCount) { m_nCount = nCount; if (m_nCount < 1) m_nCount = 1; }

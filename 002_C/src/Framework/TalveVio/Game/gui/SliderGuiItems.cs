@@ -129,9 +129,9 @@ public class GuiSlider : GuiItem
     {
         if (!m_bVertical)
         {
-            return (int)GuiItemEnum.GUI_SLIDER_H;
+            return (int)GuiItemType.GUI_ITEM_SLIDER_H;
         }
-        return (int)GuiItemEnum.GUI_SLIDER_V;
+        return (int)GuiItemType.GUI_ITEM_SLIDER_V;
     }
 
     public override string getTypeName()

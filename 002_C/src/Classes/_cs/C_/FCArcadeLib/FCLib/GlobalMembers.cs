@@ -122,7 +122,13 @@ namespace FCArcade
 			new[]{"pf","lgt"},
 			new[]{"pf","lgd"},
 			new[]{"pf","shpt"},
-			new[]{"pf","hrof"}
+			new[]{"pf","hrof"},
+			new[]{"pf","cbs"},
+			new[]{"pf","cis"},
+			new[]{"pf","bim"},
+			new[]{"sy","hbk"},
+			new[]{"pf","twt"},
+			new[]{"pf","twte"}
 		};
 
 		public static bool ExitGame = false;
