@@ -176,7 +176,7 @@ namespace PelvoTro
                             {
                                 switch (m_pSelectedItem.t)
                                 {
-                                    case ValType.VALTYPE_HEADER:
+                                    case ValType.VALTYPE_HEADING:
                                         {
                                             m_pSelectedItem.value.b = !m_pSelectedItem.value.b;
                                             m_pSelectedItem = null;
@@ -317,10 +317,10 @@ namespace PelvoTro
                 float[] afVerts = new float[] { vStart[0] - h, vStart[1], vStart[0] - (30.0f), vStart[1] - (30.0f), vStart[0] - (30.0f), vStart[1] + (30.0f), vStart[0] - (30.0f), vStart[1] - (30.0f), vStart[0] - (30.0f), vStart[1] + (30.0f), vStart[0] - (30.0f), vStart[1] - (30.0f), vStart[0] + (30.0f), vStart[1] + (30.0f), vStart[0] + (30.0f), vStart[1] - (30.0f), vStart[0] + (30.0f), vStart[1] + (30.0f), vStart[0] + (30.0f), vStart[1] - (30.0f), vStart[0] + (30.0f), vStart[1] + (30.0f), vStart[0] + h, vStart[1] };
                 float[] pcCol = new float[] { 1.0f, 0f, 0f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 0.4f, 0f, 0.4f, 0.4f, 1.0f, 0f, 0f, 0.4f };
                 WPGL.glVertexPointer<float>(2, 2, 0, afVerts);
-                WPGL.glEnableClientState(WPGL.gl_enum.GL_VERTEX_ARRAY);
+                WPGL.glEnableClientState(WPGL.GL_VERTEX_ARRAY);
                 WPGL.glColorPointer<float>(4, 2, 0, pcCol);
-                WPGL.glEnableClientState(WPGL.gl_enum.GL_COLOR_ARRAY);
-                WPGL.glDisableClientState(WPGL.gl_enum.GL_TEXTURE_COORD_ARRAY);
+                WPGL.glEnableClientState(WPGL.GL_COLOR_ARRAY);
+                WPGL.glDisableClientState(WPGL.GL_TEXTURE_COORD_ARRAY);
 
                 WPGL.glDrawArrays(WPGL.GL_TRIANGLE_STRIP, 0, 12);
             }
@@ -406,7 +406,7 @@ namespace PelvoTro
                     return vValues.vKids[i].pMe;
                 }
                 nCur++;
-                if (vValues.vKids[i].pMe.t == ValType.VALTYPE_HEADER && vValues.vKids[i].pMe.value.b)
+                if (vValues.vKids[i].pMe.t == ValType.VALTYPE_HEADING && vValues.vKids[i].pMe.value.b)
                 {
                     pFound = this.getItemAtIndex(vValues.vKids[i], nTarget, ref nCur);
                     if (pFound != null) return pFound;

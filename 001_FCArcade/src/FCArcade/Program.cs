@@ -25,7 +25,7 @@ namespace FCArcade
             if (typeof(T) != typeof(Texture2D) && typeof(T) != typeof(SoundEffect) && typeof(T) != typeof(byte[]))
                 return base.Load<T>(assetName);
 
-            using (Stream stream = TitleContainer.OpenStream(Path.Combine(RootDirectory, assetName)))
+            using (Stream stream = TitleContainer.OpenStream(System.IO.Path.Combine(RootDirectory, assetName)))
             {
                 if (typeof(T) == typeof(Texture2D))
                 {

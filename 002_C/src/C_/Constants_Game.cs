@@ -17,6 +17,8 @@ namespace FCArcade
         public const int MAX_SPAWN_TYPES = 3;
         public const int MAX_SET_PHASES = 24;
         public const int MAX_SETS = 25;
+        public const int CALLSIGN_KYLIE = NO_ID;
+        public const int CALLSIGN_SPAWN = NO_ID;
         #endregion
         #region Stage
         public const int MULTIPLIER_RESET_TIME = 1500;

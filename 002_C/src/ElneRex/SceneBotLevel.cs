@@ -503,7 +503,7 @@ namespace PelvoTro
 							    fUpgradedScale = 180 * fSpriteScale / fUpWide;
 						    }
 						    GlobalMembers.g_cLightBlue.apply();
-						    GlobalMembers.mgrFont.renderStr(3, sUpgradedText, 0, fLevelingDY + fOffset * 20 * fSpriteScale, PtoFontAlign.ALIGN_CENTER, fUpgradedScale * fScale);
+						    GlobalMembers.mgrFont.renderStr(3, sUpgradedText, 0, fLevelingDY + fOffset * 20 * fSpriteScale, (int)TextAllignment.TEXT_HCENTER, fUpgradedScale * fScale);
 					    }
 					    else //Showing xp gain
 					    {
@@ -531,7 +531,7 @@ namespace PelvoTro
 						    GlobalMembers.g_tmpWide.strcat(" ");
 						    GlobalMembers.g_tmpWide.strcat(GlobalMembers.mgrStrings.getString(647));
 
-						    GlobalMembers.mgrFont.renderStr(3, GlobalMembers.g_tmpWide.ToString(), 0, fLevelingDY, PtoFontAlign.ALIGN_CENTER, 1);
+						    GlobalMembers.mgrFont.renderStr(3, GlobalMembers.g_tmpWide.ToString(), 0, fLevelingDY, (int)TextAllignment.TEXT_HCENTER, 1);
 					    }
 				    }
 
@@ -614,13 +614,13 @@ namespace PelvoTro
 				    GlobalMembers.g_tmpWide.printf("{0}", nCurLevel);
 				    GlobalMembers.mgrFont.setShadow(true, new Vec2D(0, -1 * fSpriteScale), new PColour(0,0,0, 0.4f));
 				    GlobalMembers.mgrFont.renderStr(2, GlobalMembers.g_tmpWide.ToString(), vTopLeft[0] + 35 * fSpriteScale,
-					    vTopLeft[1] + 12 * fSpriteScale, PtoFontAlign.ALIGN_CENTER | PtoFontAlign.ALIGN_VCENTER, 0.8f * fLevelYScale);
+					    vTopLeft[1] + 12 * fSpriteScale, (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VCENTER), 0.8f * fLevelYScale);
 				    GlobalMembers.mgrFont.setShadow(false);
 
 				    string sName = GlobalMembers.mgrStrings.getString(GlobalMembers.g_pBotInfo[GlobalMembers.g_GameState.nBotEquip[i]].nText);
 				    GlobalMembers.g_cDarkBlue.apply();
 				    GlobalMembers.mgrFont.renderStr(2, sName, 0, fLevelingTextDY
-					    - 25 * fSpriteScale, PtoFontAlign.ALIGN_CENTER | PtoFontAlign.ALIGN_VCENTER, 1);
+					    - 25 * fSpriteScale, (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VCENTER), 1);
 
 				    WPGL.glPopMatrix();
 			    }

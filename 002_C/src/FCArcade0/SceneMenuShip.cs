@@ -185,13 +185,13 @@ namespace FCArcade
 									if (GlobalMembers.g_pProfile.getCoins() < (ulong)m_pShips[i].nPrice && !GlobalMembers.isInfinityCoin)
 									{
 										SceneMsgBox pMsg = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox", null, false);
-										pMsg.init(this, MsgType.MSGBOX_OK, 40, GlobalMembers.mgrStrings.getString((int)TextID.NOT_ENOUGH_COINS));
+										pMsg.init(this, MsgType.MSGBOX_OK, 40, GlobalMembers.mgrStrings.getString(DefineConstants.TEXT_MOTHERSHIP_CANT_BUY));
 									}
 									else
 									{
 										// open message confirm box
 										SceneMsgBox pMsg = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox", null, false);
-										pMsg.init(this, MsgType.MSGBOX_YESNO, 50 + i, GlobalMembers.mgrStrings.formatString((int)TextID.SHIPYARD_PURCHASE_SINGLE, GlobalMembers.mgrStrings.getString(m_pShips[i].nName), GlobalMembers.g_tmpWide.formatNumber(m_pShips[i].nPrice, false).ToString(), null));
+										pMsg.init(this, MsgType.MSGBOX_YESNO, 50 + i, GlobalMembers.mgrStrings.formatString(DefineConstants.TEXT_MOTHERSHIP_CONFIRM_BUY, GlobalMembers.mgrStrings.getString(m_pShips[i].nName), GlobalMembers.g_tmpWide.formatNumber(m_pShips[i].nPrice, false).ToString(), null));
 									}
 								}
 							}

@@ -106,7 +106,7 @@ namespace FCArcade
     	}
     	public override void guiEvent(GuiEventType type, GuiItem pItem)
     	{
-    		if (type == GuiEventType.GUI_CLICK)
+    		if (type == GuiEventType.GUI_BTN_CLICK)
     		{
     			m_pFrame.slideOut();
     			m_pPlatform.slideOut();

@@ -54,7 +54,7 @@ namespace PelvoTro
 
         // load()
         // loads a texture through the content manager and stores its mipmap state.
-        public int load(string fname, PtoImgFormat fmt, bool bMipmaps = false, bool bKeepData = false, int nid = -1)
+        public int load(string fname, PtoImgFormat fmt = PtoImgFormat.IMG_FORMAT_RGBA, bool bMipmaps = false, bool bKeepData = false, int nid = -1)
         {
             // Find texture ID
             if (nid == -1 && this.getID(fname, ref nid))

@@ -84,7 +84,7 @@ namespace PelvoTro
 				m_pSlots[i].getItem(38476801).setCustomRender(true);
 				m_pSlots[i].getItem(138493399).setHidden(true);
 			}
-			FCHelpers.setButtonSound(this, 17338644, (int)SFX.SFX_SWOOSH);
+			FCHelpers.setButtonSound(this, 17338644, (int)SoundConstant.SND_STAGE);
 
 			m_nImgCrystal = GlobalMembers.mgrTexture.load("buffs/powercrystal.png", PtoImgFormat.IMG_FORMAT_RGBA, false, false);
 			m_nImgCrystalOrb = GlobalMembers.mgrTexture.load("buffs/power_orb.png", PtoImgFormat.IMG_FORMAT_RGBA, false, false);
@@ -177,7 +177,7 @@ namespace PelvoTro
 						}
 						if (!bOverSlotButton)
 						{
-							GlobalMembers.mgrSound.play((int)SFX.SFX_SWOOSH, false);
+							GlobalMembers.mgrSound.play((int)SoundConstant.SND_STAGE, false);
 							m_bUnequipMode = false;
 							return false;
 						}
@@ -268,7 +268,7 @@ namespace PelvoTro
 						if (!GlobalMembers.g_GameState.m_bPowerCrystal)
 						{
 							//no energy, offer to buy some
-							if (GlobalMembers.g_pProfile.getCurrency((int)CurType.CUR_CRYSTAL) == 0)
+							if (GlobalMembers.g_pProfile.getCurrency((int)SaveVars.SV_POWERCRYSTALS) == 0)
 							{
 								SceneMsgBox msgBox = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox");
 								msgBox.init(this, MsgType.MSGBOX_YESNO, 28025099/*id*/, 173/*str*/, -1, -1, false);
@@ -277,7 +277,7 @@ namespace PelvoTro
 							else
 							{
 								GlobalMembers.g_GameState.m_bPowerCrystal = true;
-								GlobalMembers.mgrSound.play((int)SFX.SFX_CRYSTAL_ACTIVATE, false);
+								GlobalMembers.mgrSound.play((int)SoundConstant.SND_POWERUP, false);
 								pItem.setHidden(true);
 								updateGui();
 							}
@@ -289,7 +289,7 @@ namespace PelvoTro
 						{
 							GlobalMembers.g_GameState.m_bPowerCrystal = false;
 							m_fCrystalAnimProgress = 0.0f;
-							GlobalMembers.mgrSound.play((int)SFX.SFX_SWOOSH, false);
+							GlobalMembers.mgrSound.play((int)SoundConstant.SND_STAGE, false);
 						}
 						break;
 					case 17338644:
@@ -386,7 +386,7 @@ namespace PelvoTro
 					updateGui();
 				}
 			}
-			else if (type == GuiEventType.GUI_AFTERPROMPT)
+			else if (type == GuiEventType.GUI_MESSAGEBOX_NO)
 			{
 				updateGui();
 			}
@@ -459,7 +459,7 @@ namespace PelvoTro
 				m_Gui.getItem(28025099).setHidden(true);
 				if (m_fCrystalAnimProgress < 0.999f)
 				{
-					MathHelpers.match<float>(ref m_fCrystalAnimProgress, 1.0f, 0.001f * nDT);
+					MathHelpers.match(ref m_fCrystalAnimProgress, 1.0f, 0.001f * nDT);
 				}
 			}
 
@@ -476,7 +476,7 @@ namespace PelvoTro
 							m_nUnequipTime = m_nSceneTime;
 							m_bUnequipMode = true;
 							mouseCancel();
-							GlobalMembers.mgrSound.play((int)SFX.SFX_ERROR, false);
+							GlobalMembers.mgrSound.play((int)SoundConstant.SND_CANCEL, false);
 							break;
 						}
 					}
@@ -572,7 +572,7 @@ namespace PelvoTro
 			float nWobbleOffset = 0;
 			if (m_bUnequipMode)
 			{
-				nWobbleOffset = (float)(3.0f * Math.Sin(nIndex * Stats.g_Pi * 0.5f + Stats.g_Pi * 2.0f * ((m_nSceneTime % 250) / 250.0f)));
+				nWobbleOffset = (float)(3.0f * Math.Sin(nIndex * DefineConstants.PI * 0.5f + DefineConstants.PI * 2.0f * ((m_nSceneTime % 250) / 250.0f)));
 			}
 			if (pItem.getID() == 160310044)
 			{
@@ -640,7 +640,7 @@ namespace PelvoTro
 				if (!m_bUnequipMode)
 				{
 					float fFracOffset = (m_nSceneTime % 1500) / 1500.0f;
-					fVertOffset = ((float)(Math.Cos(nIndex * Stats.g_Pi * 0.4f + Stats.g_Pi*2.0f*fFracOffset)) * 2.0f * fScale);
+					fVertOffset = ((float)(Math.Cos(nIndex * DefineConstants.PI * 0.4f + DefineConstants.PI*2.0f*fFracOffset)) * 2.0f * fScale);
 				}
 
 				if (m_fBotFade >= 0.0f)
@@ -669,7 +669,7 @@ namespace PelvoTro
 				}
 
 				float fFracOffset = (m_nSceneTime % 1500) / 1500.0f;
-				float fVertOffset = (float)(Math.Cos(nIndex * Stats.g_Pi * 0.4f + Stats.g_Pi * 2.0f * fFracOffset + Stats.g_Pi/4) * 1.0f * fScale);
+				float fVertOffset = (float)(Math.Cos(nIndex * DefineConstants.PI * 0.4f + DefineConstants.PI * 2.0f * fFracOffset + DefineConstants.PI/4) * 1.0f * fScale);
 				WPGL.glPushMatrix();
 				WPGL.glTranslatef(0, fVertOffset, 0);
 				pItem.render();
@@ -682,7 +682,7 @@ namespace PelvoTro
 
 				// Create a scale factor for the buff icon, based on the position of this slot
 				Vec2D vCenter = pItem.getScreenPos() + pItem.getSize() * 0.5f;
-				Vec2D vScale = pItem.getSize() * new Vec2D(( float)(0.95f + 0.05f * Math.Cos(nIndex * Stats.g_Pi * 0.3f + Stats.g_Pi * 2.0f * fFracOffset) ), ( float)(0.95f + 0.05f * Math.Cos(nIndex * Stats.g_Pi * 0.3f + Stats.g_Pi + Stats.g_Pi * 2.0f * fFracOffset) ) );
+				Vec2D vScale = pItem.getSize() * new Vec2D(( float)(0.95f + 0.05f * Math.Cos(nIndex * DefineConstants.PI * 0.3f + DefineConstants.PI * 2.0f * fFracOffset) ), ( float)(0.95f + 0.05f * Math.Cos(nIndex * DefineConstants.PI * 0.3f + DefineConstants.PI + DefineConstants.PI * 2.0f * fFracOffset) ) );
 				FCHelpers.setTexMode(FCHelpers.TexMode.TEX_MODE_ADD, 1.0f, false);
 				pItem.getColour().apply();
 				GlobalMembers.mgrTexture.apply(pItem.getImage(), false);
@@ -736,7 +736,7 @@ namespace PelvoTro
 					fAlpha *= FCHelpers.piecewiseLerp(1.0f - (float)(m_nHintTime) / 3000.0f, 4, fAnimAlpha, times);
 
 					pLabel.setText(m_nHintIndex == 0 ? 230/*empty because green*/ : 231/*filled because orange*/);
-					pLabel.m_nFont = (int)PTFonts.PTFONT_ARIALBLACK20;
+					pLabel.m_nFont = (int)FontTypeEnum.FONT_BOLD;
 				}
 				else
 				{
@@ -745,7 +745,7 @@ namespace PelvoTro
 					float[] times = {0.0f, 0.3f, 1.0f};
 					fScale2 = FCHelpers.piecewiseLerp(MathHelpers.min(1.0f, (float)(m_nSceneTime % 1000) / 500.0f), 3, fAnimScale, times);
 					pLabel.setText(229);
-					pLabel.m_nFont = (int)PTFonts.PTFONT_GOTHAM22;
+					pLabel.m_nFont = (int)FontTypeEnum.FONT_TEXT_LARGE;
 				}
 
 				//Hack to force "congratulations" to stay centered as its size changes
@@ -822,10 +822,10 @@ namespace PelvoTro
 					WPGL.glTranslatef(vSizeInfo[0], vSizeInfo[1] + (fInfoOffset * 20 * fScale), 0);
 					string str = GlobalMembers.mgrStrings.getString(226);
 					Vec2D vSizeStretch = GlobalMembers.mgrTexture.getImgSize(m_nImgCrystalInfo, true);
-					(vSizeStretch.x) = (float)Math.Floor(GlobalMembers.mgrFont.getStrWidth((int)PTFonts.PTFONT_GOTHAM22, str, 0.83f) + (20 * fScale));
+					(vSizeStretch.x) = (float)Math.Floor(GlobalMembers.mgrFont.getStrWidth((int)FontTypeEnum.FONT_TEXT_LARGE, str, 0.83f) + (20 * fScale));
 					WPGL.glColor4f(1.0f, 1.0f, 1.0f, fInfoOffset * fFadeProg);
 					helper.drawImageStretch(m_nImgCrystalInfo, FCHelpers.floorV(-vSizeStretch * 0.5f), vSizeStretch, 10 * fScale);
-					GlobalMembers.mgrFont.renderStr((int)PTFonts.PTFONT_GOTHAM22, str, 0, 5 * fScale, (int)TCOD_alignment_t.TCOD_CENTER, 0.83f);
+					GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT_LARGE, str, 0, 5 * fScale, (int)TextAllignment.TEXT_CENTER, 0.83f);
 
 					WPGL.glPopMatrix();
 					return;

@@ -70,7 +70,7 @@ namespace PelvoTro {
             GuiItem pIconLeaderboard = m_Gui.getItem((int)GUI_ICON_LEADERBOARD, (int)0);
             GuiItem pIconAchievement = m_Gui.getItem((int)GUI_ICON_ACHIEVEMENT, (int)0);
 
-            if (GlobalMembers.mgrStrings.getStringsLang() == (int)(stringLanguage.SL_RU))
+            if (GlobalMembers.mgrStrings.getStringsLang() == (int)(FMLangs.LANG_RU))
             {
                 Vec2D vSize = pIconLeaderboard.getSize();
                 vSize *= 0.8f;

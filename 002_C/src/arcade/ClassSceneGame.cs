@@ -17,7 +17,7 @@ namespace FCArcade
 			    float h	= GlobalMembers.g_pEng.getScreenHeight();
 			    String desc		= GlobalMembers.mgrStrings.getString( GlobalMembers.g_pTipInfo[m_nTipCast].nDesc );
 			    float dw			= GlobalMembers.g_pEng.getScreenWidth() - GlobalMembers.g_GameState.vGameOffset[0]*2 - 40*s;
-			    float text_height	= GlobalMembers.mgrFont.getWrapHeight( (int)FONT.FONT_BODY_BLUE, desc, dw ) + 30*s;
+			    float text_height	= GlobalMembers.mgrFont.getWrapHeight( (int)FontTypeEnum.FONT_TEXT, desc, dw ) + 30*s;
 
 			    PColour tip_edge = getStageEdgeColour( (int)GlobalMembers.g_GameState.nMode, (int)(GlobalMembers.g_GameState.nCurStage) );
 			    tip_edge.interpPerc( new PColour(0,0,0,255), 0.3f );
@@ -33,9 +33,9 @@ namespace FCArcade
 
 			    WPGL.glColor4f( 1.0f, 1.0f, 1.0f, 1.0f );
 			    GlobalMembers.mgrFont.setShadow( true, new Vec2D( 0, -1*s ), tip_edge );
-			    GlobalMembers.mgrFont.renderStr( (int)FONT.FONT_MENU_ITEM_UNFOCUSED, GlobalMembers.mgrStrings.getString( GlobalMembers.g_pTipInfo[m_nTipCast].nTitle ), w*0.5f, text_height - 14*s, (int)GuiAlign.GUI_ALIGN_HC, 1.0f );
+			    GlobalMembers.mgrFont.renderStr( (int)FontTypeEnum.FONT_BOLD, GlobalMembers.mgrStrings.getString( GlobalMembers.g_pTipInfo[m_nTipCast].nTitle ), w*0.5f, text_height - 14*s, (int)TextAllignment.TEXT_HCENTER, 1.0f );
 			    
-			    GlobalMembers.mgrFont.renderStrWrap( (int)FONT.FONT_BODY_BLUE, desc, GlobalMembers.g_pEng.getScreenWidth()*0.5f, text_height - 24*s, dw, (int)(GuiAlign.GUI_ALIGN_HC | GuiAlign.GUI_ALIGN_BL ) );
+			    GlobalMembers.mgrFont.renderStrWrap( (int)FontTypeEnum.FONT_TEXT, desc, GlobalMembers.g_pEng.getScreenWidth()*0.5f, text_height - 24*s, dw, (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VTOP) );
 			    GlobalMembers.mgrFont.setShadow( false );
 
 			    WPGL.glPopMatrix();
@@ -73,7 +73,7 @@ namespace FCArcade
                     m_phaseCountdown.draw(new Vec2D(240, 320 - y - (1 - perc) * 20), 0, GlobalMembers.g_GameState.nGameScaleInv);
 
                     if (renderGame_lastTimeFrame != a)
-                        GlobalMembers.mgrSound.play((int)SND.SND_ID_GAME_BAR_TIMER, false);
+                        GlobalMembers.mgrSound.play((int)SoundConstant.SND_COUNTDOWN, false);
                     renderGame_lastTimeFrame = a;
                 }
                 else renderGame_lastTimeFrame = -1;
@@ -88,7 +88,7 @@ namespace FCArcade
             //render message
 	        if( m_pMessage.Length != 0 )
 	        {
-		        FontClass pFont = GlobalMembers.mgrFont.getClass( (int)FONT.FONT_GAMEMODE_MESSAGE_BODY );
+		        FontClass pFont = GlobalMembers.mgrFont.getClass( (int)FontClassType.FONT_CLASS_GAME_MESSAGE );
 		        PColour edge = getEdgeColour();
 		        edge.interpPerc( new PColour(1.0f,1.0f,1.0f,1.0f), 0.25f );
 		        PColour edge2 = getEdgeColour();
@@ -99,7 +99,7 @@ namespace FCArcade
 		        GlobalMembers.mgrFont.setAlternateFill( new PColour( 255, 249, 89, 255 ) );
                 GlobalMembers.mgrFont.setOutline(pFont.eOutline, pFont.fOutline, edge);
 		        GlobalMembers.mgrFont.setShadow( pFont.bShadow, pFont.vShadowOffset * GlobalMembers.g_GameState.nGameScaleInv, edge2 );
-		        GlobalMembers.mgrFont.renderStrWrap( (int)pFont.nFont, m_pMessage, m_vMessagePos[0], m_vMessagePos[1], 360, (int)GuiAlign.GUI_ALIGN_HC | (int)GuiAlign.GUI_ALIGN_VC, GlobalMembers.g_GameState.nGameScaleInv );
+		        GlobalMembers.mgrFont.renderStrWrap( (int)pFont.nFont, m_pMessage, m_vMessagePos[0], m_vMessagePos[1], 360, (int)TextAllignment.TEXT_HCENTER | (int)TextAllignment.TEXT_VCENTER, GlobalMembers.g_GameState.nGameScaleInv );
 		        GlobalMembers.mgrFont.popState();
 	        }
 
@@ -115,7 +115,7 @@ namespace FCArcade
 	        GlobalMembers.g_PathRenderer.render();
 
 	        //render warnings
-	        if( !GlobalMembers.g_GameState.usingBot((int)BOT.BOT_BARRIER) )
+	        if( !GlobalMembers.g_GameState.usingBot((int)Bots.BOT_BARRIER) )
 	        {
 		        renderWarnings();
 		
@@ -238,7 +238,7 @@ namespace FCArcade
                 renderRays();
             }
 
-            if ((int)GlobalMembers.g_GameState.nMode == (int)GameMode.GM_SCHOOL)
+            if ((int)GlobalMembers.g_GameState.nMode == (int)GameMode.GAME_MODE_SCHOOL)
                 renderSchool();
 
             renderSpawnInfo( 0.6f );
@@ -259,16 +259,16 @@ namespace FCArcade
                     WPGL.glColor4f(0.0f, 1.0f, 0.0f, nAlpha);
 
                 GlobalMembers.g_tmpWide.printf("Target difficulty: {0:0.0f}", m_fTargetDifficulty);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)GuiAlign.GUI_ALIGN_BR);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)(TextAllignment.TEXT_HRIGHT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
 
                 GlobalMembers.g_tmpWide.printf("Screen difficulty: {0:0.0f}", m_fScreenDifficulty);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)GuiAlign.GUI_ALIGN_BR);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)(TextAllignment.TEXT_HRIGHT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
 
                 WPGL.glColor4f(0.0f, 0.0f, 0.0f, nAlpha);
                 GlobalMembers.g_tmpWide.printf("Spawn difficulty: {0:0.0f}", m_pNextSpawn != null ? getScreenDifficulty(m_pNextSpawn) : 0.0f);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)GuiAlign.GUI_ALIGN_BR);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)(TextAllignment.TEXT_HRIGHT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
 
                 // Plane Counts
@@ -276,19 +276,19 @@ namespace FCArcade
                 int pts = 0;
                 for (int ip = 0; ip < 32; ip++ )
                 {
-                    if(m_Planes[ip].m_State!=Plane.PlaneState.PLANE_STATE_NONE
+                    if(m_Planes[ip].m_State!=PlaneState.STATE_INVALID
                     && m_Planes[ip].m_pType!=null
                     && (int)m_Planes[ip].m_pType.cast == pt )
                         ++pts;
                 }
                 GlobalMembers.g_tmpWide.printf( "Number of flying planes with cast {0}: {1}", pt, pts );
 
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)GuiAlign.GUI_ALIGN_BR);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)(TextAllignment.TEXT_HRIGHT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
                 y -= line_height;
 
                 GlobalMembers.g_tmpWide.strcpy("Spawn Info:");
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)GuiAlign.GUI_ALIGN_BR);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x - 15, y, (int)(TextAllignment.TEXT_HRIGHT | TextAllignment.TEXT_VBOTTOM));
                 int nPhase = m_nPhase;
                 int nPrevPhase = m_nPrevPhase;
 
@@ -299,14 +299,14 @@ namespace FCArcade
 
                 y -= line_height;
                 GlobalMembers.g_tmpWide.printf("Phase: {0:D2}         (Prev: {1:D2})", nPhase, nPrevPhase);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x, y, (int)GuiAlign.GUI_ALIGN_BL);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x, y, (int)(TextAllignment.TEXT_HLEFT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
                 GlobalMembers.g_tmpWide.printf("Set: {0:D2}          (Count: {1:D2})", GlobalMembers.g_GameState.nStageSet, GlobalMembers.g_GameState.nStageSetCount);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x, y, (int)GuiAlign.GUI_ALIGN_BL);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x, y, (int)(TextAllignment.TEXT_HLEFT | TextAllignment.TEXT_VBOTTOM));
                 y -= line_height;
 
                 GlobalMembers.g_tmpWide.printf("nLanded: {0:D2}", GlobalMembers.g_GameState.nLanded);
-                GlobalMembers.mgrFont.renderStr((int)FONT.FONT_HIRES_BODY_WHITE, GlobalMembers.g_tmpWide.ToString(), x, y, (int)GuiAlign.GUI_ALIGN_BL);
+                GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TEXT, GlobalMembers.g_tmpWide.ToString(), x, y, (int)(TextAllignment.TEXT_HLEFT | TextAllignment.TEXT_VBOTTOM));
             }
         }
 
@@ -367,7 +367,7 @@ namespace FCArcade
 
             m_nRainbowBgAlpha = 0;
 
-            if( (int)GlobalMembers.g_GameState.nMode == (int)GameMode.GM_SCHOOL )
+            if( (int)GlobalMembers.g_GameState.nMode == (int)GameMode.GAME_MODE_SCHOOL )
             {
 	            GlobalMembers.g_GameState.nSubState = 1;
 	            GlobalMembers.g_GameState.nStartStage = 0;
@@ -389,7 +389,7 @@ namespace FCArcade
 	        m_nHue = getRandomHue();
             m_nRainbowBgAlpha = 0;
 
-            if ((int)GlobalMembers.g_GameState.nMode == (int)GameMode.GM_SCHOOL)
+            if ((int)GlobalMembers.g_GameState.nMode == (int)GameMode.GAME_MODE_SCHOOL)
             {
 	            GlobalMembers.g_GameState.nSubState = 1;
 	            GlobalMembers.g_GameState.nStartStage = 0;

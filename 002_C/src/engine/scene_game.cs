@@ -8,7 +8,7 @@ namespace FCArcade
             if(GlobalMembers.g_bHandleBackButton)	
             {
                 GlobalMembers.g_bHandleBackButton = false;
-                guiEvent(GuiEventType.GUI_BTN_CLICK, m_Gui.getItem((int)ButtonId.MENU_GAME_PAUSE, 0));
+                guiEvent(GuiEventType.GUI_BTN_CLICK, m_Gui.getItem(GUI_BTN_PAUSE, 0));
             }
             
             m_pLblScore.setTarget(GlobalMembers.g_GameState.nScoreL, 0.1f);
@@ -84,7 +84,7 @@ namespace FCArcade
             {
                 if(m_nLifeTimer == 2000) 
                 {
-                    scrollMessage((int)StringId.STR_SURVIVE, true);
+                    scrollMessage(DefineConstants.TEXT_BOT_RESURECTION_USE, true);
                     activateBot(10);
                 }
 
@@ -94,7 +94,7 @@ namespace FCArcade
             updatePlanes(nDT);
             updateTimer(nDT, false);
 
-            if(GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_PLAY) 
+            if(GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_NORMAL) 
             {
                 MathHelpers.match(ref m_nScrollSpeed, m_nTargetScrollSpeed, (float)(System.Math.Abs(m_nScrollSpeed - m_nTargetScrollSpeed) * nDT * 0.00005));
             }
@@ -124,7 +124,7 @@ namespace FCArcade
                         Plane pPlane = spawn(61, 1, false);
                         if (pPlane != null)
                         {
-                            GlobalMembers.mgrSound.play((int)SoundId.SOUND_TURR_SHOOT, false);
+                            GlobalMembers.mgrSound.play((int)SoundConstant.SND_SHOOT_PLAYER, false);
                             pPlane.m_vPos = m_pTurretPoints[i].vPos;
 
                             m_Particles.addParticle(ParticleType.PTCL_EXP_SMOKE, pPlane.m_vPos, "");
@@ -168,7 +168,7 @@ namespace FCArcade
                     }
                 }
                 else if(GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_BLITZ 
-                        && GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_TUTORIAL 
+                        && GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_SCHOOL 
                         && GlobalMembers.g_GameState.nLives <= 0 
                         && GlobalMembers.g_GameState.nState != GameStateEnum.GAME_STATE_OVER) 
                 {
@@ -286,7 +286,7 @@ namespace FCArcade
         
         public void updateMessage(int nDT) 
         {
-            if(GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_TUTORIAL && m_nSchoolStep < 5) 
+            if(GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_SCHOOL && m_nSchoolStep < 5) 
             {
                 return;
             }
@@ -329,7 +329,7 @@ namespace FCArcade
             WPGL.glPopMatrix();
             WPGL.glMatrixMode(WPGL.MATRIXMODE.GL_MODELVIEW);
 
-            WPGL.glTexParameteri(WPGL.GLFUNC.GL_TEXTURE_2D, WPGL.TextureParameter.GL_TEXTURE_WRAP, WPGL.__uint32_t.GL_REPEAT);
+            WPGL.glTexParameteri(WPGL.GLFUNC.GL_TEXTURE_2D, WPGL.TextureParameter.GL_TEXTURE_WRAP, WPGL.GL_REPEAT);
 
             GlobalMembers.mgrTexture.remove(false);
             helper.fillRect(0, 0, GlobalMembers.g_pEng.getScreenWidth(false), GlobalMembers.g_pEng.getScreenHeight(false), 0.0f);
@@ -366,7 +366,7 @@ namespace FCArcade
             WPGL.glPopMatrix();
             WPGL.glMatrixMode(WPGL.MATRIXMODE.GL_MODELVIEW);
 
-            WPGL.glTexParameteri(WPGL.GLFUNC.GL_TEXTURE_2D, WPGL.TextureParameter.GL_TEXTURE_WRAP, WPGL.__uint32_t.GL_REPEAT);
+            WPGL.glTexParameteri(WPGL.GLFUNC.GL_TEXTURE_2D, WPGL.TextureParameter.GL_TEXTURE_WRAP, WPGL.GL_REPEAT);
         }
 
         protected void renderScrolling()
@@ -452,7 +452,7 @@ namespace FCArcade
                 
                 if(n != renderScrolling_lastPauseSecTime && renderScrolling_lastPauseSecTime > 0) 
                 {
-                    GlobalMembers.mgrSound.play((int)SoundId.SOUND_PAUSE, false);
+                    GlobalMembers.mgrSound.play((int)SoundConstant.SND_COUNTDOWN, false);
                 }
 
                 renderScrolling_lastPauseSecTime = n;
@@ -554,11 +554,11 @@ namespace FCArcade
                 vRand, 1,
             };
 
-            WPGL.glEnableClientState((int)WPGL.GLFUNC.GL_VERTEX_ARRAY);
+            WPGL.glEnableClientState((int)WPGL.GL_VERTEX_ARRAY);
             WPGL.glVertexPointer<float>(3, 2, 0, GlobalMembers.squareVertices);
 
-            WPGL.glDisableClientState((int)WPGL.GLFUNC.GL_COLOR_ARRAY);
-            WPGL.glEnableClientState((int)WPGL.GLFUNC.GL_TEXTURE_COORD_ARRAY);
+            WPGL.glDisableClientState((int)WPGL.GL_COLOR_ARRAY);
+            WPGL.glEnableClientState((int)WPGL.GL_TEXTURE_COORD_ARRAY);
             WPGL.glTexCoordPointer<short>(2, 1, 0, tCoords);
             WPGL.glDrawArrays(WPGL.GL_TRIANGLE_STRIP, 0, 4);
         }
@@ -570,7 +570,7 @@ namespace FCArcade
             for(int i=0; i<32; i++) 
             {
                 Plane pPlane = m_Planes[i];
-                if(pPlane.m_State != PlaneState.STATE_INACTIVE) 
+                if(pPlane.m_State != PlaneState.STATE_INVALID) 
                 {
                     if(pPlane.m_pType.nRunwayTag == RunwayTag.RUNWAY_TAG_COINS) 
                     {
@@ -744,7 +744,7 @@ namespace FCArcade
             WPGL.glColor4f(1,1,1,(float)1);
 
             if(GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_BLITZ 
-                    && GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_TUTORIAL) 
+                    && GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_SCHOOL) 
             {
                 Vec2D vSizeOrg = GlobalMembers.mgrTexture.getImgSize(m_nImgLife[0], true);
                 float imgSize = vSizeOrg[1];
@@ -801,7 +801,7 @@ namespace FCArcade
             
             if(pPlane.m_pType.uid != 73) 
             {
-                scrollMessage((int)StringId.STR_TIP, true);
+                scrollMessage(DefineConstants.TEXT_MANUAL_TIPS, true);
             }
 
             m_rTipPlane = pPlane;

@@ -69,7 +69,7 @@ namespace FCArcade{
 
             //create help in button label
             m_pLblHelp = new GuiLabel(m_Scene, -1, 315, "", new Vec2D(0, 0), Vec2D.vZERO, GuiItemAlign.GUI_ALIGN_CENTER);
-            m_pLblHelp.m_nAlign = TextAlignment.TF_HCENTER | TextAlignment.TF_VCENTER;
+            m_pLblHelp.m_nAlign = (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VCENTER);
             m_pLblHelp.setFontClass(10);
             m_pLblHelp.setAutoSizeToData(true);
             m_pLblHelp.sizeToData(true);
@@ -87,7 +87,7 @@ namespace FCArcade{
                 m_pLblHelp.sizeToData(true);
             }
 
-            if (GlobalMembers.mgrStrings.getStringsLang() == StringsLangConstant.LANG_EN)
+            if (GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_EN)
             {
                 //create logo
                 Vec2D vImg = m_pButtons[2].getPos() + (new Vec2D(96.0f, -2.0f));
@@ -110,7 +110,7 @@ namespace FCArcade{
                 vPosLbl[1] = (vSizeBtn[1] - vSizeLbl[1]) * 0.5f;
                 m_pLblMoreGames.setPosL(vPosLbl);
 
-            }else if(GlobalMembers.mgrStrings.getStringsLang() == StringsLangConstant.LANG_JP){
+            }else if(GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_CHT){
 
                 //create logo
                 Vec2D vImg = m_pButtons[2].getPos() + (new Vec2D(90.0f, -4.0f));
@@ -134,7 +134,7 @@ namespace FCArcade{
                 m_pLblMoreGames.setPosL(vPosLbl);
 
 
-            }else if (GlobalMembers.mgrStrings.getStringsLang() == StringsLangConstant.LANG_ZH)
+            }else if (GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_CH)
             {
                 //create logo
                 Vec2D vImg = m_pButtons[2].getPos() + (new Vec2D(90.0f, -4.0f));
@@ -156,7 +156,7 @@ namespace FCArcade{
                 Vec2D vPosLbl = m_pLblMoreGames.getPosL();
                 vPosLbl[1] = (vSizeBtn[1] - vSizeLbl[1]) * 0.5f;
                 m_pLblMoreGames.setPosL(vPosLbl);
-            }else if (GlobalMembers.mgrStrings.getStringsLang() == StringsLangConstant.LANG_DE)
+            }else if (GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_GR)
             {
                 
                 //create logo
@@ -187,7 +187,7 @@ namespace FCArcade{
                 m_pLblMoreGames = new GuiLabel(m_Scene, -1, 472, "", vLblMore, Vec2D.vZERO, GuiItemAlign.GUI_ALIGN_BL);
                 m_pLblMoreGames.m_nScale = 0.85f;
                 m_pLblMoreGames.setFontClass(10);
-                m_pLblMoreGames.m_nAlign = TextAlignment.TF_HCENTER | TextAlignment.TF_TOP;
+                m_pLblMoreGames.m_nAlign = (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VTOP);
                 m_pLblMoreGames.setColour(new PColour(0, 0, 0, 0xFF));
                 m_pButtons[2].addChild(m_pLblMoreGames);
 
@@ -307,15 +307,15 @@ namespace FCArcade{
 
             switch (m_nMenu)
             {
-                case (int)FMButtons.UI_BTN_HELP:
+                case (int)WidgetPart.WP_HELP:
                     GlobalMembers.g_pEng.pushScene("menuHelp", null, false);
                     break;
 
-                case (int)FMButtons.UI_BTN_OPTIONS:
+                case (int)WidgetPart.WP_SETTINGS:
                     GlobalMembers.g_pEng.pushScene("options", null, false);
                     break;
 
-                case (int)FMButtons.UI_BTN_MOREGAMES:
+                case (int)WidgetPart.WP_MOREGAMES:
                     GlobalMembers.g_WebBrowserInfo.needOpen = true;
                     GlobalMembers.g_WebBrowserInfo.usingIEBrowser = true;
                     GlobalMembers.g_WebBrowserInfo.uri = new Uri("http://games.publisher.example/?rId=1560", UriKind.Absolute);

@@ -302,7 +302,7 @@ namespace PelvoTro
 			s *= 0.75f;
 			WPGL.glColor4f(1, 1, 1, 1);
 			GlobalMembers.mgrTexture.apply(m_nCornerImg, false);
-			helper.setBlend();
+			helper.setBlend(helper.BlendMode.BLEND_NORMAL);
 			WPGL.glPushMatrix();
 			WPGL.glTranslatef(s[0], 0, 0);
 			WPGL.glRotatef(90, 0, 0, 1);

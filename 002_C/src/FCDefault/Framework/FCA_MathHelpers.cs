@@ -22,7 +22,7 @@ namespace FCArcade
 			if (f < 0)
 				f += (float)System.Math.PI * 2.0f;
 		}
-		public static void clampVal(ref float f, float min, float max)
+		public static void clampVal(ref float f, float min = 0.0f, float max = 1.0f)
 		{
 			if (f < min)
 				f = min;

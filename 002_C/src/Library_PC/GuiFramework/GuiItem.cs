@@ -842,7 +842,7 @@ namespace PelvoTro {
 				setCodeState(CodeStateEnum.CODE_CHILDREN);
 			}
 			createChildren(this, saveFile, nVersion, nGameSaveVersion);
-			char endChar = saveFile.getChar();
+			char endChar = (char)saveFile.getChar();
 			if (saveFile.getParity() != 0) {
 				showError("Corrupt UI file.  This may go very badly!");
 			}

@@ -80,12 +80,12 @@ namespace PelvoTro
 
                 try
                 {
-                    WPGL.glColorPointer<float>(4, WPGL.STRIDE_FLOAT, 0, m_pcColours);
-                    WPGL.glEnableClientState(WPGL.GLFUNCTOGLENUM.GL_COLOR_ARRAY);
-                    WPGL.glVertexPointer<short>(2, WPGL.STRIDE_INT16, 0, m_psVerts);
-                    WPGL.glEnableClientState(WPGL.GLFUNCTOGLENUM.GL_VERTEX_ARRAY);
-                    WPGL.glTexCoordPointer<short>(2, WPGL.STRIDE_INT16, 0, m_psUVs);
-                    WPGL.glEnableClientState(WPGL.GLFUNCTOGLENUM.GL_TEXTURE_COORD_ARRAY);
+                    WPGL.glColorPointer<float>(4, WPGL.GL_FLOAT, 0, m_pcColours);
+                    WPGL.glEnableClientState(WPGL.GL_COLOR_ARRAY);
+                    WPGL.glVertexPointer<short>(2, WPGL.GL_SHORT, 0, m_psVerts);
+                    WPGL.glEnableClientState(WPGL.GL_VERTEX_ARRAY);
+                    WPGL.glTexCoordPointer<short>(2, WPGL.GL_SHORT, 0, m_psUVs);
+                    WPGL.glEnableClientState(WPGL.GL_TEXTURE_COORD_ARRAY);
                     WPGL.glDrawArrays(WPGL.GL_TRIANGLE_STRIP, 0, m_nNumElements);
                 }
                 catch (Exception exc)

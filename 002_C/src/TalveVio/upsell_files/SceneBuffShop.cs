@@ -266,11 +266,11 @@ namespace PelvoTro
                         GlobalMembers.g_tmpStr = String.Format("{0:D}", m_pBuyingMe.nValue);
                         if (m_pBuyingMe.nType == 2)
                         {
-                            GlobalMembers.g_pProfile.gainCurrency(CurrencyType.CURRENCY_BATTERIES, (UInt64)m_pBuyingMe.nValue);
+                            GlobalMembers.g_pProfile.gainCurrency((int)SaveVars.SV_BATTERIES, (UInt64)m_pBuyingMe.nValue);
                         }
                         else if (m_pBuyingMe.nType == 3)
                         {
-                            GlobalMembers.g_pProfile.gainCurrency(CurrencyType.CURRENCY_CRYSTALS, (UInt64)m_pBuyingMe.nValue);
+                            GlobalMembers.g_pProfile.gainCurrency((int)SaveVars.SV_POWERCRYSTALS, (UInt64)m_pBuyingMe.nValue);
                         }
                         GlobalMembers.g_pProfile.saveAll();
                     }
@@ -365,7 +365,7 @@ namespace PelvoTro
                     pItem.setHidden(false);
                     pItem.setPos(new Vec2D(pItem.getPos().x, fTarget * 0.5f - 10.0f * fScale));
                     pLabel.setPos(new Vec2D(pLabel.getPos().x, fTarget * 0.5f - 20.0f * fScale - pLabel.getSize().y));
-                    pLabel.m_nAlign = (int)(GuiItemAlign.GUI_ALIGN_BC);
+                    pLabel.m_nAlign = (int)(TextAllignment.TEXT_HCENTER | TextAllignment.TEXT_VBOTTOM);
                 }
                 else
                 {
@@ -415,19 +415,19 @@ namespace PelvoTro
             {
                 int discount = (int)((float)(si.nValue) / (float)(si.nOldValue) + 0.5f);
                 pLabel.setText(GlobalMembers.mgrStrings.formatString(
-                    StringConstant.STR_OFFER_VALUE, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
+                    DefineConstants.TEXT_SHOP_SALE_BONUS, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
             }
             else if (bPriceSale)
             {
                 int discount = (int)(100.0f * (1.0f - (float)(si.nCoinPrice) / (float)(si.nOldCoinPrice)) + 0.5f);
                 pLabel.setText(GlobalMembers.mgrStrings.formatString(
-                    StringConstant.STR_OFFER_SAVE, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
+                    DefineConstants.TEXT_SHOP_SALE_DISCOUNT, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
             }
             else if (bRealSale)
             {
                 int discount = (int)(100.0f * (1.0f - si.fRealPrice / si.fOldRealPrice) + 0.5f);
                 pLabel.setText(GlobalMembers.mgrStrings.formatString(
-                    StringConstant.STR_OFFER_SAVE, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
+                    DefineConstants.TEXT_SHOP_SALE_DISCOUNT, GlobalMembers.g_tmpWide.printf("{0:d}", discount).ToString()));
             }
 
             GuiItem pBanner = pItem.getItem(GUI_ITEM_SALE_BANNER, 0);
@@ -570,20 +570,20 @@ namespace PelvoTro
             switch (m_Shop)
             {
                 case ShopType.SHOP_COINS:
-                    pHelpLabel.setText(StringConstant.STR_SHOP_COINHELP);
+                    pHelpLabel.setText(DefineConstants.TEXT_SHOP_HELP_COINS);
                     break;
                 case ShopType.SHOP_BOTS:
-                    pHelpLabel.setText(StringConstant.STR_SHOP_BOTHELP);
+                    pHelpLabel.setText(DefineConstants.TEXT_SHOP_HELP_BOTS);
                     break;
                 case ShopType.SHOP_CRYSTALS:
                     {
-                        string sCrystals = GlobalMembers.mgrStrings.getString(StringConstant.STR_SHOP_BATHELP);
-                        sCrystals += GlobalMembers.mgrStrings.getString(StringConstant.STR_SHOP_CRYSHELP2);
+                        string sCrystals = GlobalMembers.mgrStrings.getString(DefineConstants.TEXT_SHOP_HELP_BATTERIES);
+                        sCrystals += GlobalMembers.mgrStrings.getString(DefineConstants.TEXT_SHOP_HELP_CRYSTALS);
                         pHelpLabel.setText(sCrystals);
                         break;
                     }
                 case ShopType.SHOP_BATTERIES:
-                    pHelpLabel.setText(StringConstant.STR_SHOP_BATHELP);
+                    pHelpLabel.setText(DefineConstants.TEXT_SHOP_HELP_BATTERIES);
                     break;
             }
 
@@ -603,12 +603,12 @@ namespace PelvoTro
             {
                 if (m_bSyncStarted && !m_bSyncDone)
                 {
-                    setLock(true, true, StringConstant.STR_SHOP_LOADING);
+                    setLock(true, true, DefineConstants.TEXT_SHOP_LOADING);
                     return;
                 }
                 else if (m_bSyncDone && !m_bSyncSuccess)
                 {
-                    setLock(true, false, StringConstant.STR_SHOP_ERROR);
+                    setLock(true, false, DefineConstants.TEXT_SHOP_LOADING_FAILED);
                     return;
                 }
 
@@ -621,7 +621,7 @@ namespace PelvoTro
                 BrdReader pReader = new BrdReader();
                 if (!pReader.loadFile("store/settings.cfg.brd"))
                 {
-                    this.helper.showError("Shop settings load Failed!");
+                    helper.showError("Shop settings load Failed!");
                     pScroll.setHidden(true);
                     return;
                 }
@@ -696,7 +696,7 @@ namespace PelvoTro
 
                     if (m_vItems.Count <= 0)
                     {
-                        setLock(true, false, StringConstant.STR_BOTFIND_NONEMADE);
+                        setLock(true, false, DefineConstants.TEXT_SHOP_ALL_BOTS_PURCHASED);
                     }
                     else
                     {
@@ -726,12 +726,12 @@ namespace PelvoTro
                                 if (type == 0)
                                 {
                                     si.nType = 2;
-                                    si.nTitle = StringConstant.STR_SHOP_BATTERY;
+                                    si.nTitle = DefineConstants.TEXT_SHOP_BATTERYS;
                                 }
                                 else
                                 {
                                     si.nType = 3;
-                                    si.nTitle = StringConstant.STR_SHOP_CRYSTAL;
+                                    si.nTitle = DefineConstants.TEXT_SHOP_POWER_CRYSTALS;
                                 }
 
                                 pReader.getInt(pChunk, "count", ref si.nValue, 0);
@@ -812,10 +812,10 @@ namespace PelvoTro
             {
                 if (m_Shop != ShopType.SHOP_COINS && (nPrice > nCurrent))
                 {
-                    int str = StringConstant.STR_NOT_ENOUGH_COINS;
+                    int str = DefineConstants.TEXT_SHOP_CANT_BUY;
                     if (m_Shop == ShopType.SHOP_BOTS)
                     {
-                        str = StringConstant.STR_BOTFIND_NEEDMORECOINS;
+                        str = DefineConstants.TEXT_SHOP_CANT_BUY_BOTS;
                     }
                     SceneMsgBox pMsgBox = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox");
                     pMsgBox.init(this, MsgType.MSGBOX_OK, 0, GlobalMembers.mgrStrings.formatString(str, wBuyName.ToString()));
@@ -830,14 +830,14 @@ namespace PelvoTro
                 wCost.printf("${0:d}.99", m_pBuyingMe.nCoinPrice);
                 SceneMsgBox pMsgBox = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox");
                 pMsgBox.init(this, MsgType.MSGBOX_YESNO, GUI_BTN_ITEM_BUY,
-                    GlobalMembers.mgrStrings.formatString(StringConstant.STR_BUYCOIN_CONFIRM, wBuyName.ToString(), wCost.ToString()));
+                    GlobalMembers.mgrStrings.formatString(DefineConstants.TEXT_SHOP_CONFIRM_BUY_MONEY, wBuyName.ToString(), wCost.ToString()));
             }
             else
             {
                 WideStr wCost = new WideStr(FCHelpers.GetMaxWideStr());
                 wCost.formatNumber(m_pBuyingMe.nCoinPrice, false);
-                int str = StringConstant.STR_BUY_CONFIRM;
-                if (m_Shop == ShopType.SHOP_BOTS) str = StringConstant.STR_BUYBOT_CONFIRM;
+                int str = DefineConstants.TEXT_SHOP_CONFIRM_BUY_COINS;
+                if (m_Shop == ShopType.SHOP_BOTS) str = DefineConstants.TEXT_SHOP_CONFIRM_RECRUIT_COINS;
                 SceneMsgBox pMsgBox = (SceneMsgBox)GlobalMembers.g_pEng.pushScene("msgbox");
                 pMsgBox.init(this, MsgType.MSGBOX_YESNO, GUI_BTN_ITEM_BUY, GlobalMembers.mgrStrings.formatString(str, wBuyName.ToString(), wCost.ToString()));
             }
@@ -878,7 +878,7 @@ namespace PelvoTro
 
         protected void purchaseItem(uint nProductId)
         {
-            setLock(true, true, StringConstant.STR_SHOP_PURCHASING, true);
+            setLock(true, true, DefineConstants.TEXT_SHOP_PROCESSING_PURCHASE, true);
             m_bPurchaseDone = false;
             m_bPurchaseSuccess = false;
         }

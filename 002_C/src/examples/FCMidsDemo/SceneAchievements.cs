@@ -108,11 +108,11 @@ namespace PelvoTro
                     if (info.tAchieved >= currentmax.tAchieved)
                     {
                         newestIndex = i;
-                        newestPos = nextpos.Y + item.getSize().Y - scroll.getSize().Y;
+                        newestPos = nextpos.y + item.getSize().y - scroll.getSize().y;
                     }
                 }
 
-                nextpos.Y += back.getSize().Y;
+                nextpos.y += back.getSize().y;
             }
 
             GlobalMembers.g_tmpWide.printf("{0}/{1} G", (object)total, (object)maxTotal);

@@ -101,40 +101,40 @@ namespace FCArcade
 
 					String sUrl = "help/help";
 					switch (GlobalMembers.mgrStrings.getStringsLang()) {
-						case GameStringsIndex.LANG_FR:
+						case (int)FMLangs.LANG_FR:
 							sUrl += "-fr";
 							break;
-						case GameStringsIndex.LANG_IT:
+						case (int)FMLangs.LANG_IT:
 							sUrl += "-it";
 							break;
-						case GameStringsIndex.LANG_GR:
+						case (int)FMLangs.LANG_GR:
 							sUrl += "-gr";
 							break;
-						case GameStringsIndex.LANG_SP:
+						case (int)FMLangs.LANG_SP:
 							sUrl += "-sp";
 							break;
-						case GameStringsIndex.LANG_CH:
+						case (int)FMLangs.LANG_CH:
 							sUrl += "-cn";
 							break;
-						case GameStringsIndex.LANG_CHT:
+						case (int)FMLangs.LANG_CHT:
 							sUrl += "-cht";
 							break;
-						case GameStringsIndex.LANG_PG:
+						case (int)FMLangs.LANG_PG:
 							sUrl += "-pg";
 							break;
-						case GameStringsIndex.LANG_PGB:
+						case (int)FMLangs.LANG_PGB:
 							sUrl += "-pgb";
 							break;
-						case GameStringsIndex.LANG_PL:
+						case (int)FMLangs.LANG_PL:
 							sUrl += "-pl";
 							break;
-						case GameStringsIndex.LANG_RU:
+						case (int)FMLangs.LANG_RU:
 							sUrl += "-ru";
 							break;
-						case GameStringsIndex.LANG_SPC:
+						case (int)FMLangs.LANG_SPC:
 							sUrl += "-spc";
 							break;
-						case GameStringsIndex.LANG_EN:
+						case (int)FMLangs.LANG_EN:
 						default:
 							sUrl += "-en";
 							break;
@@ -150,37 +150,37 @@ namespace FCArcade
 
 					String sUrl = "GetSat/index";
 					switch (GlobalMembers.mgrStrings.getStringsLang()) {
-						case GameStringsIndex.LANG_FR:
+						case (int)FMLangs.LANG_FR:
 							sUrl += "_fr";
 							break;
-						case GameStringsIndex.LANG_IT:
+						case (int)FMLangs.LANG_IT:
 							sUrl += "_it";
 							break;
-						case GameStringsIndex.LANG_GR:
+						case (int)FMLangs.LANG_GR:
 							sUrl += "_gr";
 							break;
-						case GameStringsIndex.LANG_SP:
+						case (int)FMLangs.LANG_SP:
 							sUrl += "_sp";
 							break;
-						case GameStringsIndex.LANG_CH:
+						case (int)FMLangs.LANG_CH:
 							sUrl += "_ch";
 							break;
-						case GameStringsIndex.LANG_CHT:
+						case (int)FMLangs.LANG_CHT:
 							sUrl += "_cht";
 							break;
-						case GameStringsIndex.LANG_PG:
+						case (int)FMLangs.LANG_PG:
 							sUrl += "_pg";
 							break;
-						case GameStringsIndex.LANG_PGB:
+						case (int)FMLangs.LANG_PGB:
 							sUrl += "_pgb";
 							break;
-						case GameStringsIndex.LANG_PL:
+						case (int)FMLangs.LANG_PL:
 							sUrl += "_pl";
 							break;
-						case GameStringsIndex.LANG_RU:
+						case (int)FMLangs.LANG_RU:
 							sUrl += "_ru";
 							break;
-						case GameStringsIndex.LANG_SPC:
+						case (int)FMLangs.LANG_SPC:
 							sUrl += "_spc";
 							break;
 					}

@@ -351,7 +351,7 @@ namespace FCArcade
 			m_pStageScroll.setPos(pos);
 			
 			GuiLabel labelSubtitles2 = (GuiLabel)m_Gui.getItem(GUI_LBL_SUBTITLES, 0);
-			labelSubtitles2.setHidden(GlobalMembers.mgrStrings.getStringsLang() == GameStringsIndex.LANG_EN);
+			labelSubtitles2.setHidden(GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_EN);
 
 			if (m_nPlayMode < 0) {
 				float alpha = labelSubtitles2.getColour()[3];

@@ -384,7 +384,7 @@ namespace PelvoTro
                 GuiLabel label = m_Gui.getItem(itemList[i]) as GuiLabel;
                 if (label != null && label.m_bWrap)
                 {
-                    if (GlobalMembers.mgrStrings.getStringsLang() == SS_LANG.SS_RUSSIAN || GlobalMembers.mgrStrings.getStringsLang() == SS_LANG.SS_CHINESE)
+                    if (GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_RU || GlobalMembers.mgrStrings.getStringsLang() == (int)FMLangs.LANG_CH)
                     {
                         label.m_nScale = 1f;
                     }

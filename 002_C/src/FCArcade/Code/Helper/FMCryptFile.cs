@@ -34,7 +34,7 @@ namespace FCArcade
                     helper.sysLog("FMCryptFile: openRead( %s ) failed!", fName);
                     return false;
                 }
-                using (IsolatedStorageFileStream fs = store.OpenFile(fName, FileMode.Open, FileAccess.Read))
+                using (IsolatedStorageFileStream fs = store.OpenFile(fName, System.IO.FileMode.Open, FileAccess.Read))
                 {
                     m_pData = new byte[fs.Length];
                     fs.ReadExactly(m_pData, 0, m_pData.Length);

@@ -98,7 +98,7 @@ namespace FCArcade
 
         public void writeSafeValues()
         {
-            uint fileSafeCrypt = GlobalMembers.SAFE_CRYPT_FILE;
+            uint fileSafeCrypt = (uint)GlobalMembers.SAFE_CRYPT_FILE;
             fp.seek(12, 0);
         }
 

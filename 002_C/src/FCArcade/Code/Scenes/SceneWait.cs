@@ -2,6 +2,8 @@ namespace FCArcade
 {
     public class SceneWait : Scene
     {
+        public const int GUI_B_WAIT = 74809081;
+
         public SceneWait(string sName)
             : base(sName)
         {
@@ -19,7 +21,7 @@ namespace FCArcade
             Vec2D v = default(Vec2D);
             v[0] = (GlobalMembers.g_pEng.getScreenWidth(false) - vSize[0]) * 0.5f;
 	        v[1] = (GlobalMembers.g_pEng.getScreenHeight(false) - vSize[1]) * 0.5f;
-            GuiButton b = new GuiButton(this, (int)GuiGamePageWorldEnum.GUI_B_WAIT, null, v, vSize);
+            GuiButton b = new GuiButton(this, GUI_B_WAIT, null, v, vSize);
             m_Gui.addChild(b);
         }
 

@@ -96,7 +96,7 @@ public class Platform
 
     public virtual int getLanguage()
     {
-        return (int)PLanguage.PLANG_ENGLISH;
+        return (int)FMLangs.LANG_EN;
     }
 
     public virtual void getLaunchUrl(ref string dest, int nMaxSize)

@@ -120,7 +120,7 @@ namespace PelvoTro
 		{
 			switch (type)
 			{
-			case GuiEventType.GUI_ACTIVATE:
+			case GuiEventType.GUI_BTN_CLICK:
 				if (m_nSelection != - 1)
 				{
 					return;

@@ -238,7 +238,7 @@ namespace PelvoTro
 			}
 
 			int nID = (pItem != null) ? pItem.getID() : -1;
-			if (type == GuiEventType.GUI_BTN_PRESSED_L && nID != GUI_BTN_TWITTER)
+			if (type == GuiEventType.GUI_BTN_CLICK && nID != GUI_BTN_TWITTER)
 			{
 				goOut(pItem);
 				m_bExiting = true;
@@ -724,7 +724,7 @@ namespace PelvoTro
 				WPGL.glPushMatrix();
 				WPGL.glColor4f(1f, 1f, 1f, 1f);
 				WPGL.glTranslatef(((int)vPos[0]) + ((int)(m_fTextWidth * 0.5f)) * fOffset, vPos[1] + (3 * fSpriteScale), 0f);
-				GlobalMembers.mgrFont.renderStr(6, m_pScoreText, 0f, 0f, (int)FontMode.FONT_CENTER, fOffset);
+				GlobalMembers.mgrFont.renderStr(6, m_pScoreText, 0f, 0f, (int)TextAllignment.TEXT_CENTER, fOffset);
 				WPGL.glPopMatrix();
 				if (m_nFlipEndTime >= 0 && (m_nSceneTime - m_nFlipEndTime >= 600))
 				{

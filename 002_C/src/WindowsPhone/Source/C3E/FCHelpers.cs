@@ -454,7 +454,7 @@ namespace PelvoTro
 			matchV(ref val, target, fSpeed);
 		}
 
-		public static float cosineInterpolate(float vs, float ve, float ts, float te, float tc, bool bClamp)
+		public static float cosineInterpolate(float vs, float ve, float ts, float te, float tc, bool bClamp = true)
 		{
 			float fT = (tc - ts) / (te - ts);
 			if (bClamp)

@@ -156,7 +156,7 @@ public class PlatformWP7 : Platform
 
     public override int getLanguage()
     {
-        return (int)PLanguage.PLANG_ENGLISH;
+        return (int)FMLangs.LANG_EN;
     }
 
     public override void getLaunchUrl(ref string dest, int nMaxSize)

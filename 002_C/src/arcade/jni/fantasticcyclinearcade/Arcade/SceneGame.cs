@@ -16,7 +16,7 @@ namespace FCArcade
 				MathHelpers.clampVal(ref nPlanesLayout, 1, 10);
 				GlobalMembers.g_bBenchmarkHasParticles = GlobalMembers.mgrSettings.getVarB("benchmark_rand_scores", false);
 
-				for (int i = 0; i < GlobalMembers.NUM_PLANES; ++i)
+				for (int i = 0; i < DefineConstants.NUM_PLANES; ++i)
 				{
 					Plane pPlane = m_Planes[i];
 					Path pPath = pPlane.path;
@@ -34,7 +34,7 @@ namespace FCArcade
 
 					for (int p = 0; p < 128; p++)
 					{
-						float fRadians = (float)(p << 2) / GlobalMembers.NUM_PLANES;
+						float fRadians = (float)(p << 2) / DefineConstants.NUM_PLANES;
 						pPath.pathPoints[p].vPos.set((float)Math.Sin(fRadians * 360), (float)Math.Cos(fRadians * 360));
 						pPath.pathPoints[p].vPos *= 10.0f;
 						pPath.pathPoints[p].vPos += vPlanePos;
@@ -70,7 +70,7 @@ namespace FCArcade
 					for (uint iStartFrame = 0; iStartFrame < 20; ++iStartFrame)//fill screen with 20 sets of particles...
 					{
 						Vec2D vPos = new Vec2D((float)(100 + GlobalMembers.g_Random.Next(65536) % 200), (float)(10 + GlobalMembers.g_Random.Next(65536) % 200));
-						m_Particles.addParticle(GlobalMembers.g_Random.Next(65536) % 10 != 0 ? ParticleType.PTCL_SCORE : ParticleType.PTCL_SCORE_LARGE, vPos, null, null, GlobalMembers.g_Random.Next(65536) % 10000);
+						m_Particles.addParticle(GlobalMembers.g_Random.Next(65536) % 10 != 0 ? ParticleType.PTCL_SCORE : ParticleType.PTCL_SCORE_CRIT, vPos, null, null, GlobalMembers.g_Random.Next(65536) % 10000);
 						m_Particles.addParticle(ParticleType.PTCL_SCORE_SPARK, vPos, "", null, 0);
 					}
 					for (uint iMoveTime = 0; iMoveTime < (1000 * 0.8f); iMoveTime += 16)//...at 80% life...
@@ -89,8 +89,8 @@ namespace FCArcade
 
 			//update planes
 			int nPlanesActive = GlobalMembers.mgrSettings.getVarI("benchmark_DefineConstants.NUM_PLANES", 32);
-			MathHelpers.clampVal(ref nPlanesActive, 0, GlobalMembers.NUM_PLANES);
-			for (int i = 0; i < GlobalMembers.NUM_PLANES; ++i)
+			MathHelpers.clampVal(ref nPlanesActive, 0, DefineConstants.NUM_PLANES);
+			for (int i = 0; i < DefineConstants.NUM_PLANES; ++i)
 			{
 				Plane pPlane = m_Planes[i];
 				Path pPath = pPlane.path;
@@ -253,7 +253,7 @@ namespace FCArcade
 			//cargo spawn!
 			if (GlobalMembers.g_GameState.nCargoTimer <= 0 && GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_WAR && !m_bNewSpawnType)
 			{
-				if (spawn(PlaneType.PLANE_CARGO_MONEY, 1, true) != null)
+				if (spawn(DefineConstants.UID_CARGO_MONEY, 1, true) != null)
 				{
 					GlobalMembers.g_GameState.nCargoTimer = 30000;
 				}
@@ -521,7 +521,7 @@ namespace FCArcade
 			bool bCarrier = false;
 			bool bSnake = false;
 
-			for (int i = 0; i < GlobalMembers.NUM_PLANES; ++i)
+			for (int i = 0; i < DefineConstants.NUM_PLANES; ++i)
 			{
 				if (m_Planes[i].m_State == PlaneState.STATE_INVALID)//not in use
 				{
@@ -715,7 +715,7 @@ namespace FCArcade
 				MathHelpers.clampVal(ref fDiffMod, 0.0f, 1.0f);
 
 				//find the first spawn type that matches
-				int[] pTypeBonusIds = new int[] { (int)PlaneType.PLANE_BONUS_DIAMOND, (int)PlaneType.PLANE_BONUS_PLANET, (int)PlaneType.PLANE_BONUS_COMET, (int)PlaneType.PLANE_BONUS_STAR };
+				int[] pTypeBonusIds = new int[] { (int)DefineConstants.UID_BONUS_1, (int)DefineConstants.UID_BONUS_2, (int)DefineConstants.UID_BONUS_3, (int)DefineConstants.UID_BONUS_4 };
 				int nId = Math.Min(pTypeBonusIds.Length - 1, GlobalMembers.g_GameState.nBonusSpawn / m_nSpawnPoints);//for now
 				SpawnType pSpawn = new SpawnType(pTypeBonusIds[nId], 1, -1);
 
@@ -761,7 +761,7 @@ namespace FCArcade
 				{
 					int nBonuses = 0;
 					int nCargoes = 0;
-					for (int i = 0; i < GlobalMembers.NUM_PLANES; ++i)
+					for (int i = 0; i < DefineConstants.NUM_PLANES; ++i)
 					{
 						if (m_Planes[i].m_State != PlaneState.STATE_INVALID)
 						{
@@ -935,7 +935,7 @@ namespace FCArcade
 
 			for (int i = 0; i < m_nTurretPoints; ++i)
 			{
-				if (m_pTurretPoints[i].nTag == pRunway.nTag)
+				if (m_pTurretPoints[i].nTag == (int)pRunway.nTag)
 				{
 					m_pTurretPoints[i].bShoot = true;
 					m_pTurretPoints[i].bOpen = true;

@@ -65,7 +65,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) / 2);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 							m_nPhase++;
@@ -116,7 +116,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) / 2);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 							m_nPhase++;
@@ -167,7 +167,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) / 2);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 							m_nPhase++;
@@ -223,7 +223,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) * 2 / 4);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 						}
@@ -233,7 +233,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) * 3 / 4);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 						}
@@ -243,7 +243,7 @@ public partial class SceneGame : Scene
 						{
 							pNew.m_vPos.set(GlobalMembers.g_pEng.getScreenWidth(false) * 5 / 6, GlobalMembers.g_pEng.getScreenHeight(false) / 4);
 							pNew.m_vPos *= GlobalMembers.g_GameState.nGameScaleInv;
-							pNew.angle = pNew.renderAngle = (float)GlobalMembers.M_PI;
+							pNew.angle = pNew.renderAngle = (float)DefineConstants.PI;
 
 							m_Particles.addParticle(ParticleType.PTCL_IMP_CARGO, pNew.m_vPos, "");
 							m_nPhase++;
@@ -639,7 +639,7 @@ public partial class SceneGame : Scene
 		{
 			return getColourVariant(GlobalMembers.g_pInfBgColours, m_nHue);
 		}
-		else if (nMode == (int)GameMode.GAME_MODE_STORY)
+		else if (nMode == (int)GameMode.GAME_MODE_ODYSSEY)
 		{
 			return GlobalMembers.g_pStageColours[nStage % 10];
 		}
@@ -653,7 +653,7 @@ public partial class SceneGame : Scene
 		{
 			return getColourVariant(GlobalMembers.g_pInfVigColours, m_nHue);
 		}
-		else if (nMode == (int)GameMode.GAME_MODE_STORY)
+		else if (nMode == (int)GameMode.GAME_MODE_ODYSSEY)
 		{
 			return GlobalMembers.g_pVigColours[nStage % 10];
 		}
@@ -667,7 +667,7 @@ public partial class SceneGame : Scene
 		{
 			return getColourVariant(GlobalMembers.g_pInfThemeColours, m_nHue);
 		}
-		else if (nMode == (int)GameMode.GAME_MODE_STORY)
+		else if (nMode == (int)GameMode.GAME_MODE_ODYSSEY)
 		{
 			return GlobalMembers.g_pThemeColours[nStage % 10];
 		}
@@ -681,7 +681,7 @@ public partial class SceneGame : Scene
 		{
 			return GlobalMembers.g_pInfPlanetColours[m_nHue];
 		}
-		else if (nMode == (int)GameMode.GAME_MODE_STORY)
+		else if (nMode == (int)GameMode.GAME_MODE_ODYSSEY)
 		{
 			return GlobalMembers.g_pPlanetColours[nStage % 10];
 		}
@@ -695,7 +695,7 @@ public partial class SceneGame : Scene
 		{
 			return 6;
 		}
-		else if (nMode == (int)GameMode.GAME_MODE_STORY)
+		else if (nMode == (int)GameMode.GAME_MODE_ODYSSEY)
 		{
 			return nStage % 6;
 		}
@@ -874,7 +874,7 @@ public partial class SceneGame : Scene
 			m_nBotActive[c] = nBot;
 			m_nBotTime[c] = 0;
 
-			if (nBot != (int)BotTypeEnum.BOT_COMBO)
+			if (nBot != (int)Bots.BOT_COMBO)
 			{
 				GlobalMembers.mgrSound.play(12);
 			}
@@ -899,7 +899,7 @@ public partial class SceneGame : Scene
 	public void renderBots()
 	{
 		float fScale = GlobalMembers.g_GameState.nGameScaleInv;
-		int x = (int)FmtGlobals.F_SMALLMSGBOT;
+		int x = (int)FontClassType.FONT_CLASS_GAME_MESSAGE;
 		float p = 420.0f;
 
 		for (int i = 0; i < 3; i++)
@@ -1080,7 +1080,7 @@ public partial class SceneGame : Scene
 		else if (GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_ASTEROIDS)
 		{
 			GlobalMembers.g_GameState.nAsteroidAngle += nDT * 1e-5f;
-			GlobalMembers.g_GameState.nAsteroidAngle = (float)Math.IEEERemainder(GlobalMembers.g_GameState.nAsteroidAngle, 2.0 * GlobalMembers.M_PI);
+			GlobalMembers.g_GameState.nAsteroidAngle = (float)Math.IEEERemainder(GlobalMembers.g_GameState.nAsteroidAngle, 2.0 * DefineConstants.PI);
 			GlobalMembers.g_GameState.nAsteroidTimer -= nDT;
 
 			if (GlobalMembers.g_GameState.nAsteroidTimer <= 0 && GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_NORMAL)
@@ -1095,7 +1095,7 @@ public partial class SceneGame : Scene
 		else if(GlobalMembers.g_GameState.nMode == GameMode.GAME_MODE_STARDUST)
 		{
 			GlobalMembers.g_GameState.nAsteroidAngle += nDT * 1e-5f;
-			GlobalMembers.g_GameState.nAsteroidAngle = (float)Math.IEEERemainder(GlobalMembers.g_GameState.nAsteroidAngle, 2 * GlobalMembers.M_PI);
+			GlobalMembers.g_GameState.nAsteroidAngle = (float)Math.IEEERemainder(GlobalMembers.g_GameState.nAsteroidAngle, 2 * DefineConstants.PI);
 			GlobalMembers.g_GameState.nAsteroidTimer -= nDT;
 
 			if (GlobalMembers.g_GameState.nAsteroidTimer <= 0 && GlobalMembers.g_GameState.nState == GameStateEnum.GAME_STATE_NORMAL)

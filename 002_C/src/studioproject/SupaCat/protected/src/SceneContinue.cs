@@ -94,7 +94,7 @@ namespace PelvoTro
             // Menu
             int nCost = GlobalMembers.g_GameState.getContinueCost();
             GuiLabel lbl = (GuiLabel)m_Gui.getItem(GUI_LBL_PRICE, 0);
-            lbl.m_nAlign = (int)GuiItem.Align.ALIGN_H_RIGHT | (int)GuiItem.Align.ALIGN_V_MIDDLE;
+            lbl.m_nAlign = (int)TextAllignment.TEXT_HRIGHT | (int)TextAllignment.TEXT_VCENTER;
 
             lbl.setText(GlobalMembers.mgrStrings.formatString(256, GlobalMembers.g_tmpWide.formatNumber(nCost).getBuffer(), null, null));
             lbl.getSizeL();
@@ -250,7 +250,7 @@ namespace PelvoTro
                         // game over
                         GlobalMembers.g_pEng.popScene();
                         m_pGame.endGame(false, false, fBarOrgY);
-                        m_pGame.updateState(GameState.GAME_END);
+                        m_pGame.changeState(GameStateEnum.GAME_STATE_OVER);
                     }
                 }
             }
@@ -282,7 +282,7 @@ namespace PelvoTro
             {
                 GlobalMembers.g_pEng.popScene();
                 m_pGame.endGame(false, false);
-                m_pGame.updateState(GameState.GAME_END);
+                m_pGame.changeState(GameStateEnum.GAME_STATE_OVER);
             }
             else
             {
@@ -324,8 +324,8 @@ namespace PelvoTro
                     m_countdown.setAnim(nCountdown, nCountdown, SpriteMode.SPRITE_MODE_FRAME, 200, 1);
                     if (m_nSecLeft < 9)
                     {
-                        if (m_nSecLeft > 5) GlobalMembers.mgrSound.play((int)SND.SND_HUB_TIMER, false);
-                        else if (m_nSecLeft > 0) GlobalMembers.mgrSound.play((int)SND.SND_HUB_TIMER_URGENT, false);
+                        if (m_nSecLeft > 5) GlobalMembers.mgrSound.play((int)SoundConstant.SND_COUNTDOWN_LITE, false);
+                        else if (m_nSecLeft > 0) GlobalMembers.mgrSound.play((int)SoundConstant.SND_COUNTDOWN, false);
                     }
 
                     // OUT OF TIME

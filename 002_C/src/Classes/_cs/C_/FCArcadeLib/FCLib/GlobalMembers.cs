@@ -275,10 +275,10 @@ namespace FCArcade
 		public static int g_nWideIndex = 0;
 
 		public static int g_nGradStops = 0;
-		public static GradientStop[] g_pGradStops = new GradientStop[GradientStop.MAX_STOPS];
-		public static float[] gradPos = new float[GradientStop.MAX_STOPS * 2 * 2]; // Duplicate
-		public static float[] gradTex = new float[GradientStop.MAX_STOPS * 2 * 2]; // Duplicate
-		public static float[] gradCol = new float[GradientStop.MAX_STOPS * 4 * 2]; // And once AGAIN!
+		public static GradientStop[] g_pGradStops = new GradientStop[DefineConstants.MAX_GRADIENT_STOPS];
+		public static float[] gradPos = new float[DefineConstants.MAX_GRADIENT_STOPS * 2 * 2]; // Duplicate
+		public static float[] gradTex = new float[DefineConstants.MAX_GRADIENT_STOPS * 2 * 2]; // Duplicate
+		public static float[] gradCol = new float[DefineConstants.MAX_GRADIENT_STOPS * 4 * 2]; // And once AGAIN!
 
 		public static ManagerTexture mgrTexture = null;
 		public static ManagerStrings mgrStrings = null;

@@ -78,45 +78,45 @@ public class AccoladeInfo
         {
             case AccoladeType.ACCOLADE_GENERIC_STRING:
                 GlobalMembers.mgrFont.applyClass(2, fAlpha); // Orange title
-                GlobalMembers.mgrFont.renderStr(-1, sTitle, 0.0f, 0.0f, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Accolade title
+                GlobalMembers.mgrFont.renderStr(-1, sTitle, 0.0f, 0.0f, (int)TextAllignment.TEXT_HLEFT); // Accolade title
                 GlobalMembers.mgrFont.applyClass(3, fAlpha);
-                GlobalMembers.mgrFont.renderStrWrap(-1, sDesc, 0.0f, fMargin, fWidth, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Accolade title
+                GlobalMembers.mgrFont.renderStrWrap(-1, sDesc, 0.0f, fMargin, fWidth, (int)TextAllignment.TEXT_HLEFT); // Accolade title
                 break;
             case AccoladeType.ACCOLADE_TEXT_NUMBER:
                 GlobalMembers.mgrFont.applyClass(2, fAlpha); // Orange title
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(nValue1), 0.0f, 0.0f, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Accolade title
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(nValue1), 0.0f, 0.0f, (int)TextAllignment.TEXT_HLEFT); // Accolade title
 
                 // Format the number
                 GlobalMembers.g_tmpWide.formatNumber(nValue2);
                 GlobalMembers.mgrFont.applyClass(3, fAlpha);
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT);
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)TextAllignment.TEXT_HLEFT);
                 break;
             case AccoladeType.ACCOLADE_TEXT_TIME:
                 GlobalMembers.mgrFont.applyClass(2, fAlpha); // Orange title
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(nValue1), 0.0f, 0.0f, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Accolade title
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(nValue1), 0.0f, 0.0f, (int)TextAllignment.TEXT_HLEFT); // Accolade title
 
                 // Format the number
                 GlobalMembers.g_tmpWide.formatTimeBig((int)nValue2);
                 GlobalMembers.mgrFont.applyClass(3, fAlpha);
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT);
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)TextAllignment.TEXT_HLEFT);
                 break;
             case AccoladeType.ACCOLADE_ACHIEVEMENT:
                 // A title that wraps
                 GlobalMembers.mgrFont.applyClass(2, fAlpha); // Orange title
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(4), 0.0f, 0.0f, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Achievements text
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.getString(4), 0.0f, 0.0f, (int)TextAllignment.TEXT_HLEFT); // Achievements text
 
                 GlobalMembers.mgrFont.applyClass(3, fAlpha);
-                GlobalMembers.mgrFont.renderStrWrap(-1, vAchievements[nValue1].pTitleW, 0.0f, fMargin, fWidth, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT);
+                GlobalMembers.mgrFont.renderStrWrap(-1, vAchievements[nValue1].pTitleW, 0.0f, fMargin, fWidth, (int)TextAllignment.TEXT_HLEFT);
                 break;
             case AccoladeType.ACCOLADE_BEST_IN:
                 GlobalMembers.g_tmpWide.printf("{0:d}", nValue1);
                 GlobalMembers.mgrFont.applyClass(2, fAlpha); // Orange title
-                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.formatString(2 /*t_strBestIn*/, GlobalMembers.g_tmpWide.ToString(), null, null), 0.0f, 0.0f, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT); // Accolade title
+                GlobalMembers.mgrFont.renderStr(-1, GlobalMembers.mgrStrings.formatString(2 /*t_strBestIn*/, GlobalMembers.g_tmpWide.ToString(), null, null), 0.0f, 0.0f, (int)TextAllignment.TEXT_HLEFT); // Accolade title
 
                 // Format the number
                 GlobalMembers.g_tmpWide.formatNumber(nValue2);
                 GlobalMembers.mgrFont.applyClass(3, fAlpha);
-                GlobalMembers.mgrFont.renderStr(5, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)GlobalMembers.FONT_ALIGN.FONT_ALIGN_LEFT);
+                GlobalMembers.mgrFont.renderStr(5, GlobalMembers.g_tmpWide.ToString(), 0.0f, fMargin, (int)TextAllignment.TEXT_HLEFT);
                 break;
         }
 
