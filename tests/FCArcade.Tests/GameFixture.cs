@@ -1,0 +1,88 @@
+using System;
+using Microsoft.Xna.Framework;
+using FCArcade;
+using PelvoTro;
+using Xunit;
+
+namespace FCArcade.Tests
+{
+    // One running game for all tests: the start's host, stepped frame by frame under Xvfb.
+    public sealed class GameFixture : IDisposable
+    {
+        public readonly FCArcadeHost Host;
+
+        public GameFixture()
+        {
+            Host = new FCArcadeHost();
+            Host.RunOneFrame();
+        }
+
+        public void Dispose()
+        {
+            Host.Dispose();
+        }
+
+        public static string Top
+        {
+            get
+            {
+                Scene top = GlobalMembers.g_pEng.getTopScene();
+                return top == null ? null : top.m_sName;
+            }
+        }
+
+        public void Step(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                Host.RunOneFrame();
+        }
+
+        public bool StepUntil(Func<bool> done, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (done())
+                    return true;
+                Host.RunOneFrame();
+            }
+            return done();
+        }
+
+        // a touch on the window at (x, y), y from the top, as the mouse sends it
+        public void Touch(int x, int y)
+        {
+            FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, x, y);
+            Step(2);
+            FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, x, y);
+            Step(2);
+        }
+
+        // a touch on the centre of the top scene's item
+        public void Press(int id)
+        {
+            GuiItem item = GlobalMembers.g_pEng.getTopScene().m_Gui.getItem(id);
+            Assert.NotNull(item);
+            Vec2D pos = item.getScreenPos();
+            Vec2D size = item.getSize();
+            Touch((int)(pos.x + size.x / 2), (int)(480 - (pos.y + size.y / 2)));
+        }
+
+        public void Back()
+        {
+            Host.backKeyPress();
+            Step(2);
+        }
+
+        // the first scenes up to the main menu
+        public void ToMenu()
+        {
+            Assert.True(StepUntil(() => Top == "menu" && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE, 1200), "menu not reached, top: " + Top);
+            Step(60);
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
