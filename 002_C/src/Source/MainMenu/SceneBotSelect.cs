@@ -37,7 +37,7 @@ namespace FCArcade
 		};
 
 		protected int m_nNumActiveBots;
-		protected BotInfo[] m_pBots = new BotInfo[ (int)Bots.BOTS_COUNT_DO_NOT_USE_ME ];
+		protected BotInfo[] m_pBots = new BotInfo[ DefineConstants.NUM_BOTS ];
 		protected int m_nBotItemId;
 		protected GuiBotItem m_pMoreItem;
 		protected bool m_bMoreShown;
@@ -59,7 +59,7 @@ namespace FCArcade
 		public SceneBotSelect( string sName )
 			: base( sName )
 		{
-			for( int i = 0; i < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i < DefineConstants.NUM_BOTS; i++ )
 			{
 				m_pBots[ i ] = new BotInfo();
 			}
@@ -95,12 +95,12 @@ namespace FCArcade
 			m_nLastScrollValue = -1;
 			m_pScroll = (GuiSnapScroll)m_Gui.getItem( SceneBotSelect.GUI_SCROLL, 0 );
 			m_pScroll.setInterval( 120 * GlobalMembers.g_GameState.nSpriteScale );
-			m_pScroll.setRange( 0, (int)Bots.BOTS_COUNT_DO_NOT_USE_ME );
+			m_pScroll.setRange( 0, DefineConstants.NUM_BOTS );
 			m_pScroll.setMinimumDistance( 16 );
 
 			m_nBotItemId = m_Gui.getFreeIds( 1 );
 
-			for( int i = 0; i < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i < DefineConstants.NUM_BOTS; i++ )
 			{
 				m_pBots[ i ].bActive = false;
 
@@ -333,7 +333,7 @@ namespace FCArcade
 			float fSpriteScale = GlobalMembers.g_GameState.nSpriteScale;
 			Vec2D vPos = new Vec2D( );
 			int nActAt = 0, nCurAt = 0;
-			for( int i = 0; i <= (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i <= DefineConstants.NUM_BOTS; i++ )
 			{
 				vPos[0] = m_Gui.getSize()[ 0 ] * 0.5f + m_pScroll.getItemOffset( nCurAt );
 				vPos[1] = vCenter[1];
@@ -352,7 +352,7 @@ namespace FCArcade
 				else
 					vPos[0] += fDist;
 
-				if( i == (int)Bots.BOTS_COUNT_DO_NOT_USE_ME )
+				if( i == DefineConstants.NUM_BOTS )
 				{
 					m_pMoreItem.setPos( new Vec2D( vPos ) );
 					m_pMoreItem.setScale( fScale );
@@ -544,7 +544,7 @@ namespace FCArcade
 		{
 			int nBotsOwned = 0;
 			m_nNumActiveBots = 0;
-			for( int i = 0; i < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i < DefineConstants.NUM_BOTS; i++ )
 			{
 				m_pBots[ i ].pItem.setHidden( true );
 
@@ -577,7 +577,7 @@ namespace FCArcade
 				m_pBots[ i ].pItem.setBot( i );
 			}
 
-			if( nBotsOwned < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME )
+			if( nBotsOwned < DefineConstants.NUM_BOTS )
 			{
 				m_nNumActiveBots++;
 				m_bMoreShown = true;
@@ -616,7 +616,7 @@ namespace FCArcade
 				return 15;
 
 			int nActIndex = 0;
-			for( int i = 0; i < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i < DefineConstants.NUM_BOTS; i++ )
 			{
 				if( !m_pBots[ i ].bActive )
 					continue;
@@ -633,7 +633,7 @@ namespace FCArcade
 		protected int getActiveBotIndex( int nBot )
 		{
 			int nActIndex = 0;
-			for( int i = 0; i < (int)Bots.BOTS_COUNT_DO_NOT_USE_ME; i++ )
+			for( int i = 0; i < DefineConstants.NUM_BOTS; i++ )
 			{
 				if( i == nBot )
 				{
