@@ -73,9 +73,14 @@ namespace FCArcade.Tests
             Step(2);
         }
 
-        // the first scenes up to the main menu
+        // back on the main menu, as the pause scene's exit leaves the game
         public void ToMenu()
         {
+            if (Top != "menu" && GlobalMembers.isInitialized)
+            {
+                GlobalMembers.g_pEng.setRootScene("background", null, true);
+                GlobalMembers.g_pEng.pushScene("menu", null, true);
+            }
             Assert.True(StepUntil(() => Top == "menu" && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE, 1200), "menu not reached, top: " + Top);
             Step(60);
         }
