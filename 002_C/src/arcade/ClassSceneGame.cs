@@ -414,7 +414,7 @@ namespace FCArcade
 	        m_bContinueToNextStage = bContinue;
 	        m_fStageOverBarY = fBarY;
 
-			GlobalMembers.g_pProfile.incVarI( GlobalMembers.VAR(SaveVars.SV_BOT_INTRO_GAMES), 0 );
+			GlobalMembers.g_pProfile.incVarI( GlobalMembers.VAR(SaveVars.SV_BOT_INTRO_GAMES) );
 
 			if( (int)GlobalMembers.g_GameState.nMode>=1 && (int)GlobalMembers.g_GameState.nMode<=3 && !GlobalMembers.USE_TRIAL_VERSION && !GlobalMembers.SIM_UPDATE_VER && GlobalMembers.USE_XBOX_SERVICE )
 			{

@@ -855,6 +855,7 @@ namespace PelvoTro
             m_bRefreshSuccess = false;
             m_bImageDone = false;
             m_bImageSuccess = false;
+            refreshCallback(false, this);
         }
 
         protected static void refreshCallback(bool bSuccess, object pPointer)
