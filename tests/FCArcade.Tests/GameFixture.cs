@@ -10,6 +10,7 @@ namespace FCArcade.Tests
     public sealed class GameFixture : IDisposable
     {
         public readonly FCArcadeHost Host;
+        private int frameCount;
 
         public GameFixture()
         {
@@ -31,10 +32,18 @@ namespace FCArcade.Tests
             }
         }
 
+        // frames of 16 ms, as the host runs them (every fourth one drawn)
         public void Step(int frames)
         {
             for (int i = 0; i < frames; i++)
-                Host.RunOneFrame();
+                frame();
+        }
+
+        private void frame()
+        {
+            Host.frame(16);
+            if (++frameCount % 4 == 0)
+                Host.render();
         }
 
         public bool StepUntil(Func<bool> done, int maxFrames = 600)
@@ -43,7 +52,7 @@ namespace FCArcade.Tests
             {
                 if (done())
                     return true;
-                Host.RunOneFrame();
+                frame();
             }
             return done();
         }

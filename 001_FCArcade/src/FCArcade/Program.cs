@@ -96,6 +96,13 @@ namespace FCArcade
 
         protected override void Update(GameTime gameTime)
         {
+            frame((int)gameTime.ElapsedGameTime.TotalMilliseconds);
+            base.Update(gameTime);
+        }
+
+        // one frame of GamePage.OnUpdate
+        public void frame(int elapsedMs)
+        {
             if (GlobalMembers.ExitGame)
             {
                 if (!waitingExit)
@@ -115,7 +122,7 @@ namespace FCArcade
                 try
                 {
                     if (!Guide.IsVisible)
-                        fcGame.Update((int)gameTime.ElapsedGameTime.TotalMilliseconds);
+                        fcGame.Update(elapsedMs);
                 }
                 catch (GameUpdateRequiredException ex)
                 {
@@ -136,10 +143,16 @@ namespace FCArcade
                 OnDeactivated(this, EventArgs.Empty);
                 OnActivated(this, EventArgs.Empty);
             }
-            base.Update(gameTime);
         }
 
         protected override void Draw(GameTime gameTime)
+        {
+            render();
+            base.Draw(gameTime);
+        }
+
+        // GamePage.OnDraw
+        public void render()
         {
             if (fcGame != null && !waitingExit && (!fcGame.isDisplayedBrowser() || fcGame.isUsingIEBrowser()))
             {
@@ -150,7 +163,6 @@ namespace FCArcade
                         FCHelpers.DisplayTitleUpdateMessage();
                 }
             }
-            base.Draw(gameTime);
         }
 
         // Escape is the phone's Back key (GamePage.OnBackKeyPress)
