@@ -1,0 +1,265 @@
+using System;
+using System.Reflection;
+using FCArcade;
+using PelvoTro;
+using Xunit;
+
+namespace FCArcade.Tests
+{
+	[Collection("game")]
+	public class PauseTests
+	{
+		private readonly GameFixture game;
+
+		public PauseTests(GameFixture game)
+		{
+			this.game = game;
+		}
+
+		static object Field(object o, string name)
+		{
+			return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		static string[] Var(SaveVars v, int i)
+		{
+			return GlobalMembers.VAR_INDEX(v, i);
+		}
+
+		// the window losing or regaining focus, as Program.cs hears it
+		void Host(string name)
+		{
+			typeof(FCArcadeHost).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game.Host, new object[] { game.Host, EventArgs.Empty });
+			game.Step(2);
+		}
+
+		static SceneGame Game { get { return (SceneGame)GlobalMembers.g_pEng.getScene("game", false); } }
+
+		bool Loaded(string name)
+		{
+			return GameFixture.Top == name && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE;
+		}
+
+		void Wait(string name, int frames = 1200)
+		{
+			Assert.True(game.StepUntil(() => Loaded(name), frames), name + " not reached, top: " + GameFixture.Top);
+			game.Step(60);
+		}
+
+		void Swipe(int dx)
+		{
+			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, 400, 240);
+			for (int i = 1; i <= 10; i++)
+			{
+				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_MOVE, 400 + dx * i, 240);
+				game.Step(1);
+			}
+			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, 400 + dx * 10, 240);
+			game.Step(90);
+		}
+
+		void TouchItem(GuiItem item)
+		{
+			Vec2D pos = item.getScreenPos();
+			Vec2D size = item.getSize();
+			game.Touch((int)(pos.x + size.x / 2), (int)(480 - (pos.y + size.y / 2)));
+		}
+
+		// menu -> Play -> the mode's billboard -> (a ship) -> the game, as a player goes
+		void EnterGame(int nMode)
+		{
+			game.ToMenu();
+			game.Press(SceneMenuMain.GUI_BTN_PLAY);
+			Wait("menuMode");
+			Scene pMode = GlobalMembers.g_pEng.getTopScene();
+			while ((int)Field(pMode, "m_nMode") != nMode)
+				Swipe((int)Field(pMode, "m_nMode") < nMode ? -25 : 25);
+			TouchItem(((GuiBillboard[])Field(pMode, "m_pBillboards"))[nMode]);
+			ThroughShip();
+			Assert.Equal(nMode, (int)GlobalMembers.g_GameState.nMode);
+		}
+
+		void Answer(int nButton)
+		{
+			game.Step(30);
+			if (GameFixture.Top == "msgbox")
+				game.Press(nButton);
+		}
+
+		// the ship picker and loadout (modes other than School), any intro's boxes, then the game
+		void ThroughShip()
+		{
+			bool bShip = false, bBuffs = false;
+			Assert.True(game.StepUntil(() =>
+			{
+				if (Loaded("msgbox"))
+				{
+					Answer(SceneMsgBox.GUI_BTN_OK);
+				}
+				else if (Loaded("menuShip") && !bShip)
+				{
+					game.Step(60);
+					game.Touch(400, 230);
+					bShip = true;
+				}
+				else if (Loaded("buffs") && !bBuffs)
+				{
+					game.Step(60);
+					if (bBuffs = GameFixture.Top == "buffs")
+						game.Press(SceneMenuMain.GUI_BTN_PLAY);
+				}
+				return Loaded("game") && (GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_SCHOOL || Game.m_nPhase >= 2);
+			}, 2400), "game not reached, top: " + GameFixture.Top);
+			game.Step(60);
+		}
+
+		[Fact]
+		public void PauseFromGameResumesAndExitsToMenu()
+		{
+			EnterGame(0);
+			game.Press(SceneGame.GUI_BTN_PAUSE);
+			Wait("pause");
+			game.Press(ScenePause.GUI_BTN_RESUME);
+			Wait("game");
+			game.Back();
+			Wait("pause");
+			TouchItem(((GuiFMWidget)GlobalMembers.g_pEng.getTopScene().m_Gui.getItem((int)helper.hashStr("WIDGET"), 0)).m_pButtons[1]);
+			Wait("options");
+			game.Back();
+			Wait("pause");
+			game.Back();
+			Wait("game");
+			game.Press(SceneGame.GUI_BTN_PAUSE);
+			Wait("pause");
+			game.Press(ScenePause.GUI_BTN_EXIT);
+			Wait("menu");
+		}
+
+		// lives gone, past the continue offer (its intro's box answered), to the results
+		void LoseAllLives()
+		{
+			while (GlobalMembers.g_GameState.nLives > 0)
+				Game.loseLife(true);
+			Assert.True(game.StepUntil(() =>
+			{
+				if (Loaded("msgbox"))
+					Answer(SceneMsgBox.GUI_BTN_OK);
+				return Loaded("stageOver");
+			}, 3000), "stageOver not reached, top: " + GameFixture.Top);
+		}
+
+		[Fact]
+		public void LastLifeLostEndsInStageOverAndBackReturnsToMenu()
+		{
+			EnterGame(1);
+			LoseAllLives();
+			game.Step(300);
+			game.Back();
+			Wait("msgbox");
+			game.Press(SceneMsgBox.GUI_BTN_YES);
+			Wait("menu");
+		}
+
+		[Fact]
+		public void LeavingTheAppPausesAndRetryOrQuitAsksWhenThereIsAScore()
+		{
+			EnterGame(0);
+			Host("OnDeactivated");
+			Assert.Equal("pause", GameFixture.Top);
+			Host("OnActivated");
+			Wait("pause");
+
+			GlobalMembers.g_GameState.nScoreL = 120;
+			game.Press(ScenePause.GUI_BTN_RESTART);
+			Wait("msgbox");
+			game.Press(SceneMsgBox.GUI_BTN_YES);
+			ThroughShip();
+			Assert.Equal(0UL, GlobalMembers.g_GameState.nScoreL);
+
+			GlobalMembers.g_GameState.nScoreL = 130;
+			game.Press(SceneGame.GUI_BTN_PAUSE);
+			Wait("pause");
+			game.Press(ScenePause.GUI_BTN_EXIT);
+			Wait("msgbox");
+			game.Press(SceneMsgBox.GUI_BTN_NO);
+			Wait("pause");
+			game.Press(ScenePause.GUI_BTN_EXIT);
+			Wait("msgbox");
+			game.Press(SceneMsgBox.GUI_BTN_YES);
+			Wait("menu");
+			Assert.Equal(130UL, GlobalMembers.g_pProfile.getVarL(Var(SaveVars.SV_LAST_SCORE, 0)));
+		}
+
+		// after three minutes: 3 x 150 less a quarter, plus half of that for each continue used, rounded up to 50s
+		[Fact]
+		public void ContinueAfterItsIntroCostsCoinsAndIsOfferedThreeTimes()
+		{
+			string[] botIntro = Var(SaveVars.SV_BOT_INTRO_SHOWN, (int)IntroType.INTRO_BOT);
+			string[] contIntro = Var(SaveVars.SV_BOT_INTRO_SHOWN, (int)IntroType.INTRO_CONTINUE);
+			bool bBot = GlobalMembers.g_pProfile.getVarB(botIntro), bCont = GlobalMembers.g_pProfile.getVarB(contIntro);
+			int[] nCosts = { 350, 550, 700 };
+			try
+			{
+				EnterGame(1);
+				GlobalMembers.g_pProfile.setVarB(botIntro[0], botIntro[1], true);
+				GlobalMembers.g_pProfile.setVarB(contIntro[0], contIntro[1], false);
+				ulong nHave = GlobalMembers.g_pProfile.getCoins();
+				GlobalMembers.g_pProfile.loseCoins((long)nHave);
+				for (int n = 0; n < 3; n++)
+				{
+					GlobalMembers.g_GameState.nTime = 150000;
+					while (GlobalMembers.g_GameState.nLives > 0)
+						Game.loseLife(true);
+					Assert.True(game.StepUntil(() =>
+					{
+						if (Loaded("msgbox"))
+							Answer(SceneMsgBox.GUI_BTN_OK);
+						return Loaded("continue") && (bool)Field(GlobalMembers.g_pEng.getTopScene(), "m_bFrameShown");
+					}, 1200), "continue not offered, top: " + GameFixture.Top);
+					game.Step(30);
+					if (n == 0)
+					{
+						game.Press(SceneContinue.GUI_BTN_OK);
+						Wait("msgbox", 120);
+						game.Press(SceneMsgBox.GUI_BTN_NO);
+						Wait("continue", 120);
+						Assert.Equal(0, GlobalMembers.g_GameState.m_nContinueCount);
+						GlobalMembers.g_pProfile.gainCurrency((int)SaveVars.SV_CASH, nHave + 1600);
+					}
+					ulong nCoins = GlobalMembers.g_pProfile.getCoins();
+					game.Press(SceneContinue.GUI_BTN_OK);
+					Assert.True(game.StepUntil(() => GameFixture.Top == "game", 600));
+					Assert.Equal(nCoins - (ulong)nCosts[n], GlobalMembers.g_pProfile.getCoins());
+					Assert.Equal(n + 1, GlobalMembers.g_GameState.m_nContinueCount);
+					Assert.Equal(3, GlobalMembers.g_GameState.nLives);
+				}
+				Assert.True(GlobalMembers.g_pProfile.getVarB(contIntro));
+				while (GlobalMembers.g_GameState.nLives > 0)
+					Game.loseLife(true);
+				Assert.True(game.StepUntil(() => Loaded("stageOver"), 1200), "top: " + GameFixture.Top);
+			}
+			finally
+			{
+				GlobalMembers.g_pProfile.setVarB(botIntro[0], botIntro[1], bBot);
+				GlobalMembers.g_pProfile.setVarB(contIntro[0], contIntro[1], bCont);
+			}
+		}
+
+		// the results shown, any unlock's box answered; true when an unlock was shown
+		bool WaitResults()
+		{
+			bool bUnlock = false;
+			Assert.True(game.StepUntil(() =>
+			{
+				if (Loaded("msgbox"))
+				{
+					bUnlock |= GlobalMembers.g_pEng.getScene("unlock", false).m_bActive;
+					Answer(SceneMsgBox.GUI_BTN_OK);
+				}
+				return Loaded("stageOver") && (bool)Field(GlobalMembers.g_pEng.getTopScene(), "m_bScrollDone");
+			}, 3000), "results not shown, top: " + GameFixture.Top);
+			game.Step(60);
+			return bUnlock;
+		}
+	}
+}
