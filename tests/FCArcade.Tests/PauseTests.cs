@@ -89,7 +89,7 @@ namespace FCArcade.Tests
 		// the ship picker and loadout (modes other than School), any intro's boxes, then the game
 		void ThroughShip()
 		{
-			bool bShip = false, bBuffs = false;
+			bool bShip = false;
 			Assert.True(game.StepUntil(() =>
 			{
 				if (Loaded("msgbox"))
@@ -102,11 +102,14 @@ namespace FCArcade.Tests
 					game.Touch(400, 230);
 					bShip = true;
 				}
-				else if (Loaded("buffs") && !bBuffs)
+				else if (Loaded("buffs"))
 				{
 					game.Step(60);
-					if (bBuffs = GameFixture.Top == "buffs")
+					if (GameFixture.Top == "buffs")
+					{
 						game.Press(SceneMenuMain.GUI_BTN_PLAY);
+						game.Step(60);
+					}
 				}
 				return Loaded("game") && (GlobalMembers.g_GameState.nMode != GameMode.GAME_MODE_SCHOOL || Game.m_nPhase >= 2);
 			}, 2400), "game not reached, top: " + GameFixture.Top);
@@ -260,6 +263,58 @@ namespace FCArcade.Tests
 			}, 3000), "results not shown, top: " + GameFixture.Top);
 			game.Step(60);
 			return bUnlock;
+		}
+
+		[Fact]
+		public void BestScoreIsKeptOnlyWhenBeatenAndPlayAgainRestarts()
+		{
+			string[] best = Var(SaveVars.SV_BEST_SCORE, 1);
+			EnterGame(1);
+			ulong nBest = GlobalMembers.g_pProfile.getVarL(best);
+			GlobalMembers.g_GameState.nScoreL = nBest + 10;
+			LoseAllLives();
+			WaitResults();
+			Assert.Equal(nBest + 10, GlobalMembers.g_pProfile.getVarL(best));
+			Assert.True(GlobalMembers.g_GameState.bBestScore);
+
+			game.Press(SceneStageOver.GUI_BTN_CONTINUE);
+			ThroughShip();
+			GlobalMembers.g_GameState.nScoreL = 5;
+			LoseAllLives();
+			WaitResults();
+			Assert.Equal(nBest + 10, GlobalMembers.g_pProfile.getVarL(best));
+			Assert.False(GlobalMembers.g_GameState.bBestScore);
+		}
+
+		[Fact]
+		public void ModeUnlockIsShownAfterTheGameOnlyInTheFullVersion()
+		{
+			string[] unlocked = Var(SaveVars.SV_MODE_UNLOCKED, 2);
+			string[] ship = Var(SaveVars.SV_SHIP_OWNED, 1);
+			string[] landed = GlobalMembers.VAR(SaveVars.SV_PLANES_LANDED);
+			int nLanded = GlobalMembers.g_pProfile.getVarI(landed);
+			bool bUnlocked = GlobalMembers.g_pProfile.getVarB(unlocked), bShip = GlobalMembers.g_pProfile.getVarB(ship), bWasTrial = GlobalMembers.USE_TRIAL_VERSION;
+			try
+			{
+				foreach (bool bTrial in new bool[] { true, false })
+				{
+					EnterGame(1);
+					GlobalMembers.USE_TRIAL_VERSION = bTrial;
+					GlobalMembers.g_pProfile.setVarI(landed[0], landed[1], 500);
+					GlobalMembers.g_pProfile.setVarB(unlocked[0], unlocked[1], false);
+					GlobalMembers.g_GameState.nScoreL = 10;
+					LoseAllLives();
+					Assert.Equal(!bTrial, WaitResults());
+					Assert.Equal(!bTrial, GlobalMembers.g_pProfile.getVarB(unlocked));
+				}
+			}
+			finally
+			{
+				GlobalMembers.USE_TRIAL_VERSION = bWasTrial;
+				GlobalMembers.g_pProfile.setVarI(landed[0], landed[1], nLanded);
+				GlobalMembers.g_pProfile.setVarB(unlocked[0], unlocked[1], bUnlocked);
+				GlobalMembers.g_pProfile.setVarB(ship[0], ship[1], bShip);
+			}
 		}
 	}
 }

@@ -102,13 +102,24 @@ namespace FCArcade.Tests
 			game.Step(1);
 		}
 
-		// a plane on the screen, flying, with a runway
-		Plane WaitPlane()
+		// a plane on the screen, flying, with a runway: the nearest to it
+		Plane WaitPlane(float fMinX = 160)
 		{
 			Predicate<Plane> ready = p => p.m_State == PlaneState.STATE_FLYING && p.m_pType.pRunway != null && p.path.nPathPoints == 0
-				&& p.m_vPos.x > 200 && p.m_vPos.x < 440 && p.m_vPos.y > 20 && p.m_vPos.y < 300;
-			Assert.True(game.StepUntil(() => Array.Exists(Game.m_Planes, ready), 1800), "no plane to guide, top: " + GameFixture.Top + " lives " + GlobalMembers.g_GameState.nLives);
-			return Array.Find(Game.m_Planes, ready);
+				&& p.m_vPos.x > fMinX && p.m_vPos.x < 420 && p.m_vPos.y > 20 && p.m_vPos.y < 300;
+			Assert.True(game.StepUntil(() => Array.Exists(Game.m_Planes, ready), 3600), "no plane to guide, top: " + GameFixture.Top);
+			Plane[] planes = Array.FindAll(Game.m_Planes, ready);
+			Array.Sort(planes, (a, b) => (a.m_vPos - a.m_pType.pRunway.vStart).magSqr().CompareTo((b.m_vPos - b.m_pType.pRunway.vStart).magSqr()));
+			return planes[0];
+		}
+
+		// one plane not yet on its way drawn to its runway
+		void Guide()
+		{
+			Plane plane = Array.Find(Game.m_Planes, p => p.m_State == PlaneState.STATE_FLYING && p.m_pType.pRunway != null && !p.bPlaneOnTarget
+				&& p.m_vPos.x > 20 && p.m_vPos.x < 460 && p.m_vPos.y > 20 && p.m_vPos.y < 300);
+			if (plane != null)
+				Drag(plane.m_vPos, plane.m_pType.pRunway.vStart);
 		}
 
 		// ship 1 back as it was, the ship picked for Infinite back to 0, the coins as they were
@@ -154,7 +165,6 @@ namespace FCArcade.Tests
 			}
 		}
 
-		string DBG = "";
 		[Fact]
 		public void APathDrawnFromAPlaneToItsRunwayLandsItAndScores()
 		{
@@ -166,13 +176,10 @@ namespace FCArcade.Tests
 			{
 				Plane plane = WaitPlane();
 				int nUID = plane.m_nUID;
-				string d = " [" + plane.m_pType.uid + " @" + (int)plane.m_vPos.x + "," + (int)plane.m_vPos.y + " t" + plane.m_nTime;
 				Drag(plane.m_vPos, plane.m_pType.pRunway.vStart);
-				d += " on " + plane.bPlaneOnTarget + " pts " + plane.path.nPathPoints + " @" + (int)plane.m_vPos.x + "," + (int)plane.m_vPos.y;
 				game.StepUntil(() => plane.m_nUID != nUID || plane.m_State == PlaneState.STATE_INVALID, 1200);
-				DBG += d + " -> " + plane.m_State + " uid " + (plane.m_nUID == nUID) + " top " + GameFixture.Top + " lives " + GlobalMembers.g_GameState.nLives + "]";
 			}
-			Assert.True(nLanded + 1 == GlobalMembers.g_GameState.nLanded, DBG);
+			Assert.Equal(nLanded + 1, GlobalMembers.g_GameState.nLanded);
 			Assert.True(GlobalMembers.g_GameState.nScoreL > nScore);
 			Assert.True(game.StepUntil(() => Game.m_pLblScore.getValue() == GlobalMembers.g_GameState.nScoreL, 300));
 		}
@@ -214,9 +221,10 @@ namespace FCArcade.Tests
 		public void APathToAnotherColoursRunwayDoesNotLand()
 		{
 			InfiniteGame();
-			Plane plane = WaitPlane();
+			Plane plane = WaitPlane(280);
 			int nUID = plane.m_nUID, nLanded = GlobalMembers.g_GameState.nLanded;
-			Runway other = Array.Find(Game.m_pRunways, r => r != null && r != plane.m_pType.pRunway && r.nTag <= RunwayTag.RUNWAY_TAG_RED);
+			// the runway of the colour farthest from its own, so the path passes nowhere near its own
+			Runway other = Game.getRunway(plane.m_pType.nRunwayTag == RunwayTag.RUNWAY_TAG_GREEN ? RunwayTag.RUNWAY_TAG_RED : RunwayTag.RUNWAY_TAG_GREEN);
 			Drag(plane.m_vPos, other.vStart);
 			Assert.False(plane.bPlaneOnTarget);
 			Assert.False(game.StepUntil(() => plane.m_nUID != nUID || plane.m_State == PlaneState.STATE_LANDING, 420));
@@ -228,8 +236,10 @@ namespace FCArcade.Tests
 		{
 			InfiniteGame();
 			Predicate<Plane> flying = p => p.checkPlane() && p.m_pType.cast == PlaneCast.CAST_PLANE_NONE;
-			Assert.True(game.StepUntil(() => Array.FindAll(Game.m_Planes, flying).Length >= 2, 1800));
-			Plane a = Array.Find(Game.m_Planes, flying), b = Array.FindLast(Game.m_Planes, flying);
+			Assert.True(game.StepUntil(() => Array.Exists(Game.m_Planes, flying), 1800));
+			// a new kind of plane holds the next back while it flies: a second one of its kind
+			Plane a = Array.Find(Game.m_Planes, flying), b = Game.spawn(a.m_pType.uid);
+			Assert.True(game.StepUntil(() => b.checkPlane(), 300));
 			int nLives = GlobalMembers.g_GameState.nLives;
 			b.m_vPos.set(a.m_vPos.x, a.m_vPos.y);
 			game.Step(2);
@@ -253,13 +263,9 @@ namespace FCArcade.Tests
 				Assert.Equal(nStage, GlobalMembers.g_GameState.nCurStage);
 				GlobalMembers.g_GameState.nStageTimer = Game.getSpawnStageLength() - 500;
 				// planes landed as they come (a new kind holds the timer until the sky is clear), then the bonus round's
-				Predicate<Plane> guide = p => p.m_State == PlaneState.STATE_FLYING && p.m_pType.pRunway != null && !p.bPlaneOnTarget
-					&& p.m_vPos.x > 20 && p.m_vPos.x < 460 && p.m_vPos.y > 20 && p.m_vPos.y < 300;
 				Assert.True(game.StepUntil(() =>
 				{
-					Plane plane = Array.Find(Game.m_Planes, guide);
-					if (plane != null)
-						Drag(plane.m_vPos, plane.m_pType.pRunway.vStart);
+					Guide();
 					return GlobalMembers.g_GameState.nCurStage == nStage + 1;
 				}, 3600), "stage " + GlobalMembers.g_GameState.nCurStage + " state " + GlobalMembers.g_GameState.nState + "/" + GlobalMembers.g_GameState.nSubState);
 				Assert.True(game.StepUntil(() => Game.m_pPhaseLabel.getText() == (nStage + 2).ToString(), 300));
