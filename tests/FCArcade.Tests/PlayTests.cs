@@ -235,11 +235,9 @@ namespace FCArcade.Tests
 		public void ACollisionCostsALife()
 		{
 			InfiniteGame();
-			Predicate<Plane> flying = p => p.checkPlane() && p.m_pType.cast == PlaneCast.CAST_PLANE_NONE;
-			Assert.True(game.StepUntil(() => Array.Exists(Game.m_Planes, flying), 1800));
-			// a new kind of plane holds the next back while it flies: a second one of its kind
-			Plane a = Array.Find(Game.m_Planes, flying), b = Game.spawn(a.m_pType.uid);
-			Assert.True(game.StepUntil(() => b.checkPlane(), 300));
+			// two green planes from its spawn points (the game's own come at random, a new kind alone), one put on the other
+			Plane a = Game.spawn(1), b = Game.spawn(1);
+			Assert.True(game.StepUntil(() => a.checkPlane() && b.checkPlane(), 300));
 			int nLives = GlobalMembers.g_GameState.nLives;
 			b.m_vPos.set(a.m_vPos.x, a.m_vPos.y);
 			game.Step(2);
