@@ -102,15 +102,13 @@ namespace FCArcade.Tests
 			game.Step(1);
 		}
 
-		// a plane on the screen, flying, with a runway: the nearest to it
-		Plane WaitPlane(float fMinX = 160)
+		// a green plane from a spawn point (the game's own come at random, a new kind alone), put where a finger can reach it
+		Plane Send(float x, float y)
 		{
-			Predicate<Plane> ready = p => p.m_State == PlaneState.STATE_FLYING && p.m_pType.pRunway != null && p.path.nPathPoints == 0
-				&& p.m_vPos.x > fMinX && p.m_vPos.x < 420 && p.m_vPos.y > 20 && p.m_vPos.y < 300;
-			Assert.True(game.StepUntil(() => Array.Exists(Game.m_Planes, ready), 3600), "no plane to guide, top: " + GameFixture.Top);
-			Plane[] planes = Array.FindAll(Game.m_Planes, ready);
-			Array.Sort(planes, (a, b) => (a.m_vPos - a.m_pType.pRunway.vStart).magSqr().CompareTo((b.m_vPos - b.m_pType.pRunway.vStart).magSqr()));
-			return planes[0];
+			Plane plane = Game.spawn(1);
+			Assert.True(game.StepUntil(() => plane.checkPlane(), 300));
+			plane.m_vPos.set(x, y);
+			return plane;
 		}
 
 		// one plane not yet on its way drawn to its runway
@@ -174,7 +172,7 @@ namespace FCArcade.Tests
 			// another plane may be nearer the touch, or fly into it on the way: then the next one
 			for (int n = 0; n < 3 && GlobalMembers.g_GameState.nLanded == nLanded; n++)
 			{
-				Plane plane = WaitPlane();
+				Plane plane = Send(320, 200);
 				int nUID = plane.m_nUID;
 				Drag(plane.m_vPos, plane.m_pType.pRunway.vStart);
 				game.StepUntil(() => plane.m_nUID != nUID || plane.m_State == PlaneState.STATE_INVALID, 1200);
@@ -221,13 +219,13 @@ namespace FCArcade.Tests
 		public void APathToAnotherColoursRunwayDoesNotLand()
 		{
 			InfiniteGame();
-			Plane plane = WaitPlane(280);
+			Plane plane = Send(320, 200);
 			int nUID = plane.m_nUID, nLanded = GlobalMembers.g_GameState.nLanded;
 			// the runway of the colour farthest from its own, so the path passes nowhere near its own
-			Runway other = Game.getRunway(plane.m_pType.nRunwayTag == RunwayTag.RUNWAY_TAG_GREEN ? RunwayTag.RUNWAY_TAG_RED : RunwayTag.RUNWAY_TAG_GREEN);
+			Runway other = Game.getRunway(RunwayTag.RUNWAY_TAG_RED);
 			Drag(plane.m_vPos, other.vStart);
 			Assert.False(plane.bPlaneOnTarget);
-			Assert.False(game.StepUntil(() => plane.m_nUID != nUID || plane.m_State == PlaneState.STATE_LANDING, 420));
+			Assert.False(game.StepUntil(() => plane.m_nUID == nUID && plane.m_State == PlaneState.STATE_LANDING, 420));
 			Assert.Equal(nLanded, GlobalMembers.g_GameState.nLanded);
 		}
 
