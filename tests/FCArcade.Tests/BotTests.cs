@@ -90,6 +90,8 @@ namespace FCArcade.Tests
 
 		void ToBuffs()
 		{
+			// the profile loaded (at the first start) before the intros are set in it
+			game.ToMenu();
 			SetIntrosShown(true);
 			StartInfinite();
 			Assert.True(GameFixture.Top == "buffs", GameFixture.Top == "msgbox" ? ((GuiLabel)TopScene.m_Gui.getItem(3)).getText() : GameFixture.Top);
