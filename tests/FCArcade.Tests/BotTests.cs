@@ -70,11 +70,7 @@ namespace FCArcade.Tests
 			for (int i = 0; i < 4 && scroll.getValue() != 1; i++)
 			{
 				game.StepUntil(() => System.Math.Abs(scroll.getOffset() - scroll.getValue()) < 0.01f, 600);
-				int dx = scroll.getValue() > 1 ? 30 : -30;
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, 400, 240);
-				for (int k = 1; k <= 10; k++) { game.Step(1); FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_MOVE, 400 + dx * k, 240); }
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, 400 + dx * 10, 240);
-				game.Step(10);
+				game.Swipe(scroll.getValue() > 1 ? 30 : -30);
 			}
 			game.StepUntil(() => System.Math.Abs(scroll.getOffset() - scroll.getValue()) < 0.01f, 600);
 			game.Touch(400, 240);

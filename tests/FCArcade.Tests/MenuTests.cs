@@ -2,6 +2,7 @@ using System;
 using FCArcade;
 using PelvoTro;
 using Xunit;
+using static FCArcade.Tests.GameFixture;
 
 namespace FCArcade.Tests
 {
@@ -13,18 +14,6 @@ namespace FCArcade.Tests
 		public MenuTests(GameFixture game)
 		{
 			this.game = game;
-		}
-
-		static GuiItem Item(int id)
-		{
-			return GlobalMembers.g_pEng.getTopScene().m_Gui.getItem(id, 0);
-		}
-
-		void PressWidget(int nButton)
-		{
-			GuiFMWidget widget = (GuiFMWidget)Item((int)helper.hashStr("WIDGET"));
-			Vec2D pos = widget.m_pButtons[nButton].getScreenPos();
-			game.Touch((int)pos.x + 32, (int)(480 - pos.y - 32));
 		}
 
 		void Expect(Action press, string scene)
@@ -46,8 +35,8 @@ namespace FCArcade.Tests
 		{
 			Expect(() => game.Press(SceneMenuMain.GUI_BTN_PLAY), "menuMode");
 			Expect(() => game.Press(SceneMenuMain.GUI_BTN_MORE), "stats");
-			Expect(() => PressWidget((int)WidgetPart.WP_HELP), "menuHelp");
-			Expect(() => PressWidget((int)WidgetPart.WP_SETTINGS), "options");
+			Expect(() => game.PressWidget(WidgetPart.WP_HELP), "menuHelp");
+			Expect(() => game.PressWidget(WidgetPart.WP_SETTINGS), "options");
 
 			// the shop button shows once the first bot intro was seen
 			string[] shown = GlobalMembers.VAR_INDEX(SaveVars.SV_BOT_INTRO_SHOWN, 0);
@@ -115,21 +104,21 @@ namespace FCArcade.Tests
 			GlobalMembers.g_pProfile.setVarL(cash[0], cash[1], 1000);
 			GlobalMembers.g_GameState.nCoinsEarnt = 400;
 
+			// a money cargo plane of 300 coins landed
 			Plane plane = new Plane();
-			plane.init(0, 1);
-			plane.m_pType = new PlaneType();
-			plane.m_pType.cast = PlaneCast.CAST_CARGO_MONEY;
-			plane.m_pType.pRunway = new Runway(Plane.s_pGame, new Vec2D(0f), new Vec2D(10f));
-			plane.m_nCastValue2 = 300;
-			plane.LandPlane();
+			Action<int> land = nUID =>
+			{
+				plane.init(0, nUID);
+				plane.m_pType = new PlaneType();
+				plane.m_pType.cast = PlaneCast.CAST_CARGO_MONEY;
+				plane.m_pType.pRunway = new Runway(Plane.s_pGame, new Vec2D(0f), new Vec2D(10f));
+				plane.m_nCastValue2 = 300;
+				plane.LandPlane();
+			};
+			land(1);
 			ulong nCapped = GlobalMembers.g_GameState.nCoinsEarnt;
 			bool bStillEarning = GlobalMembers.g_pProfile.isEnabledGainCoin();
-			plane.init(0, 2);
-			plane.m_pType = new PlaneType();
-			plane.m_pType.cast = PlaneCast.CAST_CARGO_MONEY;
-			plane.m_pType.pRunway = new Runway(Plane.s_pGame, new Vec2D(0f), new Vec2D(10f));
-			plane.m_nCastValue2 = 300;
-			plane.LandPlane();
+			land(2);
 
 			GlobalMembers.g_pProfile.setVarL(cash[0], cash[1], nCash);
 			GlobalMembers.g_pProfile.enableGainCoin(true);

@@ -1,8 +1,8 @@
 using System;
-using System.Reflection;
 using FCArcade;
 using PelvoTro;
 using Xunit;
+using static FCArcade.Tests.GameFixture;
 
 namespace FCArcade.Tests
 {
@@ -16,11 +16,6 @@ namespace FCArcade.Tests
 			this.game = game;
 		}
 
-		static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-		}
-
 		static string[] Var(SaveVars v, int i)
 		{
 			return GlobalMembers.VAR_INDEX(v, i);
@@ -29,52 +24,22 @@ namespace FCArcade.Tests
 		// the window losing or regaining focus, as Program.cs hears it
 		void Host(string name)
 		{
-			typeof(FCArcadeHost).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game.Host, new object[] { game.Host, EventArgs.Empty });
+			game.Focus(name);
 			game.Step(2);
 		}
 
 		static SceneGame Game { get { return (SceneGame)GlobalMembers.g_pEng.getScene("game", false); } }
-
-		bool Loaded(string name)
-		{
-			return GameFixture.Top == name && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE;
-		}
-
-		void Wait(string name, int frames = 1200)
-		{
-			Assert.True(game.StepUntil(() => Loaded(name), frames), name + " not reached, top: " + GameFixture.Top);
-			game.Step(60);
-		}
-
-		void Swipe(int dx)
-		{
-			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, 400, 240);
-			for (int i = 1; i <= 10; i++)
-			{
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_MOVE, 400 + dx * i, 240);
-				game.Step(1);
-			}
-			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, 400 + dx * 10, 240);
-			game.Step(90);
-		}
-
-		void TouchItem(GuiItem item)
-		{
-			Vec2D pos = item.getScreenPos();
-			Vec2D size = item.getSize();
-			game.Touch((int)(pos.x + size.x / 2), (int)(480 - (pos.y + size.y / 2)));
-		}
 
 		// menu -> Play -> the mode's billboard -> (a ship) -> the game, as a player goes
 		void EnterGame(int nMode)
 		{
 			game.ToMenu();
 			game.Press(SceneMenuMain.GUI_BTN_PLAY);
-			Wait("menuMode");
+			game.Wait("menuMode");
 			Scene pMode = GlobalMembers.g_pEng.getTopScene();
 			while ((int)Field(pMode, "m_nMode") != nMode)
-				Swipe((int)Field(pMode, "m_nMode") < nMode ? -25 : 25);
-			TouchItem(((GuiBillboard[])Field(pMode, "m_pBillboards"))[nMode]);
+				game.Swipe((int)Field(pMode, "m_nMode") < nMode ? -25 : 25);
+			game.TouchItem(((GuiBillboard[])Field(pMode, "m_pBillboards"))[nMode]);
 			ThroughShip();
 			Assert.Equal(nMode, (int)GlobalMembers.g_GameState.nMode);
 		}
@@ -121,21 +86,21 @@ namespace FCArcade.Tests
 		{
 			EnterGame(0);
 			game.Press(SceneGame.GUI_BTN_PAUSE);
-			Wait("pause");
+			game.Wait("pause");
 			game.Press(ScenePause.GUI_BTN_RESUME);
-			Wait("game");
+			game.Wait("game");
 			game.Back();
-			Wait("pause");
-			TouchItem(((GuiFMWidget)GlobalMembers.g_pEng.getTopScene().m_Gui.getItem((int)helper.hashStr("WIDGET"), 0)).m_pButtons[1]);
-			Wait("options");
+			game.Wait("pause");
+			game.TouchItem(((GuiFMWidget)GlobalMembers.g_pEng.getTopScene().m_Gui.getItem((int)helper.hashStr("WIDGET"), 0)).m_pButtons[1]);
+			game.Wait("options");
 			game.Back();
-			Wait("pause");
+			game.Wait("pause");
 			game.Back();
-			Wait("game");
+			game.Wait("game");
 			game.Press(SceneGame.GUI_BTN_PAUSE);
-			Wait("pause");
+			game.Wait("pause");
 			game.Press(ScenePause.GUI_BTN_EXIT);
-			Wait("menu");
+			game.Wait("menu");
 		}
 
 		// lives gone, past the continue offer (its intro's box answered), to the results
@@ -158,9 +123,9 @@ namespace FCArcade.Tests
 			LoseAllLives();
 			game.Step(300);
 			game.Back();
-			Wait("msgbox");
+			game.Wait("msgbox");
 			game.Press(SceneMsgBox.GUI_BTN_YES);
-			Wait("menu");
+			game.Wait("menu");
 		}
 
 		[Fact]
@@ -170,26 +135,26 @@ namespace FCArcade.Tests
 			Host("OnDeactivated");
 			Assert.Equal("pause", GameFixture.Top);
 			Host("OnActivated");
-			Wait("pause");
+			game.Wait("pause");
 
 			GlobalMembers.g_GameState.nScoreL = 120;
 			game.Press(ScenePause.GUI_BTN_RESTART);
-			Wait("msgbox");
+			game.Wait("msgbox");
 			game.Press(SceneMsgBox.GUI_BTN_YES);
 			ThroughShip();
 			Assert.Equal(0UL, GlobalMembers.g_GameState.nScoreL);
 
 			GlobalMembers.g_GameState.nScoreL = 130;
 			game.Press(SceneGame.GUI_BTN_PAUSE);
-			Wait("pause");
+			game.Wait("pause");
 			game.Press(ScenePause.GUI_BTN_EXIT);
-			Wait("msgbox");
+			game.Wait("msgbox");
 			game.Press(SceneMsgBox.GUI_BTN_NO);
-			Wait("pause");
+			game.Wait("pause");
 			game.Press(ScenePause.GUI_BTN_EXIT);
-			Wait("msgbox");
+			game.Wait("msgbox");
 			game.Press(SceneMsgBox.GUI_BTN_YES);
-			Wait("menu");
+			game.Wait("menu");
 			Assert.Equal(130UL, GlobalMembers.g_pProfile.getVarL(Var(SaveVars.SV_LAST_SCORE, 0)));
 		}
 
@@ -223,9 +188,9 @@ namespace FCArcade.Tests
 					if (n == 0)
 					{
 						game.Press(SceneContinue.GUI_BTN_OK);
-						Wait("msgbox", 120);
+						game.Wait("msgbox", 120);
 						game.Press(SceneMsgBox.GUI_BTN_NO);
-						Wait("continue", 120);
+						game.Wait("continue", 120);
 						Assert.Equal(0, GlobalMembers.g_GameState.m_nContinueCount);
 						GlobalMembers.g_pProfile.gainCurrency((int)SaveVars.SV_CASH, nHave + 1600);
 					}

@@ -1,8 +1,8 @@
 using System;
-using System.Reflection;
 using FCArcade;
 using PelvoTro;
 using Xunit;
+using static FCArcade.Tests.GameFixture;
 
 namespace FCArcade.Tests
 {
@@ -16,23 +16,7 @@ namespace FCArcade.Tests
 			this.game = game;
 		}
 
-		static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-		}
-
 		static SceneGame Game { get { return (SceneGame)GlobalMembers.g_pEng.getScene("game", false); } }
-
-		static bool Loaded(string name)
-		{
-			return GameFixture.Top == name && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE;
-		}
-
-		void Wait(string name, int frames = 1200)
-		{
-			Assert.True(game.StepUntil(() => Loaded(name), frames), name + " not reached, top: " + GameFixture.Top);
-			game.Step(60);
-		}
 
 		// the top scene's carousel swiped to item n, which is then touched
 		void Pick(int n)
@@ -43,14 +27,7 @@ namespace FCArcade.Tests
 			Assert.True(game.StepUntil(still, 600));
 			while (pScroll.getValue() != n)
 			{
-				int dx = pScroll.getValue() < n ? -30 : 30;
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, 400, 240);
-				for (int i = 1; i <= 10; i++)
-				{
-					FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_MOVE, 400 + dx * i, 240);
-					game.Step(1);
-				}
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, 400 + dx * 10, 240);
+				game.Swipe(pScroll.getValue() < n ? -30 : 30);
 				Assert.True(game.StepUntil(still, 600));
 			}
 			game.Touch(400, 240);
@@ -61,9 +38,9 @@ namespace FCArcade.Tests
 		{
 			game.ToMenu();
 			game.Press(SceneMenuMain.GUI_BTN_PLAY);
-			Wait("menuMode");
+			game.Wait("menuMode");
 			Pick(nMode);
-			Wait("menuShip");
+			game.Wait("menuShip");
 		}
 
 		// the ship picked, past the bots (and their intro's boxes), into the game
@@ -195,17 +172,17 @@ namespace FCArcade.Tests
 				Coins(999);
 				ToShips(1);
 				Pick(1);
-				Wait("msgbox");
+				game.Wait("msgbox");
 				game.Press(SceneMsgBox.GUI_BTN_OK);
-				Wait("menuShip");
+				game.Wait("menuShip");
 				Assert.False(GlobalMembers.g_pProfile.getVarB(owned));
 				Assert.Equal(999UL, GlobalMembers.g_pProfile.getCoins());
 
 				Coins(1200);
 				Pick(1);
-				Wait("msgbox");
+				game.Wait("msgbox");
 				game.Press(SceneMsgBox.GUI_BTN_YES);
-				Wait("menuShip");
+				game.Wait("menuShip");
 				Assert.True(GlobalMembers.g_pProfile.getVarB(owned));
 				Assert.Equal(200UL, GlobalMembers.g_pProfile.getCoins());
 			}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using FCArcade;
 using PelvoTro;
 using Xunit;
+using static FCArcade.Tests.GameFixture;
 
 namespace FCArcade.Tests
 {
@@ -16,26 +17,9 @@ namespace FCArcade.Tests
 			this.game = game;
 		}
 
-		static GuiItem Item(int id)
-		{
-			return GlobalMembers.g_pEng.getTopScene().m_Gui.getItem(id, 0);
-		}
-
 		static string Text(GuiItem item)
 		{
 			return ((GuiLabel)item).getText();
-		}
-
-		static bool Loaded(string name)
-		{
-			return GameFixture.Top == name && GlobalMembers.g_pEng.getTopScene().m_nLoadState == SceneLoadState.SCENE_LOAD_COMPLETE;
-		}
-
-		void Open(Action press, string scene)
-		{
-			press();
-			Assert.True(game.StepUntil(() => Loaded(scene), 600), "expected " + scene + ", top: " + GameFixture.Top);
-			game.Step(60);
 		}
 
 		// a finished one-stage game of the mode, scored as the game's end does
@@ -77,17 +61,10 @@ namespace FCArcade.Tests
 			game.ToMenu();
 			RecordGame(GameMode.GAME_MODE_INFINITE, 4321);
 			RecordGame(GameMode.GAME_MODE_INFINITE, 1234);
-			Open(() => game.Press(SceneMenuMain.GUI_BTN_MORE), "stats");
+			game.Open(() => game.Press(SceneMenuMain.GUI_BTN_MORE), "stats");
 
 			// swipe to the Infinite page: the newest game is selected
-			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_DOWN, 400, 240);
-			for (int i = 1; i <= 10; i++)
-			{
-				FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_MOVE, 400 - 25 * i, 240);
-				game.Step(1);
-			}
-			FCArcadeHost.touchEvent(PTEventType.PTE_MOUSE_UP, 150, 240);
-			game.Step(90);
+			game.Swipe(-25);
 			GuiGraph pGraph = (GuiGraph)Item(SceneStats.GUI_GRAPH);
 			Assert.Equal(0, pGraph.getSelection());
 			Assert.Equal("1,234", Text(Item(SceneStats.GUI_LBL_MODE_STAT_1)));
@@ -97,7 +74,7 @@ namespace FCArcade.Tests
 			game.Touch((int)(pos.x + pGraph.getColumnOffset(1)), (int)(480 - pos.y - 10));
 			Assert.Equal(1, pGraph.getSelection());
 			Assert.Equal("4,321", Text(Item(SceneStats.GUI_LBL_MODE_STAT_1)));
-			Open(game.Back, "menu");
+			game.Open(game.Back, "menu");
 		}
 
 		[Fact]
@@ -113,7 +90,7 @@ namespace FCArcade.Tests
 				int nPoints = 0;
 				foreach (AchievementInfo a in list)
 					nPoints += a.bAchieved ? a.nPoints : 0;
-				Open(() => game.Press(SceneMenuMain.GUI_BTN_ACHIEVEMENTS), "achievements");
+				game.Open(() => game.Press(SceneMenuMain.GUI_BTN_ACHIEVEMENTS), "achievements");
 
 				Assert.Equal(nPoints + "/180 G", Text(Item(SceneAchievements.GUI_LBL_POINTS_TOTAL)));
 				for (GuiItem row = Item(SceneAchievements.GUI_SCROLL).getChildren(); row != null; row = row.getNext())
@@ -122,7 +99,7 @@ namespace FCArcade.Tests
 					AchievementInfo info = list.Find(a => a.pTitleW == Text(title));
 					Assert.Equal(info.bAchieved ? 1.0f : 0.4f, title.getColour()[0], 2);
 				}
-				Open(game.Back, "menu");
+				game.Open(game.Back, "menu");
 			});
 			pExplorer.bAchieved = bWas;
 		}
@@ -140,7 +117,7 @@ namespace FCArcade.Tests
 						vScores.Add(GlobalMembers.g_pProfile.m_pScoreHistory[(int)GameMode.GAME_MODE_ODYSSEY, i].nScore);
 				vScores.Sort((a, b) => b.CompareTo(a));
 
-				Open(() => game.Press(SceneMenuMain.GUI_BTN_LEADERBOARDS), "leaderboard");
+				game.Open(() => game.Press(SceneMenuMain.GUI_BTN_LEADERBOARDS), "leaderboard");
 				game.Press(SceneLeaderboard.GUI_BTN_NEXT);
 				Assert.Equal(GlobalMembers.mgrStrings.getString(GlobalMembers.g_pGameModes[(int)GameMode.GAME_MODE_ODYSSEY].nTitle), Text(Item(SceneLeaderboard.GUI_LBL_MODE)));
 
@@ -150,7 +127,7 @@ namespace FCArcade.Tests
 					vRows.Insert(0, Text(row.getItem(0x0D1457A0, 0)));
 				Assert.Equal(Math.Min(vScores.Count, 30), vRows.Count);
 				Assert.Equal(GlobalMembers.g_tmpWide.formatNumber((int)vScores[0], false).ToString(), vRows[0]);
-				Open(game.Back, "menu");
+				game.Open(game.Back, "menu");
 			});
 		}
 	}

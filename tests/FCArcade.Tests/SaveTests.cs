@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using FCArcade;
 using PelvoTro;
 using Xunit;
@@ -16,12 +15,6 @@ namespace FCArcade.Tests
 			this.game = game;
 		}
 
-		// the window losing or regaining focus, as the desktop sends it to the host
-		void Focus(string handler)
-		{
-			typeof(FCArcadeHost).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game.Host, new object[] { game.Host, EventArgs.Empty });
-		}
-
 		[Fact]
 		public void SuspendSavesAndTheNextStartReadsItBack()
 		{
@@ -36,10 +29,10 @@ namespace FCArcade.Tests
 			best.nDate = 1;
 			best.nMothership = 2;
 			GlobalMembers.g_pProfile.m_pScoreHistory[3, 49] = best;
-			Focus("OnDeactivated");
-			Focus("OnActivated");
-			Focus("OnDeactivated");
-			Focus("OnActivated");
+			game.Focus("OnDeactivated");
+			game.Focus("OnActivated");
+			game.Focus("OnDeactivated");
+			game.Focus("OnActivated");
 			GlobalMembers.g_pProfile.loseCurrency((int)SaveVars.SV_CASH, 7);
 			GlobalMembers.g_pProfile.m_pScoreHistory[3, 49] = old;
 
