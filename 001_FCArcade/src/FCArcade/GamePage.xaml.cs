@@ -55,7 +55,7 @@ namespace FCArcade
 
             // Get the content manager from the application
             contentManager = (Application.Current as App).Content;
-            totalMem = (int)DeviceStatus.DeviceTotalMemory / 1024 / 1024;
+            totalMem = (int)(DeviceStatus.DeviceTotalMemory / 1024 / 1024);
 
             // Create a timer for this page
             timer = new GameTimer();
