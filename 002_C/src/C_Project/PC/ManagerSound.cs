@@ -195,6 +195,7 @@ namespace FCArcade
 			{
 				if (m_vChannels[i].nSoundID == baseID)
 				{
+					m_vChannels[i].nSoundID = -1;
 					m_vChannels[i].instance = null;
 				}
 			}
@@ -206,6 +207,7 @@ namespace FCArcade
 			mGameSoundInfo.instance = null;
 			mShopSoundInfo.effect = null;
 			mShopSoundInfo.instance = null;
+			loadBackgound();
 		}
 
 		public void update(int delta)
@@ -285,6 +287,12 @@ namespace FCArcade
 				// Sound Effect Instance
 				m_vChannels[freelnd].nSoundID = nID;
 				m_vChannels[freelnd].instance = m_vSoundList[nID].instance;
+				if (bLoop)
+				{
+					m_vChannels[freelnd].instance = m_vSoundList[nID].effect.CreateInstance();
+					m_vChannels[freelnd].instance.Volume = m_nSoundVolume;
+					m_vChannels[freelnd].instance.IsLooped = true;
+				}
 				m_vChannels[freelnd].instance.Play();
 			}
 			else
