@@ -360,7 +360,7 @@ namespace FCArcade
             {
                 bytesArr = ReverseBytes(bytesArr);
             }
-            fp.m_fileStreamWriter.Write(bytesArr, 0, 2);
+            write(new byte[] { bytesArr[1] }, 1);
         }
 
         public void setShort(short s)
@@ -370,7 +370,7 @@ namespace FCArcade
             {
                 bytesArr = ReverseBytes(bytesArr);
             }
-            fp.m_fileStreamWriter.Write(bytesArr, 0, 2);
+            write(bytesArr, 2);
         }
 
         public void setInt(int i)
@@ -380,7 +380,7 @@ namespace FCArcade
             {
                 bytesArr = ReverseBytes(bytesArr);
             }
-            fp.m_fileStreamWriter.Write(bytesArr, 0, 4);
+            write(bytesArr, 4);
         }
 
         public void setLong(ulong l)
@@ -390,24 +390,20 @@ namespace FCArcade
             {
                 bytesArr = ReverseBytes(bytesArr);
             }
-            fp.m_fileStreamWriter.Write(bytesArr, 0, 8);
+            write(bytesArr, 8);
         }
 
         public void setFloat(float f)
         {
             byte[] bytesArr = BitConverter.GetBytes(f);
-            if (BitConverter.IsLittleEndian)
-            {
-                bytesArr = ReverseBytes(bytesArr);
-            }
-            fp.m_fileStreamWriter.Write(bytesArr, 0, 4);
+            write(bytesArr, 4);
         }
 
         public void setStr(string s)
         {
             byte[] bytesArr = Encoding.UTF8.GetBytes(s);
-            fp.m_fileStreamWriter.Write(bytesArr, 0, bytesArr.Length);
-            fp.m_fileStreamWriter.Write((byte)0);
+            write(bytesArr, (uint)bytesArr.Length);
+            write(new byte[] { 0 }, 1);
         }
 
         public void setVec2D(Vec2D v)
@@ -547,7 +543,7 @@ namespace FCArcade
         public int getFileSize()
         {
             if (m_nMode == PFileMode.PMODE_READ)
-                return (int)(fp.m_fileStreamReader.BaseStream.Seek(0, SeekOrigin.End) - 12);
+                return (int)(fp.m_fileStreamReader.BaseStream.Length - 12);
             else
                 if (m_nMode == PFileMode.PMODE_WRITE)
                 return (int)(fp.m_fileStreamWriter.BaseStream.Seek(0, SeekOrigin.End) - 12);
