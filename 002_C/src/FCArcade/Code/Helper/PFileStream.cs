@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.IO;
+using System.IO.IsolatedStorage;
 
 namespace FCArcade
 {
@@ -49,10 +50,7 @@ namespace FCArcade
             else if (mode.Contains("w"))
             {
                 m_fileStreamWriter = new BinaryWriter(
-                new MemoryStream(
-                    GlobalMembers.g_ContentManager
-                    .Load<byte[]>(fName)
-                    )
+                IsolatedStorageFile.GetUserStoreForApplication().CreateFile(fName)
                 );
             }
 
