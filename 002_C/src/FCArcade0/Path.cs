@@ -401,7 +401,7 @@ namespace FCArcade
 			nLastResample = 0;
 			nLastSmoothed = 0;
 			nPathPoints = 0;
-			pathPoints = null;
+			pathPoints = helper.generateArray<PathPoint>(128);
 			planeAngle = 0;
 			pPlane = null;
 			vTouchOffset.x = vTouchOffset.y = 0;
