@@ -90,7 +90,7 @@ namespace FCArcade {
                     if (score.valid()) {
                         m_bScoreSyncFriendsDone |= score.bIsFriend;
                         if (now > (score.nLastSyncTime + 300 * 3)) {
-                            score.clear();
+                            m_pScores[i, j].clear();
                         }
                     }
                 }
@@ -299,6 +299,7 @@ namespace FCArcade {
             if (nNearestFriend != -1) {
                 friend = m_pScores[nGameMode, nNearestFriend];
                 nNearestFriendMin = friend.nScore;
+                sNearestFriend.strcpy(friend.sName);
             }
             nNearestFriend = -1;
             nFriendScore = 0;
@@ -318,6 +319,7 @@ namespace FCArcade {
             if (nNearestFriend != -1) {
                 HighScore rigid = m_pScores[nGameMode, nNearestFriend];
                 nFriendRigidMin = rigid.nScore;
+                sNearestRigid.strcpy(rigid.sName);
             }
             if ((nOwnBest > nCurrentScore)
                 && ((nOwnBest <= nPersonalAvg) || (nPersonalAvg == 0))
