@@ -1657,7 +1657,7 @@ namespace FCArcade
                         {
                             Vec2D vExit = new Vec2D(960f, 640f);
                             Vec2D vToExit = vExit - m_vPos;
-                            MathHelpers.matchAngleScale(ref angle, vToExit.get2DAngle(), 1.7f);
+                            MathHelpers.matchAngleScale(ref angle, MathHelpers.radians(vToExit.get2DAngle()), 0.05f);
                             MathHelpers.matchAngleScale(ref m_fCastValue, MathHelpers.radians(vToExit.get2DAngle()), 0.05f);
                             fSpeed += nDT / 10f;
                         }
@@ -1671,8 +1671,6 @@ namespace FCArcade
                         }
                         break;
                     case PlaneCast.CAST_MISSILE_PLAYER:
-                        s_pGame.m_Particles.addParticle(ParticleType.PTCL_EXP_SMOKE, m_vPos, "");
-                        m_State = PlaneState.STATE_INVALID;
                         if (m_nCastState == 0)
                         {
                             if (path.nPathPoints > 0)
@@ -1683,8 +1681,6 @@ namespace FCArcade
                         }
                         break;
                     case PlaneCast.CAST_MISSILE_BOSS:
-                        s_pGame.m_Particles.addParticle(ParticleType.PTCL_EXP_SMOKE, m_vPos, "");
-                        m_State = PlaneState.STATE_INVALID;
                         if (m_nCastState == 1 && m_nTime < 16000)
                         {
                             float fCurve = 2f - (1f + (float)Math.Cos(6.2831855f * m_nTime / 16000f));
