@@ -130,7 +130,7 @@ public class GameState {
     {
         string[] pIndex = GlobalMembers.VAR(SaveVars.SV_RANK_ID);
 
-        GlobalMembers.g_pProfile.getVarI(pIndex[0], pIndex[1], -1);
+        nCurrentRankId = GlobalMembers.g_pProfile.getVarI(pIndex[0], pIndex[1], -1);
         bRankPromotion = false;
 
 
