@@ -113,8 +113,8 @@ public class GuiSlider : GuiItem
     {
         clear();
         string sImage = pf.getStr();
-        setHandle(sImage);
         m_bVertical = pf.getBool();
+        setHandle(sImage);
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ public class GuiSlider : GuiItem
             GlobalMembers.mgrTexture.apply(m_nImgHandle, false);
             if (m_nForcedEnds)
             {
-                vPos = (m_vForcedRight + m_vForcedLeft) * 0.5f;
+                vPos = m_vForcedLeft;
                 vPos += m_vHandlePos;
                 helper.fillRect(vPos, m_vHandleSize, 0.0f);
             }
@@ -242,11 +242,11 @@ public class GuiSlider : GuiItem
         else
         {
             GlobalMembers.mgrTexture.remove(false);
+            vPos = getScreenPos();
+            vPos += m_vHandleOffset;
+            vPos += m_vHandlePos;
+            helper.fillRect(vPos, m_vHandleSize, 0.0f);
         }
-        vPos = getScreenPos();
-        vPos += m_vHandleOffset;
-        vPos += m_vHandlePos;
-        helper.fillRect(vPos, m_vHandleSize, 0.0f);
     }
 
     /// <summary>
