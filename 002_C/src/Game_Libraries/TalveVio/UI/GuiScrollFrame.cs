@@ -116,7 +116,7 @@ public class GuiScrollFrame : GuiItem
 
     public virtual void centerScrollingToCoords(Vec2D vCoords)
     {
-        scrollTo(new Vec2D(-vCoords[0] + (getSize()[0] / 2.0f), -vCoords[1] - (getSize()[1] / 2.0f)));
+        scrollTo(new Vec2D(-vCoords[0] + (getSize()[0] / 2.0f), -vCoords[1] + (getSize()[1] / 2.0f)));
     }
 
     public virtual void scrollTo(Vec2D vCoords)
