@@ -60,9 +60,9 @@ namespace PelvoTro
             Vec2D vCenter = vPos + getSize() * (0.5f);
 
             WPGL.glPushMatrix();
-            WPGL.glTranslatef(vCenter[0], vCenter[1], vCenter[2]);
+            WPGL.glTranslatef(vCenter[0], vCenter[1], 0.0f);
             WPGL.glScalef(vScales[0], vScales[1], 1.0f);
-            WPGL.glTranslatef(-vCenter[0], -vCenter[1], -vCenter[2]);
+            WPGL.glTranslatef(-vCenter[0], -vCenter[1], 0.0f);
             base.render();
             WPGL.glPopMatrix();
         }
