@@ -298,7 +298,7 @@ namespace PelvoTro
 					}
 				}
 				lbl = (GuiLabel) m_Gui.getItem((int)strID.ID_STR_NEXT_BONUS);
-				if (nLvl == level) {
+				if (nLvl == 10) {
 					lbl.setText((int)DefineConstants.TEXT_BOT_INFO_NEXT_MAX);
 				} else {
 					lbl.setText(GlobalMembers.mgrStrings.formatString((int)DefineConstants.TEXT_BOT_INFO_NEXT_AT, GlobalMembers.g_tmpWide.printf("{0:d}", nLvl + 1).ToString()));
