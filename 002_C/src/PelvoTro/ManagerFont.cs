@@ -125,6 +125,7 @@ namespace PelvoTro
             FontInfo fi = m_vFonts[nid];
             // File
             fi.spriteFont = GlobalMembers.g_ContentManager.Load<SpriteFont>(fName);
+            fi.fname = fName;
             fi.mCharData = null;
             fi.pTitle = pTitle;
             fi.bValid = true;
@@ -164,6 +165,7 @@ namespace PelvoTro
             fi.bValid = false;
             fi.nFT = -1;
             fi.spriteFont = GlobalMembers.g_ContentManager.Load<SpriteFont>(fontName);
+            fi.fname = fontName;
             fi.pTitle = pTitle;
             fi.bValid = true;
             return nid;
@@ -369,7 +371,7 @@ namespace PelvoTro
                 if (wordOrig.Contains("\r\n"))
 			    {
                     const string search = "\r\n";
-				    string[] wordparts = wordOrig.Split(search.ToCharArray());
+				    string[] wordparts = wordOrig.Split(new string[] { search }, StringSplitOptions.None);
 				
 				    newWidth = font.MeasureString(wordparts[0]).X * GlobalMembers.FontScale * scale;
 			
@@ -388,6 +390,12 @@ namespace PelvoTro
 				    wrappedText.Append('\n');
 				    line.Clear();
 				    lineWidth = 0;
+
+				    for (int k = 1; k < wordparts.Length - 1; k++)
+				    {
+					    wrappedText.Append(wordparts[k]);
+					    wrappedText.Append('\n');
+				    }
 				
 				    newWidth = font.MeasureString(wordparts[wordparts.Length - 1]).X * GlobalMembers.FontScale * scale;
 				
