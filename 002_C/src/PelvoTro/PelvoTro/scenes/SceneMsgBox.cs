@@ -138,6 +138,7 @@ namespace PelvoTro
 				if (m_bCloseByBackButton)
 				{
 					 m_bCloseByBackButton = false;
+					m_pFrame.setID(m_nID);
 					GlobalMembers.g_pEng.popScene();
 
 					// Trigger the event
