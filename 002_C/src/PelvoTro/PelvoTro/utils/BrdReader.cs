@@ -436,7 +436,7 @@ namespace PelvoTro
 			GlobalMembers.mgrFiles.setPos(m_nFile, nPos);
 			byte nType = GlobalMembers.mgrFiles.readChar(m_nFile);
 			ChunkType ct = (ChunkType)nType;
-			if (ct == ChunkType.CHUNK_TYPE_BOOL)
+			if (ct == ChunkType.CHUNK_TYPE_CHAR)
 			{
 				v = GlobalMembers.mgrFiles.readChar(m_nFile);
 				return true;
