@@ -369,7 +369,7 @@ namespace PelvoTro
 						}
 						if (m_pScoreDigits[i].bVisible)
 						{
-							float fWidthZero2 = GlobalMembers.mgrFont.getStrWidth(6, m_pScoreDigits[i].pChar + (string.Empty + 1), 1);
+							float fWidthZero2 = GlobalMembers.mgrFont.getStrWidth(6, m_pScoreDigits[i].pChar.Substring(1), 1);
 							Vec2D vPos = m_pImgBar.getSize() * 0.5f;
 							vPos[0] += (m_fTextWidth * 0.5f - fWidthZero2);
 							vPos[0] -= 8 * fSpriteScale;
@@ -408,7 +408,7 @@ namespace PelvoTro
 				FCHelpers.resizeItemFromCenter(m_pImgBar, new Vec2D(m_fBarWidth, vSize[1]));
 			}
 
-			if (!m_pScoreDigits[m_nDigits - 1].bDone)
+			if (m_nDigits == 0 || !m_pScoreDigits[m_nDigits - 1].bDone)
 			{
 				if (!m_confetti.isSpawning())
 				{
@@ -421,7 +421,7 @@ namespace PelvoTro
 			}
 			m_confetti.update(nDT);
 
-			if (!m_pScoreDigits[m_nDigits - 1].bDone)
+			if (m_nDigits == 0 || !m_pScoreDigits[m_nDigits - 1].bDone)
 			{
 				return;
 			}
