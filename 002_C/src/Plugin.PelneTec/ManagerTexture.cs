@@ -142,6 +142,7 @@ namespace PelvoTro
 
             m_vTextures[nid].loaded = true;
             m_vTextures[nid].fname = name;
+            m_vTextures[nid].bFromStream = true;
 
             return nid;
         }
@@ -445,12 +446,12 @@ namespace PelvoTro
 
         // reloadPics()
         // Reloads every loaded texture, from its file name when it has one,
-        // otherwise by recreating it at its stored size.
+        // otherwise by recreating it at its stored size. Textures created from a stream are kept as they are.
         public void reloadPics()
         {
             for (int a = 0; a < m_vTextures.Count; ++a)
             {
-                if (m_vTextures[a].loaded == true)
+                if (m_vTextures[a].loaded == true && !m_vTextures[a].bFromStream)
                 {
                     // load texture from file name if available
                     if (m_vTextures[a].fname.Length > 3)
@@ -601,6 +602,7 @@ namespace PelvoTro
             public bool bPadded; // flag to see the image padding matches the width/height exactly
             public bool bMipmaps; // flag to see if this texture has mipmaps applied
             public bool bStateRepeat; // repeat state
+            public bool bFromStream; // flag if texture was created from a stream
             public float nScale; // scale factor
             public PtoImgFormat type; // format
             public int nWidth; // width
@@ -626,6 +628,7 @@ namespace PelvoTro
                 this.glID = uint.MaxValue;
                 this.type = PtoImgFormat.IMG_FORMAT_UNKNOWN;
                 this.fname = "";
+                this.bFromStream = false;
                 this.refCount = 1;
 
                 this.fWidthRatio = this.fHeightRatio = 1.0f;
