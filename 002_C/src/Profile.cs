@@ -306,7 +306,6 @@ namespace FCArcade
                 str = GlobalMembers.VAR_INDEX(SaveVars.SV_BOT_EQUIP_3, i);
                 setVarI(str[0], str[1], -1);
             }
-            clearArray(SaveVars.SV_BUFF_LEVEL);
             for (int i = 0; i < 14; i++)
             {
                 str = GlobalMembers.VAR_INDEX(SaveVars.SV_BUFF_LEVEL, i);
@@ -322,6 +321,7 @@ namespace FCArcade
                     setVarI(str[0], str[1], 0);
                 }
             }
+            clearArray(SaveVars.SV_BUFF_LEVEL);
 
             clearArray(SaveVars.SV_SLOT_OWNED);
             for (int i = 0; i < 3; i++)
@@ -1116,7 +1116,7 @@ namespace FCArcade
             GlobalMembers.g_pEng.pushScene("menu", null);
         }
 
-        public bool getBestScoreHistory(int mode, ScoreInfo info)
+        public bool getBestScoreHistory(int mode, ref ScoreInfo info)
         {
             for (int i = 0; i < 50; i++)
             {
@@ -1357,7 +1357,7 @@ namespace FCArcade
                     stringWrite.Write((int)0);	// v16
                 }
 
-                if (getBestScoreHistory(i, scoreInfo))
+                if (getBestScoreHistory(i, ref scoreInfo))
                 {
                     stringWrite.Write((ulong)scoreInfo.nScore);
                     stringWrite.Write((int)scoreInfo.nDate);
