@@ -7,7 +7,7 @@ namespace PelvoTro
     {
 
         public GuiUberImage(Scene pOwner, int nID, string sImg, Vec2D vPos, Vec2D vSize, GuiItemAlign eAlign = GuiItemAlign.GUI_ALIGN_BL)
-            : base(pOwner, nID, null, vPos, vSize, eAlign)
+            : base(pOwner, nID, sImg, vPos, vSize, eAlign)
         {
             init();
         }
@@ -103,7 +103,7 @@ namespace PelvoTro
                     // We are just going to center the image as is
                     FCHelpers.drawImageAligned(m_nImg, vMid, true, 1.0f);
                 }
-                setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE, 1.0f);
+                FCHelpers.setTexMode(FCHelpers.TexMode.TEX_MODE_MODULATE, 1.0f, false);
 
                 WPGL.glPopMatrix();
             }
