@@ -554,17 +554,17 @@ namespace PelvoTro
 		{
 			if( curMatrixMode == MATRIXMODE.GL_MODELVIEW )
 			{
-				stackForModelview.Clear();
+				if( stackForModelview.Count > 0 ) stackForModelview.Pop();
 				stackForModelview.Push(Matrix.Identity);
 			}
 			else if( curMatrixMode == MATRIXMODE.GL_PROJECTION )
 			{
-				stackForProj.Clear();
+				if( stackForProj.Count > 0 ) stackForProj.Pop();
 				stackForProj.Push(Matrix.Identity);
 			}
 			else if( curMatrixMode == MATRIXMODE.GL_TEXTURE )
 			{
-				stackForTexture.Clear();
+				if( stackForTexture.Count > 0 ) stackForTexture.Pop();
 				stackForTexture.Push(Matrix.Identity);
 			}
 		}
