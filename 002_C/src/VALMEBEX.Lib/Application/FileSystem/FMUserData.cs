@@ -114,7 +114,7 @@ namespace FCArcade
                 int nSave = -1;
                 for(int i=0;i<m_vSaves.Count;i++)
                 {
-                    if(!m_vSaves[i].bOpen) nSave = i;
+                    if(!m_vSaves[i].bOpen) { if(nSave == -1) nSave = i; }
                     else if(sSaveName == m_vSaves[i].sName)
                     {
                         if(bFromBackup)
