@@ -190,7 +190,7 @@ namespace PelvoTro
 
 		public static void setTexMode(TexMode nMode, float fBlendCoeff = 1f, bool bForce = false)
 		{
-			if (bForce || (int)nMode != s_nLastMode)
+			if (bForce || (int)nMode != s_nLastMode || (nMode == TexMode.TEX_MODE_BLEND && fBlendCoeff != s_fLastBlendCoeff))
 			{
 				s_nLastMode = (int)nMode;
 				if (nMode == TexMode.TEX_MODE_BLEND)
