@@ -68,7 +68,7 @@ namespace PelvoTro
 				float phase = (m_nPhaseTime%900)/900.0f;
 	            for (int i=0; i<4;i++)
 				{
-	                float p1 = (float)System.Math.IEEERemainder(phase + i*0.25f, 1);
+	                float p1 = (phase + i*0.25f) % 1.0f;
 					float dist = System.Math.Abs(p1-0.5f)*2.0f;				
 					
 					vDir[i].normalise(1.0f);
