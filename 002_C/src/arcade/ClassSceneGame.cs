@@ -575,6 +575,10 @@ namespace FCArcade
             {
                 p.getInt();
             }
+            else
+            {
+                p.setInt(0);
+            }
         }
         public void transferStateData( ref PFile p, int nSaveVersion)
         {
