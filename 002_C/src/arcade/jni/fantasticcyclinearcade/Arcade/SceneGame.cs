@@ -739,7 +739,7 @@ namespace FCArcade
 
 						if ((GlobalMembers.g_GameState.nStateRate / 250 & 1) != 0)
 						{
-							pSpawn.nSpawnPoint = m_nSpawnPoints - (GlobalMembers.g_GameState.nBonusSpawn % m_nSpawnPoints);
+							pSpawn.nSpawnPoint = m_nSpawnPoints - 1 - (GlobalMembers.g_GameState.nBonusSpawn % m_nSpawnPoints);
 							pSpawned = spawnBonus(pSpawn, fDiffMod);
 							if (pSpawned != null)
 							{
