@@ -222,7 +222,7 @@ namespace PelvoTro
                 base.render(bTop);
         }
 
-        private bool mouseEvent(PtEvent e)
+        public override bool mouseEvent(PtEvent e)
         {
             if (m_pFrame.isAnimatingIn() || m_pFrame.isAnimatingOut())
                 return false;
