@@ -100,7 +100,7 @@ namespace FCArcade
 				return 0;
 			}
 			pInfo.bAchieved = true;
-			pInfo.tAchieved = (int)DateTime.Now.Ticks;
+			pInfo.tAchieved = GlobalMembers.time();
 			int nIcon = 0;
 			while (nIcon < 3)
 			{
@@ -185,7 +185,7 @@ namespace FCArcade
 					if (!this.m_vAchievements[i].bAchieved)
 					{
 						this.m_vAchievements[i].bAchieved = true;
-						this.m_vAchievements[i].tAchieved = (int)DateTime.Now.Ticks;
+						this.m_vAchievements[i].tAchieved = GlobalMembers.time();
 					}
 				}
 			}
