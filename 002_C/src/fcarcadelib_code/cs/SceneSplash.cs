@@ -25,6 +25,10 @@ namespace FCArcade
 		public int m_nConState;
 
 		public bool m_bConWait;
+
+		private readonly object m_ConLock = new object();
+
+		private bool m_bAchievementsDone;
 		
 		public SceneSplash(string sceneName) : base(sceneName)
 		{
@@ -108,7 +112,10 @@ namespace FCArcade
 	                case (int)(SplashConnection.SPLASH_CONNECTION_SYNC):
 					{
 						helper.dlog("SPLASH_CON_SYNC");
-						this.m_bConWait = true;
+						lock (this.m_ConLock)
+						{
+							this.m_bConWait = !this.m_bAchievementsDone;
+						}
 						GlobalMembers.g_pProfile.loadProfile(false);
 						break;
 					}
@@ -285,11 +292,15 @@ namespace FCArcade
                 
             }
 
-	        if (this.m_nConState == 2 && this.m_bConWait == true)
+	        lock (this.m_ConLock)
 	        {
-				helper.dlog("SPLASH_SYNC_DONE");
+	            this.m_bAchievementsDone = true;
+	            if (this.m_nConState == 2 && this.m_bConWait == true)
+	            {
+					helper.dlog("SPLASH_SYNC_DONE");
 
-				this.m_bConWait = false;				
+					this.m_bConWait = false;				
+	            }
 	        }
 	    }
 
