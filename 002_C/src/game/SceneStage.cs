@@ -147,7 +147,7 @@ namespace FCArcade
 					GlobalMembers.g_tmpWide.printf("{0:L}",modeTitle);
 				}
 				else {
-					GlobalMembers.g_tmpWide.printf("{0:L} {0:D}",modeTitle,GlobalMembers.g_GameState.nCurStage+1);
+					GlobalMembers.g_tmpWide.printf("{0:L} {1:D}",modeTitle,GlobalMembers.g_GameState.nCurStage+1);
 				}
 				GlobalMembers.mgrFont.renderStr((int)FontTypeEnum.FONT_TITLE,GlobalMembers.mgrStrings.formatString(652, GlobalMembers.g_tmpWide.ToString(), null, null),vText.x,vText.y,(int)((TextAllignment.TEXT_HCENTER) | (TextAllignment.TEXT_VCENTER)),1);
 			}
