@@ -107,7 +107,7 @@ namespace PelvoTro
 			transform_point( out temp, ModelView, input );				// Modelview
             transform_point( out input, Projection, temp );				// Projection
 		
-			input.Normalize();
+			input /= input.W;
 			
 			win[0] = Viewport.Left + (1 + input.X) * Viewport.Width / 2.0f;
 		    win[1] = Viewport.Top + (1 + input.Y) * Viewport.Height / 2.0f;
