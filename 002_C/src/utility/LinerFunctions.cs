@@ -69,6 +69,15 @@ namespace FCArcade
             // Consider overlapping lines as being intersecting
             if( MathHelpers.abs(den) < 0.0001f && MathHelpers.abs(uaNum)<0.0001f && MathHelpers.abs(ubNum)<0.0001f)
             {
+                // Collinear but not overlapping: no contact
+                Vec2D ab = b - a;
+                float abLen = ab.dot(ab);
+                float tc = (c - a).dot(ab);
+                float td = (d - a).dot(ab);
+                if ((tc < 0.0f && td < 0.0f) || (tc > abLen && td > abLen))
+                {
+                    return false;
+                }
                 // Compute "middle" point of overlap
                 col[0] = (a[0] + b[0]) * 0.5f;
                 col[1] = (a[1] + b[1]) * 0.5f;
@@ -151,11 +160,9 @@ namespace FCArcade
             // optimized distance calc , since normalized
             // distance from center to closest point
             // Shift C to the origin as it simplifies the math
-            P[0] -= C[0];
-            P[1] -= C[1];
+            H = P - C;
 
-            // distance = (P - 0) dot (P - 0).
-            H = P;
+            // distance = (H - 0) dot (H - 0).
 
             // compare distance squared not to root vs radius squared
             float distance = H.dot(H);
