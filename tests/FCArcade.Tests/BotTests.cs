@@ -11,7 +11,7 @@ namespace FCArcade.Tests
 
 		const int BTN_PLAY = 17720624, MODE_SCROLL = 209109153, SLOT = 160310044;
 		const int CURRENCY = 16271982, BTN_CRYSTAL = 28025099, BTN_YES = 5, BTN_NO = 4, BTN_OK = 2;
-		const int TEXT_BOT_INTRO_GIRL = 156, TEXT_SHOP_LOADING_FAILED = 638, NUM_BOTS = 14;
+		const int TEXT_BOT_INTRO_GIRL = 156, TEXT_BOT_INFO_NEXT_AT = 138, TEXT_SHOP_LOADING_FAILED = 638, NUM_BOTS = 14;
 
 		public BotTests(GameFixture game)
 		{
@@ -107,6 +107,19 @@ namespace FCArcade.Tests
 			game.Press(SceneBotSelect.GUI_BTN_EQUIP);
 			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
 			Assert.Equal(nBot, GlobalMembers.g_GameState.nBotEquip[0]);
+
+			// its info names the level that brings the next bonus
+			game.Step(60);
+			SceneBuffInfo pInfo = new SceneBuffInfo("buffinfo");
+			GlobalMembers.g_pEng.pushScene(pInfo, null, false);
+			pInfo.setBuff(nBot);
+			game.Step(60);
+			GuiLabel pNext = (GuiLabel)TopScene.m_Gui.getItem((int)SceneBuffInfo.strID.ID_STR_NEXT_BONUS);
+			int nLevel = GlobalMembers.g_pBots[nBot].getLevel();
+			Assert.NotEqual("", GlobalMembers.g_pBots[nBot].getNextLevelString(nLevel));
+			Assert.Equal(GlobalMembers.mgrStrings.formatString(TEXT_BOT_INFO_NEXT_AT, (nLevel + 1).ToString(), null, null), pNext.getText());
+			game.Back();
+			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
 
 			game.Step(60);
 			game.Press(BTN_PLAY);
