@@ -158,6 +158,26 @@ namespace FCArcade.Tests
 			Assert.Equal(130UL, GlobalMembers.g_pProfile.getVarL(Var(SaveVars.SV_LAST_SCORE, 0)));
 		}
 
+		[Fact]
+		public void LeavingTheAppDuringAGameWritesTheGameForTheReturn()
+		{
+			EnterGame(1);
+			Assert.True(game.StepUntil(() => GlobalMembers.g_GameState.nSubState > 1, 600));
+			Host("OnDeactivated");
+			// id, version, that a game follows, then its state: over, passed, time
+			FMCryptFile save = new FMCryptFile(GlobalMembers.pSaveKey);
+			Assert.True(save.openRead(string.Format("game_{0:D}.sav", GlobalMembers.g_nActiveMemberId), true, true));
+			Assert.Equal(251711745, save.getInt());
+			Assert.Equal(126, save.getInt());
+			Assert.True(save.getBool());
+			Assert.False(save.getBool());
+			save.getBool();
+			Assert.Equal(GlobalMembers.g_GameState.nTime, save.getInt());
+			save.close();
+			Host("OnActivated");
+			game.Wait("pause");
+		}
+
 		// after three minutes: 3 x 150 less a quarter, plus half of that for each continue used, rounded up to 50s
 		[Fact]
 		public void ContinueAfterItsIntroCostsCoinsAndIsOfferedThreeTimes()
