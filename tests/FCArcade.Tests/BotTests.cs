@@ -1,6 +1,7 @@
 using FCArcade;
 using PelvoTro;
 using Xunit;
+using static FCArcade.Tests.GameFixture;
 
 namespace FCArcade.Tests
 {
@@ -118,6 +119,16 @@ namespace FCArcade.Tests
 			int nLevel = GlobalMembers.g_pBots[nBot].getLevel();
 			Assert.NotEqual("", GlobalMembers.g_pBots[nBot].getNextLevelString(nLevel));
 			Assert.Equal(GlobalMembers.mgrStrings.formatString(TEXT_BOT_INFO_NEXT_AT, (nLevel + 1).ToString(), null, null), pNext.getText());
+			game.Back();
+			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
+
+			// a bot not owned yet stays a dark mask in its info, frame after frame
+			int nUnowned = System.Array.FindIndex(GlobalMembers.g_pBots, b => !b.isOwned());
+			pInfo = new SceneBuffInfo("buffinfo");
+			GlobalMembers.g_pEng.pushScene(pInfo, null, false);
+			pInfo.setBuff(nUnowned);
+			game.Step(60);
+			Assert.Equal(FCHelpers.TexMode.TEX_MODE_MASK, Field(Item((int)SceneBuffInfo.strID.ID_IMAGE), "m_eTexMode"));
 			game.Back();
 			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
 
