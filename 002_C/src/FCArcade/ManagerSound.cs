@@ -265,35 +265,35 @@ namespace FCArcade
 			if (nID == m_nLastPlayer) return; // to Prevent sounds drawning each other out.
 			m_nLastPlayer = nID;
 
-			int freelnd = -1;
+			int freeInd = -1;
 			for (int i = 0; i < m_vChannels.Count; i++)
 			{
 				if (m_vChannels[i].instance == null)
 				{
-					freelnd = i;
+					freeInd = i;
 					break;
 				}
 			}
 
-			if (freelnd == -1 && m_vChannels.Count < NUM_CHANNELS)
+			if (freeInd == -1 && m_vChannels.Count < NUM_CHANNELS)
 			{
 				ChannelInfo tmp = new ChannelInfo();
 				tmp.lifetime = 0;
-				freelnd = m_vChannels.Count;
+				freeInd = m_vChannels.Count;
 				m_vChannels.Add(tmp); // create
 			}
-			if (freelnd != -1)
+			if (freeInd != -1)
 			{
 				// Sound Effect Instance
-				m_vChannels[freelnd].nSoundID = nID;
-				m_vChannels[freelnd].instance = m_vSoundList[nID].instance;
+				m_vChannels[freeInd].nSoundID = nID;
+				m_vChannels[freeInd].instance = m_vSoundList[nID].instance;
 				if (bLoop)
 				{
-					m_vChannels[freelnd].instance = m_vSoundList[nID].effect.CreateInstance();
-					m_vChannels[freelnd].instance.Volume = m_nSoundVolume;
-					m_vChannels[freelnd].instance.IsLooped = true;
+					m_vChannels[freeInd].instance = m_vSoundList[nID].effect.CreateInstance();
+					m_vChannels[freeInd].instance.Volume = m_nSoundVolume;
+					m_vChannels[freeInd].instance.IsLooped = true;
 				}
-				m_vChannels[freelnd].instance.Play();
+				m_vChannels[freeInd].instance.Play();
 			}
 			else
 			{

@@ -1290,10 +1290,10 @@ namespace FCArcade
             leaderboardEntry.Rating = (long)1000;
 
             // Xbox Save
-            Stream s2863 = new MemoryStream();
-            BinaryWriter stringWrite = new BinaryWriter(s2863);
+            Stream saveStream = new MemoryStream();
+            BinaryWriter stringWrite = new BinaryWriter(saveStream);
 
-            gamer.Tag = s2863;
+            gamer.Tag = saveStream;
 
             stringWrite.Write((int)1);	// v1
 
