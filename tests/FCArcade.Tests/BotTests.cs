@@ -109,12 +109,18 @@ namespace FCArcade.Tests
 			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
 			Assert.Equal(nBot, GlobalMembers.g_GameState.nBotEquip[0]);
 
+			// a bot's info, pushed as the buffs scene does
+			System.Action<int> showInfo = n =>
+			{
+				SceneBuffInfo pInfo = new SceneBuffInfo("buffinfo");
+				GlobalMembers.g_pEng.pushScene(pInfo, null, false);
+				pInfo.setBuff(n);
+				game.Step(60);
+			};
+
 			// its info names the level that brings the next bonus
 			game.Step(60);
-			SceneBuffInfo pInfo = new SceneBuffInfo("buffinfo");
-			GlobalMembers.g_pEng.pushScene(pInfo, null, false);
-			pInfo.setBuff(nBot);
-			game.Step(60);
+			showInfo(nBot);
 			GuiLabel pNext = (GuiLabel)TopScene.m_Gui.getItem((int)SceneBuffInfo.strID.ID_STR_NEXT_BONUS);
 			int nLevel = GlobalMembers.g_pBots[nBot].getLevel();
 			Assert.NotEqual("", GlobalMembers.g_pBots[nBot].getNextLevelString(nLevel));
@@ -123,11 +129,7 @@ namespace FCArcade.Tests
 			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));
 
 			// a bot not owned yet stays a dark mask in its info, frame after frame
-			int nUnowned = System.Array.FindIndex(GlobalMembers.g_pBots, b => !b.isOwned());
-			pInfo = new SceneBuffInfo("buffinfo");
-			GlobalMembers.g_pEng.pushScene(pInfo, null, false);
-			pInfo.setBuff(nUnowned);
-			game.Step(60);
+			showInfo(System.Array.FindIndex(GlobalMembers.g_pBots, b => !b.isOwned()));
 			Assert.Equal(FCHelpers.TexMode.TEX_MODE_MASK, Field(Item((int)SceneBuffInfo.strID.ID_IMAGE), "m_eTexMode"));
 			game.Back();
 			Assert.True(game.StepUntil(() => GameFixture.Top == "buffs", 300));

@@ -286,10 +286,10 @@ namespace FCArcade
 			{
 				// Sound Effect Instance
 				m_vChannels[freeInd].nSoundID = nID;
-				m_vChannels[freeInd].instance = m_vSoundList[nID].instance;
+				// a looping sound gets an instance of its own, as a played instance cannot be set to loop
+				m_vChannels[freeInd].instance = bLoop ? m_vSoundList[nID].effect.CreateInstance() : m_vSoundList[nID].instance;
 				if (bLoop)
 				{
-					m_vChannels[freeInd].instance = m_vSoundList[nID].effect.CreateInstance();
 					m_vChannels[freeInd].instance.Volume = m_nSoundVolume;
 					m_vChannels[freeInd].instance.IsLooped = true;
 				}

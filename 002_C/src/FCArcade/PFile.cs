@@ -355,12 +355,7 @@ namespace FCArcade
 
         public void setChar(ushort c)
         {
-            byte[] bytesArr = BitConverter.GetBytes(c);
-            if (BitConverter.IsLittleEndian)
-            {
-                bytesArr = ReverseBytes(bytesArr);
-            }
-            write(new byte[] { bytesArr[1] }, 1);
+            write(new byte[] { (byte)c }, 1);
         }
 
         public void setShort(short s)
