@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using FCArcade;
 using PelvoTro;
 using Xunit;
@@ -129,6 +132,59 @@ namespace FCArcade.Tests
 				Assert.Equal(GlobalMembers.g_tmpWide.formatNumber((int)vScores[0], false).ToString(), vRows[0]);
 				game.Open(game.Back, "menu");
 			});
+		}
+
+		[Fact]
+		public void ResultsLineNamesTheNearestLeaderboardScoresAboveAndBelow()
+		{
+			Leaderboard L = GlobalMembers.g_pLeaderboard;
+			int nMode = (int)GameMode.GAME_MODE_INFINITE;
+			GlobalMembers.g_GameState.nScoreL = 5000;
+			L.m_pScores[nMode, 0] = new HighScore(0) { nCCMemberId = 1, nScore = 5300 };
+			L.m_pScores[nMode, 1] = new HighScore(0) { nCCMemberId = 2, nScore = 4200 };
+			L.m_bScoreSyncDone = true;
+			try
+			{
+				WideStr str = new WideStr(64);
+				int type = 3;
+				Assert.True(L.getLeaderboardString(nMode, ref type, ref str));
+				Assert.Equal(GlobalMembers.mgrStrings.formatString(614, "300", "5,300"), str.ToString());
+				type = 4;
+				Assert.True(L.getLeaderboardString(nMode, ref type, ref str));
+				Assert.Equal(GlobalMembers.mgrStrings.formatString(611, "800"), str.ToString());
+			}
+			finally
+			{
+				L.m_bScoreSyncDone = false;
+				L.m_pScores[nMode, 0].clear();
+				L.m_pScores[nMode, 1].clear();
+			}
+		}
+
+		[Fact]
+		public void LiveSyncWritesTheLastAndBestGameOfAModeInOneLayout()
+		{
+			ulong nBest = GlobalMembers.g_pProfile.getVarL(GlobalMembers.VAR_INDEX(SaveVars.SV_BEST_SCORE, 1)) + 1000;
+			RecordGame(GameMode.GAME_MODE_INFINITE, nBest);
+			GlobalMembers.g_pProfile.syncProfile(GameMode.GAME_MODE_INFINITE);
+
+			Stream stream = (Stream)Gamer.SignedInGamers[PlayerIndex.One].Tag;
+			stream.Position = 0;
+			BinaryReader r = new BinaryReader(stream);
+			// the header and the global values, then the first mode (Infinite): unlocked, max stage, games, landed
+			r.ReadInt32(); r.ReadBoolean(); r.ReadBoolean(); r.ReadString(); r.ReadString();
+			r.ReadUInt64(); r.ReadUInt64(); r.ReadInt32(); r.ReadInt32(); r.ReadInt32(); r.ReadBoolean(); r.ReadString();
+			Assert.Equal(4, r.ReadInt32());
+			r.ReadBoolean(); r.ReadInt32(); r.ReadInt32(); r.ReadInt32();
+			// the last game, then the best: here the same game, from the history
+			for (int i = 0; i < 2; i++)
+			{
+				Assert.Equal(nBest, r.ReadUInt64());
+				for (int j = 0; j < 5; j++)
+					r.ReadInt32();
+				Assert.Equal(0, r.ReadInt32());
+				r.ReadInt32(); r.ReadInt32();
+			}
 		}
 	}
 }

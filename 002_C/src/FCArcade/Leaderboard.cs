@@ -177,6 +177,8 @@ namespace FCArcade {
                         int nDelta = (int)(score.nScore - GlobalMembers.g_GameState.nScoreL);
                         if (nDelta >= 0) {
                             tmp.formatNumber(nDelta, false);
+                            tmp2.formatNumber(score.nScore, false);
+                            str.strcpy(GlobalMembers.mgrStrings.formatString(614, tmp.getBuffer(), tmp2.getBuffer(), null)); //"Only %s points away from %s", delta, score
                             return true;
                         }
                     }
@@ -200,6 +202,7 @@ namespace FCArcade {
                         int nDelta = (int)(GlobalMembers.g_GameState.nScoreL - score.nScore);
                         if (nDelta >= 0) {
                             tmp.formatNumber(nDelta, false);
+                            str.strcpy(GlobalMembers.mgrStrings.formatString(611, tmp.getBuffer(), null, null)); //"%s points above highscore", delta
                             return true;
                         }
                     }

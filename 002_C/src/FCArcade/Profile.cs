@@ -1339,9 +1339,9 @@ namespace FCArcade
                     stringWrite.Write((int)scoreInfo.nBots[1]);
                     stringWrite.Write((int)scoreInfo.nBots[2]);
                     stringWrite.Write((int)scoreInfo.nShips);
-                    stringWrite.Write(scoreInfo.nStage);
-                    stringWrite.Write(scoreInfo.nProgress);
-                    stringWrite.Write(scoreInfo.nMothership);
+                    stringWrite.Write((int)scoreInfo.nStage);
+                    stringWrite.Write((int)scoreInfo.nProgress);
+                    stringWrite.Write((int)scoreInfo.nMothership);
                 }
                 else
                 {
@@ -1365,9 +1365,9 @@ namespace FCArcade
                     stringWrite.Write((int)scoreInfo.nBots[1]);
                     stringWrite.Write((int)scoreInfo.nBots[2]);
                     stringWrite.Write((int)scoreInfo.nShips);
-                    stringWrite.Write(scoreInfo.nStage);
-                    stringWrite.Write(scoreInfo.nProgress);
-                    stringWrite.Write(scoreInfo.nMothership);
+                    stringWrite.Write((int)scoreInfo.nStage);
+                    stringWrite.Write((int)scoreInfo.nProgress);
+                    stringWrite.Write((int)scoreInfo.nMothership);
                 }
                 else
                 {
